@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Asset holding only a clip name.
+/// </summary>
+public class AudioClipName : ScriptableObject 
+{
+    public string clipName;
+}
