@@ -1,4 +1,3 @@
-using FFPRO.IO;
 
 /// <summary>
 /// Holds only the gem rows whose nUsed is 2 or 99, packed in their original order.

@@ -1,4 +1,3 @@
-using FFPRO.IO;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using FFPRO.IO;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Data;
 
 /// <summary>
 /// Hub panel for the hangar tab; borrows the shared formation list from MainMenuPanelManager rather

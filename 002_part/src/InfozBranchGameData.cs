@@ -1,4 +1,3 @@
-using FFPRO.IO;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 /// <summary>
 /// Lists owned cards through the shared card list; secret cards are opened through their gacha

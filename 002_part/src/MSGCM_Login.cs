@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Net.Sockets;
 using Ionic.Zlib;
 using System.Collections.Generic;
-using Explserver;
 
 
 public class MSGCM_Login : Protocol 

@@ -1,4 +1,3 @@
-using SimpleLiteJSON;
 
 public class MSGCM_ServerInfo : Protocol
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 챌린지 미션 정보 받기

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 챌린지 미션 갱신 업데이트

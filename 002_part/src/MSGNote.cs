@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 쪽지 가져오기

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //============================================
 // Comment : 작전기지 작전기지 최대레벨++

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 /// <summary>
 /// Asks for daily and weekly achievement data for one category.

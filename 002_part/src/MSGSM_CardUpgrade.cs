@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 윙맨 카드 업그레이드 요청

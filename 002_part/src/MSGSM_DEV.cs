@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 강제로 500번 메시지 보내기

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 public class MSGCM_Use_Coupon : Protocol
 {

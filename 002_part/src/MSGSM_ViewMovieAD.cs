@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ExitGames.Client.Photon;
 
 //====================================================
 // Comment : 광고시청 완료 응답

@@ -6,7 +6,6 @@ using System.Text;
 using System;
 using System.Security.Cryptography;
 using LitJson;
-using P31;
 using System.Linq;
 using Ionic.Zlib;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Constants;
 
 /// <summary>
 /// One card slot in a card list. Init fills it from card data and InitRemove turns it into an empty

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.quanevio.Proto;
 using System.Net.Sockets;
 using Newtonsoft.Json;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DEVTOOLS;
 
 /// <summary>
 /// Lists the raids whose start/end window contains the current server time, one entry per raid info

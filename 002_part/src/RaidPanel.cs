@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DEVTOOLS;
 
 /// <summary>
 /// Shows the player's own raid room and friends' rooms, the ticket counts, and enforces one open

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DEVTOOLS;
 
 /// <summary>
 /// One scroll-list entry, shown either as a raid to start (new room) or as a running room;

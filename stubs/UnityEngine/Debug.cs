@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Debug (Unity engine): log lines go to standard error.
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { System.Console.Error.WriteLine(message); }
+        public static void LogWarning(object message) { System.Console.Error.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { System.Console.Error.WriteLine("Error: " + message); }
+    }
+}
