@@ -1,0 +1,7 @@
+/// <summary>
+/// Favourability grade of a girl event scenario; the first grade is HateStranger.
+/// </summary>
+public enum EGirlFavorabiltyResult
+{
+    HateStranger = 1,
+}

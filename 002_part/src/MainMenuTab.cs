@@ -1,0 +1,12 @@
+/// <summary>
+/// Bottom tabs of the main menu; the value indexes MainMenuPanelManager.TabBtns.
+/// </summary>
+public enum MainMenuTab
+{
+    Main = 0,
+    Hangar,
+    Gacha,
+    Shop,
+    Friend,
+    Etc,
+}

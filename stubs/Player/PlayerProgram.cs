@@ -1,0 +1,175 @@
+// Stand-in for the Unity player (Unity engine): knows the root objects of the game's scenes, loads Login,
+// runs the frame loop and takes a person's touches as commands from standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace GamePlayer
+{
+    public static class PlayerProgram
+    {
+        /// <summary>The root objects of each scene the code loads: each root is named after the class it carries.</summary>
+        public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+        {
+            { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenuPanelManager" } },
+            { "Game", new[] { "NetworkManager", "InfozHelper", "BackgroundManager", "PatternManager", "ItemManager", "BossCutScene", "PlayerPlanes", "Player", "GameUI" } },
+        };
+
+        public static int Main(string[] args)
+        {
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) s_Input.Add(line);
+                s_Input.CompleteAdding();
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            return Run(Console.Out, true);
+        }
+
+        private static readonly BlockingCollection<string> s_Input = new BlockingCollection<string>();
+
+        /// <summary>Runs the commands of input in order (for tests and scripts): the loop steps at full speed.</summary>
+        public static int Run(TextReader input, TextWriter output)
+        {
+            Boot();
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                if (!Execute(line, output)) break;
+                FrameLoop.Step();
+            }
+            return 0;
+        }
+
+        /// <summary>Installs the scene loader and loads the Login scene.</summary>
+        public static void Boot()
+        {
+            Application.sceneLoader = BuildScene;
+            Application.LoadLevel("Login");
+        }
+
+        private static int Run(TextWriter output, bool realTime)
+        {
+            Boot();
+            while (!FrameLoop.quitRequested)
+            {
+                string line;
+                if (s_Input.TryTake(out line, realTime ? (int)(FrameLoop.fixedStep * 1000) : 0))
+                {
+                    if (!Execute(line, output)) break;
+                }
+                else if (s_Input.IsCompleted) break;
+                FrameLoop.Step();
+            }
+            return 0;
+        }
+
+        private static void BuildScene(string scene)
+        {
+            string[] roots;
+            if (!Scenes.TryGetValue(scene, out roots))
+            {
+                Debug.LogError("Player: unknown scene " + scene);
+                return;
+            }
+            foreach (string name in roots)
+            {
+                // An object that outlived the last scene (DontDestroyOnLoad) is not made twice.
+                if (GameObject.Find(name) != null) continue;
+                FrameLoop.AddSceneObject("{\"name\":\"" + name + "\",\"components\":[{\"type\":\"" + name + "\"}]}");
+            }
+        }
+
+        /// <summary>Runs one command; false ends the run.</summary>
+        public static bool Execute(string line, TextWriter output)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            switch (words[0])
+            {
+                case "send":
+                    {
+                        if (words.Length < 3) { output.WriteLine("usage: send <object path> <method> [arg]"); return true; }
+                        GameObject go = GameObject.Find(words[1]);
+                        if (go == null) { output.WriteLine("no object " + words[1]); return true; }
+                        if (words.Length > 3) go.SendMessage(words[2], ParseArg(words[3]));
+                        else go.SendMessage(words[2]);
+                        return true;
+                    }
+                case "click":
+                    {
+                        if (words.Length < 2) { output.WriteLine("usage: click <object path>"); return true; }
+                        GameObject go = GameObject.Find(words[1]);
+                        if (go == null) { output.WriteLine("no object " + words[1]); return true; }
+                        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                        return true;
+                    }
+                case "wait":
+                    {
+                        float seconds;
+                        if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        {
+                            output.WriteLine("usage: wait <seconds>");
+                            return true;
+                        }
+                        FrameLoop.Run(seconds);
+                        return !FrameLoop.quitRequested;
+                    }
+                case "show":
+                    output.Write(Screen());
+                    output.Flush();
+                    return true;
+                case "quit":
+                    return false;
+                default:
+                    output.WriteLine("unknown command " + words[0] + " (send, click, show, wait, quit)");
+                    return true;
+            }
+        }
+
+        private static object ParseArg(string arg)
+        {
+            int n;
+            if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) return n;
+            float f;
+            if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+            return arg;
+        }
+
+        /// <summary>The screen: each active object with its labels, sprites and buttons, by path.</summary>
+        public static string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("[scene " + Application.loadedLevelName + "]");
+            foreach (GameObject go in GameObject.FindObjectsOfType<GameObject>())
+                if (go.transform.parent == null) Show(go.transform, go.name, sb);
+            return sb.ToString();
+        }
+
+        private static void Show(Transform t, string path, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            List<string> parts = new List<string>();
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null && !string.IsNullOrEmpty(label.text)) parts.Add("label \"" + label.text + "\"");
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite " + sprite.spriteName);
+            UIButton button = t.GetComponent<UIButton>();
+            if (button != null) parts.Add(button.isEnabled ? "button" : "button (disabled)");
+            if (parts.Count > 0 || t.parent == null) sb.AppendLine(path + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform ch = t.GetChild(i);
+                Show(ch, path + "/" + ch.name, sb);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.AddComponentMenu (Unity engine): an editor menu entry; no effect here.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+        public AddComponentMenu(string menuName, int order) { }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.AsyncOperation (Unity engine): a load that the frame loop finishes on the next frame.
+using System;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        private bool m_Done;
+        private Action m_OnDone;
+
+        public bool isDone { get { return m_Done; } }
+        public float progress { get { return m_Done ? 1f : 0f; } }
+        public int priority { get; set; }
+        public bool allowSceneActivation { get; set; } = true;
+
+        internal AsyncOperation() { }
+        internal AsyncOperation(Action onDone)
+        {
+            m_OnDone = onDone;
+            FrameLoop.s_Operations.Add(this);
+        }
+
+        internal void Tick()
+        {
+            if (m_Done || !allowSceneActivation) return;
+            FrameLoop.s_Operations.Remove(this);
+            m_Done = true;
+            m_OnDone?.Invoke();
+        }
+
+        internal static T Completed<T>(T op) where T : AsyncOperation { op.m_Done = true; return op; }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for the scenes and prefabs that are not here (Unity engine): null serialized references get blank placeholders.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        /// <summary>How many levels of placeholders may carry placeholders of their own.</summary>
+        internal const int MaxDepth = 2;
+
+        internal static void FillTree(GameObject go) { FillTree(go, 0); }
+
+        private static void FillTree(GameObject go, int depth)
+        {
+            foreach (Transform ch in go.transform.m_Children.ToArray()) FillTree(ch.m_GameObject, depth);
+            foreach (Component c in go.m_Components.ToArray())
+                if (!(c is Transform)) Fill(c, depth);
+        }
+
+        private static void Fill(Component c, int depth)
+        {
+            foreach (FieldInfo f in ObjectCloner.SerializedFields(c.GetType()))
+            {
+                Type ft = f.FieldType;
+                if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                {
+                    Array a = (Array)f.GetValue(c);
+                    if (a == null) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                    for (int i = 0; i < a.Length; i++)
+                        if ((object)a.GetValue(i) == null) a.SetValue(Make(c.gameObject, f.Name + "_" + i, ft.GetElementType(), depth), i);
+                    continue;
+                }
+                if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+                {
+                    if (f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(ft));
+                    continue;
+                }
+                if (!typeof(Object).IsAssignableFrom(ft)) continue;
+                if ((object)f.GetValue(c) != null) continue;
+                Object p = Make(c.gameObject, f.Name, ft, depth);
+                if ((object)p != null) f.SetValue(c, p);
+            }
+        }
+
+        /// <summary>A blank object of that type: a child GameObject for GameObject, Transform and component types, else a bare asset.</summary>
+        internal static Object Make(GameObject owner, string name, Type type, int depth)
+        {
+            if (type == typeof(Object)) return null;
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (depth >= MaxDepth || (type != typeof(GameObject) && type.IsAbstract)) return null;
+                GameObject child = new GameObject(name, owner.m_IsAsset);
+                child.transform.m_Parent = owner.transform;
+                owner.transform.m_Children.Add(child.transform);
+                Object result = child;
+                if (type == typeof(Transform)) result = child.transform;
+                else if (type != typeof(GameObject)) result = child.AddComponentSilently(type);
+                if (depth + 1 < MaxDepth) FillTree(child, depth + 1);
+                if (!owner.m_IsAsset) FrameLoop.ActivateTree(child);
+                return result;
+            }
+            if (type.IsAbstract) return null;
+            try
+            {
+                Object o = (Object)ObjectCloner.NewInstance(type);
+                o.name = name;
+                return o;
+            }
+            catch (Exception) { return null; }
+        }
+    }
+}

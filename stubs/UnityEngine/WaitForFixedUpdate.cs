@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.WaitForFixedUpdate (Unity engine): a coroutine resumes after the next FixedUpdate.
+namespace UnityEngine
+{
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+}
