@@ -153,6 +153,15 @@ public class AudioManager : Singleton<AudioManager>
         playSoundEffect(LoadClip(clipName), 1f);
     }
 
+    public void playSoundEffect(AudioClipName clipName)
+    {
+        if (clipName == null)
+        {
+            return;
+        }
+        playSoundEffect(clipName.clipName);
+    }
+
     /// <summary>
     /// Loops the clip on a source of its own until StopSoundEffect is called with the source
     /// returned here.

@@ -20,7 +20,7 @@ public class BezierManager : MonoBehaviour
             CurveEvent e = (CurveEvent)curve.events[i];
             switch (e.type)
             {
-                case CurveEvent.CurveEventType.Roll:
+                case CurveEvent.CurveEventType.RollRoatate:
                     if (e.startTime <= time && time < e.endTime)
                     {
                         lockRotationWing = true;
@@ -48,7 +48,7 @@ public class BezierManager : MonoBehaviour
             CurveEvent e = (CurveEvent)curve.events[i];
             switch (e.type)
             {
-                case CurveEvent.CurveEventType.Roll:
+                case CurveEvent.CurveEventType.RollRoatate:
                     if (e.startTime <= time && time < e.endTime)
                     {
                         // Quaternion.AngleAxis takes degrees, so this value is used as degrees per

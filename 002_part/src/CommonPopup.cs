@@ -302,7 +302,7 @@ public class CommonPopup : MonoBehaviour {
     /// Layout follows the current popup type, so callers needing the buy or exit layout must set
     /// the type first.
     /// </summary>
-    public void SetPopup(string _title, string _desc, OnCallBack _confirmCallback, OnCallBack _cancelCallback, bool alignLeft = false)
+    public void SetPopup(string _title, string _desc, OnCallBack _confirmCallback = null, OnCallBack _cancelCallback = null, bool alignLeft = false)
     {
         int tryCount = 0;
         Title = _title;

@@ -17,7 +17,7 @@ public class CommonTitleUI : MonoBehaviour
 
     private ActiveAnimation activeAnim = null;
 
-    public void SetTitle(string title, string desc, bool existBackBtn)
+    public void SetTitle(string title, string desc, bool existBackBtn = true)
     {
         this.TitleLabel.text = title;
         this.BackBtn.SetActive(existBackBtn);
@@ -32,9 +32,9 @@ public class CommonTitleUI : MonoBehaviour
         }
     }
 
-    public void Show(bool isShow)
+    public void Show(bool enable)
     {
-        UIObj.SetActive(isShow);
+        UIObj.SetActive(enable);
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class FriendListItem : cUIScrollListBase {
 		NickNameLabel.text = friend.nickName;
 		RankLabel.text = string.Format(LanguageData.UIString(LanguageKey.Friend_Rank_Format),friend.rank);
 
-		int lastLogin = friend.lastLogin;
+		long lastLogin = friend.lastLogin;
 		// Server time in epoch milliseconds is turned to local time and shifted by the server
 		// offset so it can be compared with DateTime.Now.
 		DateTime loginDT = LAUtils.LocalTimeFromEpoch1000(lastLogin) - NetworkManager.ServerTimeOffset;

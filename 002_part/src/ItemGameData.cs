@@ -78,6 +78,14 @@ public class ItemGameData
         Unknown = 99999999
     }
 
+    /// <summary>
+    /// Item types of IAP purchases. Buying the title is buying the starter pack (Type.StartPackage).
+    /// </summary>
+    public enum eType
+    {
+        Title = 30
+    }
+
     public ItemGameData(ItemInfoz infoz)
     {
         this.infoz = infoz;

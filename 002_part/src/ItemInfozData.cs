@@ -6,6 +6,18 @@ using UnityEngine;
 [System.Serializable]
 public class ItemInfozData 
 {
+    /// <summary>
+    /// nItemType values that the trigger popups tell apart; the same numbers as ItemGameData's
+    /// constants (HP is stamina, COIN is the in-game money).
+    /// </summary>
+    public static class ItemType
+    {
+        public const int HP = ItemGameData.Stamina;
+        public const int COIN = ItemGameData.Ghem;
+        public const int RAID_TICKET = ItemGameData.RaidTicket;
+        public const int CHALLENGE_RESET = ItemGameData.ChallengeTicket;
+    }
+
     
     /// <summary>
     /// fvalue is the only float column. Every other numeric column is an int, so fractional values

@@ -37,9 +37,10 @@ public static class LAUtils
     }
 
     /// <summary>
-    /// Local time of epoch milliseconds; the reverse of Epoch1000FromDateTime.
+    /// Local time of epoch milliseconds; the reverse of Epoch1000FromDateTime. Also called on the
+    /// number itself (stamp.LocalTimeFromEpoch1000()).
     /// </summary>
-    public static DateTime LocalTimeFromEpoch1000(long epoch1000)
+    public static DateTime LocalTimeFromEpoch1000(this long epoch1000)
     {
         return epoch.AddMilliseconds(epoch1000).ToLocalTime();
     }

@@ -59,7 +59,7 @@ public class PlayerPlaneData
 
 	public PassiveSkillData Passive { get; private set; }
 
-	public PlayerPlaneData(PlayingCardInfozData cardData, int level, int luck, _CardWingman wingman, UserCardData userCard)
+	public PlayerPlaneData(PlayingCardInfozData cardData, int level, int luck = 0, _CardWingman wingman = null, UserCardData userCard = null)
 	{
 		this.Idx = cardData.nIdx;
 		this.PlaneIdx = cardData.nPlaneIdx;

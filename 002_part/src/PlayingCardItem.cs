@@ -204,7 +204,7 @@ public class PlayingCardItem : MonoBehaviour
 	/// Resets every overlay first, so a pooled item reused for another card does not keep the old
 	/// lock, disable or remove state.
 	/// </summary>
-	public void Init(int key, PlayingCardInfozData cardData, int exp, bool aLocking = false)
+	public void Init(int key, PlayingCardInfozData cardData, int exp = 0, bool aLocking = false)
 	{
         this.cardData = cardData;
 

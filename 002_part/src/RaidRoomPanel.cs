@@ -60,7 +60,7 @@ public class RaidRoomPanel : BasePanel {
 	/// The room and leader are kept in statics so they can be set before this panel instance
 	/// exists. They stay in place until the next call.
 	/// </summary>
-	public static void SetInfo(_RaidRoom room, int leaderIdx) {
+	public static void SetInfo(_RaidRoom room, int leaderIdx = -1) {
 		RaidRoomPanel.raidRoom = room;
 		RaidRoomPanel.leaderIdx = leaderIdx;
 	}

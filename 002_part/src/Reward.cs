@@ -5,6 +5,15 @@ using UnityEngine;
 /// only for type 0.
 /// </summary>
 public class RewardData {
+    /// <summary>
+    /// Values of type as the reward widgets read them.
+    /// </summary>
+    public static class RewardType
+    {
+        public const int COIN = 2;
+        public const int CB = 3;
+    }
+
     public int type;
     public int idx;
     public int amount;

@@ -43,6 +43,14 @@ public class ShopInfozData
     public int nAmount;
     public int nTag;
     public int nTagValue;
+    /// <summary>
+    /// 2 or 99 lists the item; other values hide it.
+    /// </summary>
+    public int nUsed;
+    /// <summary>
+    /// Bit flags of the shops that sell the item: 1 the main shop, 2 the in-game shop, 4 the PvP shop.
+    /// </summary>
+    public int nActiveShop;
 
     public void Init(JSONClass rootClass)
     {

@@ -9,6 +9,15 @@ public class ShopGameData
     private ShopInfoz infoz;
 
     /// <summary>
+    /// nBuyType values: the currency a shop item is paid in (see CanBuyItem).
+    /// </summary>
+    public static class ePriceType
+    {
+        public const int GHEM_PRICE = 2;
+        public const int CASH_PRICE = 4;
+    }
+
+    /// <summary>
     /// These constants are row positions in dataArray, read directly by the price properties below.
     /// </summary>
     public static readonly int StaminaChargeIdx = 56;        // 스테미너 충전의 인덱스

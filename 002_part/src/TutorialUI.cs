@@ -450,7 +450,7 @@ public class TutorialData
     public bool arrowUp;
 
 	public TutorialData(TutorialType type, bool isNPCLeft, bool isTextTop, string text,
-		GameObject Object, Vector3 arrowPosition, EventDelegate.Callback callback = null, List<GameObject> items = null, bool arrowUp = false)
+		GameObject Object = null, Vector3 arrowPosition = default(Vector3), EventDelegate.Callback callback = null, List<GameObject> items = null, bool arrowUp = false)
 	{
 		this.type = type;
 		this.isTextTop = isTextTop;

@@ -12,6 +12,30 @@ public class WebView : MonoBehaviour {
     public const int JAPAN_EULA = 4;
     public const int JAPAN_SUPPORT = 5;
 
+    /// <summary>
+    /// The agreement page shown before login.
+    /// </summary>
+    public const int EulaUrl = JAPAN_EULA;
+
+    /// <summary>
+    /// Pages by the names the main panel uses.
+    /// </summary>
+    public static class WebViewKind
+    {
+        public const int Notice = NOTICE;
+        public const int Facebook = FACEBOOK;
+    }
+
+    /// <summary>
+    /// Pages by the names the etc panel uses; HELP is the support page.
+    /// </summary>
+    public static class PageUrlType
+    {
+        public const int NOTICE = WebView.NOTICE;
+        public const int HELP = CS;
+        public const int FACEBOOK = WebView.FACEBOOK;
+    }
+
     private static WebView instance;
     private UniWebView _webView;
     private int viewType = -1;

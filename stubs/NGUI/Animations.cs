@@ -1,13 +1,10 @@
-// Stand-in for NGUI's ActiveAnimation, AnimationOrTween and UISpriteAnimation: animations play through the Unity stand-in's Animation (which finishes at once); sprite animations step through the atlas's frames.
+// Stand-in for NGUI's ActiveAnimation, AnimationOrTween.Direction and UISpriteAnimation: animations play through the Unity stand-in's Animation (which finishes at once); sprite animations step through the atlas's frames.
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse, OnDoubleClick, OnSelect, OnDrag }
     public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
-    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
 }
 
 /// <summary>

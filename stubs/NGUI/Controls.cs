@@ -8,8 +8,8 @@ public class UIButton : MonoBehaviour
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     public Color defaultColor = Color.white;
-    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+    public Color hover = Color.white;
+    public Color pressed = Color.white;
     public Color disabledColor = Color.grey;
 
     [SerializeField] string mNormalSprite;
@@ -94,10 +94,23 @@ public class UISlider : UIProgressBar
 {
 }
 
-/// <summary>A check box; startsActive is its state when the screen opens.</summary>
+/// <summary>A check box: startsActive is its state when the screen opens; a click flips value.</summary>
 public class UIToggle : MonoBehaviour
 {
     public bool startsActive;
+
+    bool mValue;
+    bool mValueSet;
+
+    public bool value
+    {
+        get { return mValueSet ? mValue : startsActive; }
+        set { mValue = value; mValueSet = true; }
+    }
+
+    public void Set(bool state) { value = state; }
+
+    void OnClick() { if (enabled) value = !value; }
 }
 
 /// <summary>A list of choices; choosing one sets value and runs onChange with current set to this list.</summary>

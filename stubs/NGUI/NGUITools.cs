@@ -29,7 +29,7 @@ public static class NGUITools
             Transform c = t.GetChild(i);
             if (!activeOnly || c.gameObject.activeSelf) list.Add(c);
         }
-        if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.gameObject.name, b.gameObject.name));
         return list;
     }
 }

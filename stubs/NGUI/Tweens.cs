@@ -74,7 +74,7 @@ public abstract class UITweener : MonoBehaviour
 
     static float Bounce(float v)
     {
-        if (v < 0.363636f) return 7.5685f * v * v;
+        if (v < 0.363636f) return 7.5625f * v * v;
         if (v < 0.727272f) { v -= 0.545454f; return 7.5625f * v * v + 0.75f; }
         if (v < 0.909090f) { v -= 0.818181f; return 7.5625f * v * v + 0.9375f; }
         v -= 0.9545454f;

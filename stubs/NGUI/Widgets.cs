@@ -65,7 +65,7 @@ public class UIWidget : UIRect
     }
 
     /// <summary>The pivot's place in the rectangle: (0,0) bottom left to (1,1) top right.</summary>
-    public Vector2 pivotOffset
+    Vector2 pivotOffset
     {
         get
         {

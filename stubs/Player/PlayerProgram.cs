@@ -80,6 +80,8 @@ namespace GamePlayer
                 Debug.LogError("Player: unknown scene " + scene);
                 return;
             }
+            // Every scene has its main camera.
+            FrameLoop.AddSceneObject("{\"name\":\"Main Camera\",\"tag\":\"MainCamera\",\"components\":[{\"type\":\"Camera\"}]}");
             foreach (string name in roots)
             {
                 // An object that outlived the last scene (DontDestroyOnLoad) is not made twice.

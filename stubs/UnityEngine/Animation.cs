@@ -1,13 +1,9 @@
 // Stand-in for Unity's Animation, AnimationState and AnimationClip: they keep state only; Play finishes at once.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-
     public class AnimationClip : Object
     {
         public float length;
@@ -22,9 +18,7 @@ namespace UnityEngine
         public string name;
         public float speed = 1f;
         public float time;
-        public float weight;
         public bool enabled;
-        public int layer;
         public WrapMode wrapMode;
 
         public float length { get { return clip != null ? clip.length : 0f; } }
@@ -32,11 +26,6 @@ namespace UnityEngine
         {
             get { return length > 0f ? time / length : 0f; }
             set { time = value * length; }
-        }
-        public float normalizedSpeed
-        {
-            get { return length > 0f ? speed / length : 0f; }
-            set { speed = value * length; }
         }
     }
 
@@ -46,9 +35,7 @@ namespace UnityEngine
         private AnimationClip m_Clip = new AnimationClip();
         private readonly List<AnimationState> m_States = new List<AnimationState>();
 
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
 
         /// The default clip (a blank one when the scene names none).
         public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
@@ -68,18 +55,16 @@ namespace UnityEngine
             return st;
         }
 
-        public void AddClip(AnimationClip clip, string newName)
+        /// The clip added under that name, or null.
+        public AnimationClip GetClip(string name)
         {
-            AnimationState s = GetState(newName, true);
-            s.clip = clip;
+            AnimationState s = GetState(name, false);
+            if (s != null) return s.clip;
+            return m_Clip != null && name != null && m_Clip.name == name ? m_Clip : null;
         }
-        public void RemoveClip(string clipName) { m_States.Remove(GetState(clipName, false)); }
-        public int GetClipCount() { return m_States.Count; }
 
         public bool Play() { return Play(null); }
-        public bool Play(PlayMode mode) { return Play(null); }
-        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-        public bool Play(string animation, PlayMode mode)
+        public bool Play(string animation)
         {
             AnimationState s = GetState(animation, true);
             s.time = s.length;
@@ -88,20 +73,10 @@ namespace UnityEngine
         }
         public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
-        public AnimationState PlayQueued(string animation) { Play(animation); return GetState(animation, true); }
-        public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation); }
-        public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-        public void Blend(string animation) { }
-        public void Blend(string animation, float targetWeight) { }
-        public void Blend(string animation, float targetWeight, float fadeLength) { }
 
         public bool IsPlaying(string name) { return false; }
         public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0f; } }
         public void Stop(string name) { AnimationState s = GetState(name, false); if (s != null) { s.enabled = false; s.time = 0f; } }
-        public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
-        public void Rewind(string name) { AnimationState s = GetState(name, false); if (s != null) s.time = 0f; }
         public void Sample() { }
 
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }

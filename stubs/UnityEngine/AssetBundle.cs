@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle (Unity engine): a bundle file is one JSON object of asset name -> asset.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 using System.Text.Json;
 
@@ -34,9 +33,6 @@ namespace UnityEngine
             catch (JsonException) { return null; }
         }
 
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return FromBytes(binary); }
-        public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? FromBytes(File.ReadAllBytes(path)) : null; }
-
         public Object mainAsset
         {
             get { return m_Order.Count == 0 ? null : Load(m_Json.ContainsKey("mainAsset") ? "mainAsset" : m_Order[0]); }
@@ -56,11 +52,8 @@ namespace UnityEngine
             return JsonAssets.Narrow(asset, type ?? typeof(Object));
         }
         public T Load<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-        public Object LoadAsset(string name, Type type) { return Load(name, type); }
-        public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
 
         public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return LoadAsync(name, type); }
 
         public Object[] LoadAll() { return LoadAll(typeof(Object)); }
         public Object[] LoadAll(Type type)

@@ -28,6 +28,5 @@ namespace UnityEngine
             m_OnDone?.Invoke();
         }
 
-        internal static T Completed<T>(T op) where T : AsyncOperation { op.m_Done = true; return op; }
     }
 }

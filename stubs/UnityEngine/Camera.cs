@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     /// Draws nothing. Points map as an orthographic camera over Screen.width x Screen.height.
     public class Camera : Behaviour
     {
@@ -16,8 +14,6 @@ namespace UnityEngine
         public float depth;
         public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
         /// The first enabled camera tagged "MainCamera", or null.
         public static Camera main
@@ -29,7 +25,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return main; } }
         public static Camera[] allCameras
         {
             get
@@ -41,7 +36,6 @@ namespace UnityEngine
                 return l.ToArray();
             }
         }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
         public float pixelWidth { get { return rect.width * Screen.width; } }
@@ -80,8 +74,5 @@ namespace UnityEngine
             return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), Rotation * Vector3.forward);
         }
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
-
-        public void Render() { }
-        public void ResetAspect() { }
     }
 }

@@ -10,6 +10,12 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject != null ? m_GameObject.transform : null; } }
+        /// <summary>A component's name is its GameObject's.</summary>
+        public override string name
+        {
+            get { return m_GameObject != null ? m_GameObject.name : base.name; }
+            set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
+        }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public Animation animation { get { return GetComponent<Animation>(); } }

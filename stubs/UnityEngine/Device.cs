@@ -42,8 +42,6 @@ namespace UnityEngine
         private static Touch[] s_Touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey { get { return s_Held.Count > 0; } }
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
@@ -78,18 +76,13 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-
     /// A portrait phone screen, 640 x 1136.
     public static class Screen
     {
         public static int width { get; set; } = 640;
         public static int height { get; set; } = 1136;
         public static float dpi { get; set; } = 326f;
-        public static bool fullScreen { get; set; } = true;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public static class SleepTimeout
@@ -116,11 +109,8 @@ namespace UnityEngine
             }
         }
         public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int systemMemorySize { get { return 2048; } }
     }
 
     public static class Handheld

@@ -15,13 +15,15 @@ namespace UnityEngine
         public static bool quitRequested;
 
         internal static int s_CreatingAsset;
+        private static int s_Deferring;
+        private static readonly List<GameObject> s_Deferred = new List<GameObject>();
         private static readonly HashSet<string> s_Logged = new HashSet<string>();
         private static readonly List<GameObject> s_Objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> s_Routines = new List<Coroutine>();
         private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
-        private static bool s_InStep;
+        private static bool s_InStep, s_Loading;
         private static string s_PendingLevel;
         internal static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
 
@@ -89,6 +91,8 @@ namespace UnityEngine
             s_PendingDestroy.Clear();
             s_Operations.Clear();
             s_PendingLevel = null;
+            s_Deferred.Clear();
+            s_Deferring = 0;
             errors.Clear();
             s_Logged.Clear();
             quitRequested = false;
@@ -140,8 +144,23 @@ namespace UnityEngine
                     mb.m_Awoken = true;
                     Messages.CallLifecycle(mb, "Awake");
                 }
-                if (mb.m_Enabled && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) Messages.CallLifecycle(mb, "OnEnable");
+                SendEnable(mb);
             }
+        }
+
+        /// <summary>OnEnable once per enabling: when the script is enabled on an active object and has not had it yet.</summary>
+        private static void SendEnable(MonoBehaviour mb)
+        {
+            if (mb.m_EnableSent || !mb.m_Enabled || mb.m_Destroyed || !mb.m_GameObject.activeInHierarchy) return;
+            mb.m_EnableSent = true;
+            Messages.CallLifecycle(mb, "OnEnable");
+        }
+
+        private static void SendDisable(MonoBehaviour mb)
+        {
+            if (!mb.m_EnableSent) return;
+            mb.m_EnableSent = false;
+            Messages.CallLifecycle(mb, "OnDisable");
         }
 
         internal static void CallAwake(ScriptableObject so)
@@ -152,8 +171,11 @@ namespace UnityEngine
 
         internal static void OnEnabledChanged(Behaviour b)
         {
-            if (b is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy)
-                Messages.CallLifecycle(mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
+            if (b is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed)
+            {
+                if (mb.m_Enabled) SendEnable(mb);
+                else SendDisable(mb);
+            }
         }
 
         /// <summary>Runs Awake/OnEnable or OnDisable over the tree under go when its activeInHierarchy changed from before.</summary>
@@ -180,7 +202,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.m_Awoken && !mb.m_Destroyed)
                 {
                     StopRoutines(mb, null, null);
-                    if (mb.m_Enabled) Messages.CallLifecycle(mb, "OnDisable");
+                    SendDisable(mb);
                 }
             }
             foreach (Transform ch in go.transform.m_Children.ToArray())
@@ -278,12 +300,9 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            foreach (KeyValuePair<Object, float> p in s_PendingDestroy.ToArray())
-            {
-                if (Time.time < p.Value - 1e-5f) continue;
-                s_PendingDestroy.Remove(p);
-                DestroyNow(p.Key);
-            }
+            List<KeyValuePair<Object, float>> due = s_PendingDestroy.FindAll(p => Time.time >= p.Value - 1e-5f);
+            s_PendingDestroy.RemoveAll(p => Time.time >= p.Value - 1e-5f);
+            foreach (KeyValuePair<Object, float> p in due) DestroyNow(p.Key);
         }
 
         internal static void DestroyNow(Object obj)
@@ -293,8 +312,7 @@ namespace UnityEngine
             else if (obj is Transform) Debug.LogError("Destroying the transform component is not allowed.");
             else if (obj is Component c)
             {
-                bool live = !c.m_GameObject.m_IsAsset && c.m_GameObject.activeInHierarchy;
-                DestroyComponent(c, live);
+                DestroyComponent(c);
                 c.m_GameObject.m_Components.Remove(c);
             }
             else obj.m_Destroyed = true;
@@ -302,20 +320,19 @@ namespace UnityEngine
 
         private static void DestroyGameObject(GameObject go, bool detach)
         {
-            bool live = !go.m_IsAsset && go.activeInHierarchy;
-            foreach (Component c in go.m_Components.ToArray()) DestroyComponent(c, live);
+            foreach (Component c in go.m_Components.ToArray()) DestroyComponent(c);
             foreach (Transform ch in go.transform.m_Children.ToArray()) DestroyGameObject(ch.m_GameObject, false);
             if (detach && go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
-            go.m_Destroyed = true;
             s_Objects.Remove(go);
+            go.m_Destroyed = true;
         }
 
-        private static void DestroyComponent(Component c, bool live)
+        private static void DestroyComponent(Component c)
         {
             if (c.m_Destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (live && mb.m_Awoken && mb.m_Enabled) Messages.CallLifecycle(mb, "OnDisable");
+                SendDisable(mb);
                 if (mb.m_Awoken) Messages.CallLifecycle(mb, "OnDestroy");
                 StopRoutines(mb, null, null);
                 CancelInvokes(mb, null);
@@ -333,23 +350,33 @@ namespace UnityEngine
         // ---- scenes
         internal static void LoadLevel(string name)
         {
-            if (s_InStep) s_PendingLevel = name;
+            // a load asked for by a script, or while one is going on, happens at the end of the frame
+            if (s_InStep || s_Loading) s_PendingLevel = name;
             else LoadLevelNow(name);
         }
 
         private static void LoadLevelNow(string name)
         {
+            s_Loading = true;
+            try { LoadLevelInner(name); }
+            finally { s_Loading = false; }
+        }
+
+        private static void LoadLevelInner(string name)
+        {
             foreach (GameObject go in s_Objects.ToArray())
                 if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_KeepOnLoad) DestroyNow(go);
             Application.s_LoadedLevel = name;
             Time.s_LevelLoadTime = Time.s_Time;
-            if (Application.sceneLoader != null)
-            {
-                try { Application.sceneLoader(name); }
-                catch (Exception e) { Report(e); }
-            }
-            foreach (GameObject go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.transform.m_Parent == null) Messages.Send(go, "OnLevelWasLoaded", 0, true);
+            if (Application.sceneLoader == null) return;
+            // as in Unity, the scene's objects all exist before the first of them wakes
+            s_Deferring++;
+            try { Application.sceneLoader(name); }
+            catch (Exception e) { Report(e); }
+            finally { s_Deferring--; }
+            List<GameObject> roots = new List<GameObject>(s_Deferred);
+            s_Deferred.Clear();
+            foreach (GameObject go in roots) ActivateTree(go);
         }
 
         // ---- building objects from JSON (for the Player's scenes)
@@ -357,9 +384,14 @@ namespace UnityEngine
         public static GameObject AddSceneObject(string json)
         {
             GameObject asset = JsonAssets.ParsePrefab(json);
-            GameObject go = (GameObject)ObjectCloner.Clone(asset, null, null);
-            go.name = asset.name;
-            return go;
+            return (GameObject)ObjectCloner.Clone(asset, null, null, true);
+        }
+
+        /// <summary>Awake for a new tree now, or once the scene being loaded is all built.</summary>
+        internal static void WakeOrDefer(GameObject root)
+        {
+            if (s_Deferring > 0) s_Deferred.Add(root);
+            else ActivateTree(root);
         }
 
         /// <summary>Fills the still-null serialized references of go's components (and its children's) with blank placeholders.</summary>

@@ -10,6 +10,9 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         internal bool m_KeepOnLoad;
+        /// <summary>Made by Placeholders for a scene object that is not written: it answers GetComponent of any
+        /// component type with one, as the real object would have carried it.</summary>
+        internal bool m_IsPlaceholder;
         private Transform m_Transform;
         private string m_Tag = "Untagged";
 
@@ -45,7 +48,7 @@ namespace UnityEngine
                 return p == null || p.m_GameObject.activeInHierarchy;
             }
         }
-        /// <summary>Unity 3's name for activeSelf.</summary>
+        /// <summary>Unity 3's name: reads as activeInHierarchy, sets as SetActive.</summary>
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
@@ -54,11 +57,6 @@ namespace UnityEngine
             bool before = activeInHierarchy;
             m_ActiveSelf = value;
             FrameLoop.OnHierarchyActiveChanged(this, before);
-        }
-        public void SetActiveRecursively(bool state)
-        {
-            SetActive(state);
-            foreach (Transform c in m_Transform.m_Children.ToArray()) c.m_GameObject.SetActiveRecursively(state);
         }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
@@ -75,22 +73,26 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return m_Transform;
+            int before = m_Components.Count;
             Component c = AddComponentSilently(type);
+            if (!m_IsAsset && activeInHierarchy)
+                foreach (Component added in m_Components.GetRange(before, m_Components.Count - before)) FrameLoop.Activate(added);
+            return c;
+        }
+
+        /// <summary>Adds the component (after those its [RequireComponent] names) with no Awake: for prefabs and clones.</summary>
+        internal Component AddComponentSilently(Type type)
+        {
             foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 RequireComponent r = (RequireComponent)a;
                 foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponentSilently(t);
             }
-            if (!m_IsAsset && activeInHierarchy) FrameLoop.Activate(c);
-            return c;
-        }
-        internal Component AddComponentSilently(Type type)
-        {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
-            c.name = name;
             m_Components.Add(c);
+            JsonFiller.Complete(c, 0);
             if (c is MonoBehaviour mb && !m_IsAsset) FrameLoop.RegisterBehaviour(mb);
             return c;
         }
@@ -98,12 +100,17 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) return t;
-            return default(T);
+            return m_IsPlaceholder ? (T)(object)Supply(typeof(T)) : default(T);
         }
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return null;
+            return m_IsPlaceholder ? Supply(type) : null;
+        }
+        private Component Supply(Type type)
+        {
+            if (m_Destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            return AddComponent(type);
         }
         public Component GetComponent(string type)
         {
@@ -157,10 +164,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                T c = t.m_GameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
+                foreach (Component c in t.m_GameObject.m_Components) if (c is T found && !c.m_Destroyed) return found;
             return default(T);
         }
         public T[] GetComponentsInParent<T>()
@@ -176,8 +180,10 @@ namespace UnityEngine
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        /// <summary>Calls the method on every script of the object, disabled ones too; an inactive object gets no message.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!m_IsAsset && !activeInHierarchy) return;
             if (!Messages.Send(this, methodName, value, value != null) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
@@ -188,7 +194,7 @@ namespace UnityEngine
         {
             bool any = false;
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                any |= Messages.Send(t.m_GameObject, methodName, value, value != null);
+                if (t.m_GameObject.activeInHierarchy) any |= Messages.Send(t.m_GameObject, methodName, value, value != null);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }

@@ -54,6 +54,7 @@ namespace UnityEngine
             Object o = (Object)ObjectCloner.NewInstance(t);
             o.name = defaultName;
             JsonFiller.Fill(o, v, null);
+            JsonFiller.Complete(o, 0);
             if (v.TryGetProperty("name", out JsonElement ne) && ne.ValueKind == JsonValueKind.String) o.name = ne.GetString();
             if (o is ScriptableObject so) FrameLoop.CallAwake(so);
             return o;
@@ -111,7 +112,11 @@ namespace UnityEngine
                     Component c = t == typeof(Transform) ? go.transform : go.AddComponentSilently(t);
                     if (ce.ValueKind == JsonValueKind.Object)
                     {
-                        if (c is Behaviour b && ce.TryGetProperty("enabled", out JsonElement en)) b.m_Enabled = en.ValueKind != JsonValueKind.False;
+                        if (ce.TryGetProperty("enabled", out JsonElement en))
+                        {
+                            if (c is Behaviour b) b.m_Enabled = en.ValueKind != JsonValueKind.False;
+                            else if (c is Collider col) col.m_Enabled = en.ValueKind != JsonValueKind.False;
+                        }
                         fills.Add(new KeyValuePair<Component, JsonElement>(c, ce));
                     }
                 }

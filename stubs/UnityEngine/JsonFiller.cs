@@ -30,7 +30,8 @@ namespace UnityEngine
                             if (t != null && (t.Name == name || t.FullName == name)) l.Add(t);
                     }
                     all = l.ToArray();
-                    s_Types[name] = all;
+                    // a name not found yet may come with an assembly loaded later
+                    if (all.Length > 0) s_Types[name] = all;
                 }
             }
             foreach (Type t in all) if (baseType == null || baseType.IsAssignableFrom(t)) return t;
@@ -45,7 +46,7 @@ namespace UnityEngine
             List<FieldInfo> fields = ObjectCloner.SerializedFields(type);
             foreach (JsonProperty p in json.EnumerateObject())
             {
-                if (p.Name == "type" && target is Object) continue;
+                if ((p.Name == "type" || p.Name == "enabled" || p.Name == "name") && target is Object) continue;
                 FieldInfo f = fields.Find(x => x.Name == p.Name);
                 if (f != null)
                 {
@@ -151,7 +152,30 @@ namespace UnityEngine
                 return target;
             }
             Fill(target, v, owner);
+            Complete(target, 0);
             return target;
+        }
+
+        /// <summary>As Unity's serializer leaves no serialized field null: "" for strings, empty arrays and lists,
+        /// new instances of [Serializable] classes (to Unity's depth of 7).</summary>
+        internal static void Complete(object target, int depth)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in ObjectCloner.SerializedFields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (typeof(Object).IsAssignableFrom(t) || f.GetValue(target) != null) continue;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType) f.SetValue(target, Activator.CreateInstance(t));
+                else if (!t.IsValueType && !t.IsPrimitive)
+                {
+                    object o;
+                    try { o = ObjectCloner.NewInstance(t); } catch (Exception) { continue; }
+                    f.SetValue(target, o);
+                    Complete(o, depth + 1);
+                }
+            }
         }
     }
 }

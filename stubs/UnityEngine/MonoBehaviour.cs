@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         internal bool m_Awoken;
         internal bool m_Started;
+        internal bool m_EnableSent;
 
         public bool useGUILayout { get; set; } = true;
 

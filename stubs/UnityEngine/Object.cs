@@ -9,13 +9,17 @@ namespace UnityEngine
         private string m_Name;
         internal bool m_Destroyed;
 
-        public string name
+        public virtual string name
         {
             get { return m_Name ?? ""; }
             set { m_Name = value; }
         }
 
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+        private static int s_NextId;
+        private readonly int m_Id = System.Threading.Interlocked.Increment(ref s_NextId);
+
+        /// <summary>A number per object, in order of creation.</summary>
+        public int GetInstanceID() { return m_Id; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -33,7 +37,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return ObjectCloner.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return ObjectCloner.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)ObjectCloner.Clone(original, null, null); }
 
         public static void Destroy(Object obj) { FrameLoop.DestroyLater(obj, 0f); }
         public static void Destroy(Object obj, float t) { FrameLoop.DestroyLater(obj, t); }

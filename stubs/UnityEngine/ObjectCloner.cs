@@ -8,7 +8,9 @@ namespace UnityEngine
 {
     internal static class ObjectCloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) { return Clone(original, position, rotation, false); }
+
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, bool keepName)
         {
             if ((object)original == null || original.m_Destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -30,10 +32,10 @@ namespace UnityEngine
             GameObject root = CloneTree(srcGo, null, map);
             foreach (KeyValuePair<Object, Object> p in map)
                 if (p.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)p.Value, map);
-            root.name = srcGo.name + "(Clone)";
+            root.name = keepName ? srcGo.name : srcGo.name + "(Clone)";
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            FrameLoop.ActivateTree(root);
+            FrameLoop.WakeOrDefer(root);
             return original is GameObject ? root : map[original];
         }
 
@@ -41,6 +43,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, false);
             go.m_ActiveSelf = src.m_ActiveSelf;
+            go.m_IsPlaceholder = src.m_IsPlaceholder;
             go.tag = src.tag;
             go.layer = src.layer;
             map[src] = go;
@@ -112,7 +115,7 @@ namespace UnityEngine
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsGenericType || t.IsPointer) return false;
-            if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
+            if (t.Namespace == "UnityEngine") return true;
             return t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false);
         }
 

@@ -6,7 +6,8 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        private static readonly HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+        /// <summary>The pairs that overlapped last frame, by their instance ids (a destroyed object equals null, so not by the objects).</summary>
+        private static readonly Dictionary<(int, int), (Collider, Collider)> s_Touching = new Dictionary<(int, int), (Collider, Collider)>();
 
         internal static void Reset() { s_Touching.Clear(); }
 
@@ -46,14 +47,14 @@ namespace UnityEngine
             return hitInfo.m_Collider != null;
         }
 
-        /// <summary>Once a frame: OnTriggerEnter/OnTriggerStay/OnTriggerExit between overlapping colliders of which one at least is a trigger.</summary>
+        /// <summary>Once a frame: OnTriggerEnter/OnTriggerExit between overlapping colliders of which one at least is a trigger.</summary>
         internal static void StepTriggers()
         {
             List<Collider> cs = LiveColliders();
             int n = cs.Count;
             Vector3[] min = new Vector3[n], max = new Vector3[n];
             for (int i = 0; i < n; i++) cs[i].GetWorldBox(out min[i], out max[i]);
-            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            Dictionary<(int, int), (Collider, Collider)> now = new Dictionary<(int, int), (Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             for (int i = 0; i < n; i++)
                 for (int j = i + 1; j < n; j++)
@@ -62,31 +63,24 @@ namespace UnityEngine
                     if (cs[i].gameObject == cs[j].gameObject) continue;
                     if (min[i].x > max[j].x || min[j].x > max[i].x || min[i].y > max[j].y || min[j].y > max[i].y
                         || min[i].z > max[j].z || min[j].z > max[i].z) continue;
-                    (Collider, Collider) key = Key(cs[i], cs[j]);
-                    now.Add(key);
-                    if (!s_Touching.Contains(key)) entered.Add(key);
+                    (Collider, Collider) pair = cs[i].GetInstanceID() < cs[j].GetInstanceID() ? (cs[i], cs[j]) : (cs[j], cs[i]);
+                    (int, int) key = (pair.Item1.GetInstanceID(), pair.Item2.GetInstanceID());
+                    now[key] = pair;
+                    if (!s_Touching.ContainsKey(key)) entered.Add(pair);
                 }
-            List<(Collider, Collider)> stayed = new List<(Collider, Collider)>();
             List<(Collider, Collider)> exited = new List<(Collider, Collider)>();
-            foreach ((Collider, Collider) k in s_Touching)
+            foreach (KeyValuePair<(int, int), (Collider, Collider)> k in s_Touching)
             {
-                if (now.Contains(k)) stayed.Add(k);
                 // as in Unity 4, a collider disabled, deactivated or destroyed sends no exit
-                else if (Live(k.Item1) && Live(k.Item2)) exited.Add(k);
+                if (!now.ContainsKey(k.Key) && Live(k.Value.Item1) && Live(k.Value.Item2)) exited.Add(k.Value);
             }
             s_Touching.Clear();
-            s_Touching.UnionWith(now);
+            foreach (KeyValuePair<(int, int), (Collider, Collider)> k in now) s_Touching.Add(k.Key, k.Value);
             foreach ((Collider a, Collider b) in exited) { Tell(a, b, "OnTriggerExit"); Tell(b, a, "OnTriggerExit"); }
             foreach ((Collider a, Collider b) in entered) { Tell(a, b, "OnTriggerEnter"); Tell(b, a, "OnTriggerEnter"); }
-            foreach ((Collider a, Collider b) in stayed) { Tell(a, b, "OnTriggerStay"); Tell(b, a, "OnTriggerStay"); }
         }
 
         private static bool Live(Collider c) { return c != null && c.m_Enabled && c.gameObject.activeInHierarchy; }
-
-        private static (Collider, Collider) Key(Collider a, Collider b)
-        {
-            return a.GetInstanceID() <= b.GetInstanceID() ? (a, b) : (b, a);
-        }
 
         /// <summary>The message goes to the collider's object, and to its rigidbody's object when that is another.</summary>
         private static void Tell(Collider self, Collider other, string message)

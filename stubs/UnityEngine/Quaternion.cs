@@ -102,7 +102,7 @@ namespace UnityEngine
         {
             deg %= 360f;
             if (deg < 0f) deg += 360f;
-            return deg >= 359.9999f ? 0f : deg;
+            return deg >= 359.9999f ? 0f : deg + 0f; // + 0f turns -0 into 0
         }
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }

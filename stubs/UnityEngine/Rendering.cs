@@ -13,22 +13,17 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public WrapMode wrapMode;
-        public int anisoLevel;
     }
 
     public class Texture2D : Texture
     {
-        private byte[] m_Data = new byte[0];
-
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-        /// Keeps the bytes; reads the size from a PNG header when there is one.
+        /// Reads the size from a PNG header when there is one.
         public bool LoadImage(byte[] data)
         {
             if (data == null || data.Length == 0) return false;
-            m_Data = data;
             if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
             {
                 width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
@@ -36,10 +31,7 @@ namespace UnityEngine
             }
             return true;
         }
-        public byte[] EncodeToPNG() { return m_Data; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Resize(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class TextAsset : Object
@@ -58,7 +50,6 @@ namespace UnityEngine
         private readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
 
         public Shader shader;
-        public int renderQueue = -1;
 
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
@@ -66,7 +57,6 @@ namespace UnityEngine
         {
             name = source.name;
             shader = source.shader;
-            renderQueue = source.renderQueue;
             foreach (KeyValuePair<string, object> p in source.m_Props) m_Props[p.Key] = p.Value;
         }
 
@@ -76,15 +66,10 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         private T Get<T>(string key, T def) { return m_Props.TryGetValue(key, out object v) && v is T t ? t : def; }
-        public bool HasProperty(string propertyName) { return m_Props.ContainsKey(propertyName); }
         public void SetColor(string propertyName, Color value) { m_Props[propertyName] = value; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetFloat(string propertyName, float value) { m_Props[propertyName] = value; }
         public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-        public void SetInt(string propertyName, int value) { m_Props[propertyName] = (float)value; }
-        public int GetInt(string propertyName) { return (int)Get(propertyName, 0f); }
-        public void SetVector(string propertyName, Vector4 value) { m_Props[propertyName] = value; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetTexture(string propertyName, Texture value) { m_Props[propertyName] = value; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetTextureOffset(string propertyName, Vector2 offset) { m_Props[propertyName + "_ST.offset"] = offset; }
@@ -98,11 +83,6 @@ namespace UnityEngine
     {
         [SerializeField] private Material[] m_Materials = new Material[0];
         private bool m_Instanced;
-
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool castShadows;
-        public bool receiveShadows;
 
         public Material sharedMaterial
         {
@@ -152,14 +132,8 @@ namespace UnityEngine
     {
         private Vector3[] m_Positions = new Vector3[0];
 
-        public bool useWorldSpace = true;
-
-        public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, value); } }
-        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetVertexCount(int count) { Array.Resize(ref m_Positions, count); }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
     }
 
     [Serializable]
@@ -176,24 +150,8 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Color[] colors = new Color[0];
         public BoneWeight[] boneWeights = new BoneWeight[0];
         public Matrix4x4[] bindposes = new Matrix4x4[0];
-
-        public int vertexCount { get { return vertices.Length; } }
-        public Bounds bounds
-        {
-            get
-            {
-                if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
-                Bounds b = new Bounds(vertices[0], Vector3.zero);
-                foreach (Vector3 v in vertices) b.Encapsulate(v);
-                return b;
-            }
-        }
-        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; boneWeights = new BoneWeight[0]; }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component
@@ -211,52 +169,13 @@ namespace UnityEngine
     /// Emits nothing visible; counts what it was asked to emit.
     public class ParticleSystem : Component
     {
-        public bool loop = true;
-        public bool playOnAwake = true;
-        public float duration = 5f;
-        public float startDelay;
-        public float startSpeed = 5f;
-        public float startSize = 1f;
-        public float startLifetime = 5f;
-        public Color startColor = Color.white;
-        public float emissionRate = 10f;
-        public float playbackSpeed = 1f;
-        public float time;
-        public bool enableEmission = true;
-
         public int particleCount { get; private set; }
-        public bool isPlaying { get { return false; } }
-        public bool isStopped { get { return true; } }
-        public bool isPaused { get { return false; } }
-
         public void Emit(int count) { particleCount += count; }
-        public void Play() { }
-        public void Play(bool withChildren) { }
-        public void Stop() { }
-        public void Stop(bool withChildren) { }
-        public void Pause() { }
-        public void Clear() { particleCount = 0; }
-        public void Clear(bool withChildren) { particleCount = 0; }
-        public bool IsAlive() { return false; }
-        public bool IsAlive(bool withChildren) { return false; }
-        public void Simulate(float t) { }
     }
 
     public class ParticleEmitter : Component
     {
-        public bool emit = true;
-        public float minSize = 0.1f;
-        public float maxSize = 0.1f;
-        public float minEnergy = 3f;
-        public float maxEnergy = 3f;
-        public float minEmission = 50f;
-        public float maxEmission = 50f;
-        public bool enabled = true;
-
         public int particleCount { get; private set; }
-
         public void Emit() { particleCount++; }
-        public void Emit(int count) { particleCount += count; }
-        public void ClearParticles() { particleCount = 0; }
     }
 }

@@ -9,6 +9,7 @@ namespace UnityEngine
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            JsonFiller.Complete(so, 0);
             FrameLoop.CallAwake(so);
             return so;
         }

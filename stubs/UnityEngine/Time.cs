@@ -16,10 +16,8 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return s_Unscaled; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get { return s_Time; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_Frame; } }
-        public static int captureFramerate { get; set; }
 
         internal static void Reset()
         {

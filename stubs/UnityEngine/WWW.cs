@@ -102,10 +102,8 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? m_Error : null; } }
         public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
-        public int size { get { return bytes.Length; } }
         public string text { get { return isDone && m_Bytes != null ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
         public Dictionary<string, string> responseHeaders { get { return isDone ? m_Headers : new Dictionary<string, string>(); } }
 
@@ -120,11 +118,8 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D texture { get { return (Texture2D)Placeholders.Make(null, url, typeof(Texture2D), 0); } }
-
         public void Dispose() { }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
     }
 }

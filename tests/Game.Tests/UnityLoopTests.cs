@@ -1,0 +1,78 @@
+using System.Collections;
+using Xunit;
+
+/// <summary>Game scripts run through the Unity stand-in's frame loop.</summary>
+public class UnityLoopTests
+{
+    [Fact]
+    public void CountUpWaitsItsDelayThenReachesTheTargetOverTheDuration()
+    {
+        UnityEngine.FrameLoop.Reset();
+        UnityEngine.GameObject go = new UnityEngine.GameObject("Score", typeof(UILabel), typeof(UIIncreaseNumAnim));
+        UIIncreaseNumAnim anim = go.GetComponent<UIIncreaseNumAnim>();
+        anim.delay = 0.5f;
+        anim.duration = 1f;
+        UnityEngine.FrameLoop.Step();
+
+        anim.SetNumber(300);
+        UnityEngine.FrameLoop.Run(0.4f);
+        Assert.Equal(0f, anim.currentValue);
+
+        UnityEngine.FrameLoop.Run(0.6f);
+        Assert.InRange(anim.currentValue, 100f, 200f);
+
+        UnityEngine.FrameLoop.Run(1f);
+        Assert.Equal(300f, anim.currentValue);
+        Assert.Equal("300", go.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void CountUpStartedAgainReplacesTheRunningOne()
+    {
+        UnityEngine.FrameLoop.Reset();
+        UnityEngine.GameObject go = new UnityEngine.GameObject("Score", typeof(UILabel), typeof(UIIncreaseNumAnim));
+        UIIncreaseNumAnim anim = go.GetComponent<UIIncreaseNumAnim>();
+        anim.duration = 1f;
+        UnityEngine.FrameLoop.Step();
+
+        anim.SetNumber(1000);
+        UnityEngine.FrameLoop.Run(0.5f);
+        anim.SetNumber(50);
+        UnityEngine.FrameLoop.Run(2f);
+
+        Assert.Equal(50f, anim.currentValue);
+    }
+
+    [Fact]
+    public void BezierWaveCarriesThePlaneAlongItsCurveFrameByFrame()
+    {
+        UnityEngine.FrameLoop.Reset();
+        // a straight one-second curve along z, its control points at the thirds; the wave finds it by path
+        UnityEngine.GameObject plane = UnityEngine.FrameLoop.AddSceneObject(@"{""name"":""Plane"",
+            ""components"":[{""type"":""PlayerPlaneNextWaveBezier"",""curve"":""Curve""}],
+            ""children"":[{""name"":""Curve"",""components"":[{""type"":""BezierCurve"",""points"":[
+                {""left"":{""x"":0,""y"":0,""z"":0},""point"":{""x"":0,""y"":0,""z"":0},""right"":{""x"":0,""y"":0,""z"":3.3333333},""time"":0},
+                {""left"":{""x"":0,""y"":0,""z"":6.6666667},""point"":{""x"":0,""y"":0,""z"":10},""right"":{""x"":0,""y"":0,""z"":10},""time"":1}]}]}]}");
+        PlayerPlaneNextWaveBezier wave = plane.GetComponent<PlayerPlaneNextWaveBezier>();
+        wave.SetPosition(new UnityEngine.Vector3(1f, 0f, 0f));
+        wave.timeClamp(0f, 100f);
+        Assert.Equal(1f, wave.TotalTime());
+
+        bool done = false;
+        wave.StartCoroutine(Track(wave.NextWave(), () => done = true));
+        UnityEngine.FrameLoop.Run(0.5f);
+        // one step at StartCoroutine, then one a frame: 16 steps of 1/30 s
+        Assert.Equal(1f, plane.transform.position.x, 3);
+        Assert.Equal(16f / 30f * 10f, plane.transform.position.z, 2);
+        Assert.False(done);
+
+        Assert.True(UnityEngine.FrameLoop.RunUntil(() => done, 1f));
+        Assert.Equal(10f, plane.transform.position.z, 3);
+    }
+
+    private static IEnumerator Track(IEnumerator routine, System.Action onEnd)
+    {
+        yield return routine;
+        onEnd();
+    }
+}
