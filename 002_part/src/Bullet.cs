@@ -11,7 +11,6 @@ public class Bullet : MonoBehaviour
 
 	public float damage = 10f;
 	public Elemental elemental = Elemental.None;
-	public float ignoreDefense = 0f;
 	/// <summary>
 	/// Enemies the bullet may pass through before a hit despawns it.
 	/// </summary>
@@ -19,7 +18,7 @@ public class Bullet : MonoBehaviour
 	/// <summary>
 	/// Speed gained per second until the top speed is reached.
 	/// </summary>
-	public float accel = 10f;
+	private const float accel = 10f;
 
 	protected Vector3 direction = new Vector3(0f, 0f, -1f);
 	protected float speed = 5f;
@@ -115,7 +114,7 @@ public class Bullet : MonoBehaviour
 
 		if (damaged != null)
 		{
-			damaged(elemental, hitDamage, ignoreDefense, 0f, false);
+			damaged(elemental, hitDamage, 0f, 0f, false);
 		}
 
 		if (passThroughNum > 0)

@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
-/// Rules of the mission kind being played that the enemies read. In PVP the enemies' HP and the
-/// kill score scale with the opponent's strength, by the PVP stage; other kinds leave them at 1.
-/// Made on first use.
+/// Rules of the mission kind being played that the enemies read. In PVP the enemies are as strong
+/// as the opponent: their HP and the kill score scale with the opponent's leader level against
+/// this player's leader level (kept between half and double). Made on first use.
 /// </summary>
 public class MissionManager
 {
@@ -19,11 +21,17 @@ public class MissionManager
 	}
 
 	/// <summary>
-	/// Each PVP stage above the first adds 10% enemy HP and 10% kill score: stage 3 gives 1.2.
+	/// An opponent leader of level 20 against a leader of level 10 gives 2.
 	/// </summary>
 	public float PVPHpRatio
 	{
-		get { return 1f + 0.1f * UnityEngine.Mathf.Max(GlobalVariables.Instance.PVPStageId - 1, 0); }
+		get
+		{
+			int[] levels = GlobalVariables.Instance.CardLevelz;
+			int myLevel = (levels != null && levels.Length > 0) ? Mathf.Max(levels[0], 1) : 1;
+			int opponentLevel = Mathf.Max(GameData.levels.GetLevel(GlobalVariables.pvpinfo.nleaderCardExp), 1);
+			return Mathf.Clamp((float)opponentLevel / myLevel, 0.5f, 2f);
+		}
 	}
 
 	public float PVPScoreRatio

@@ -17,7 +17,7 @@ public class PatternManager : MonoBehaviour
 	/// <summary>
 	/// Seconds the squad takes between two waves.
 	/// </summary>
-	public float NextWaveTime = 2f;
+	private const float NextWaveTime = 2f;
 
 	public EnemyFormationWave formationWave { get; private set; }
 
@@ -74,8 +74,9 @@ public class PatternManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Story missions are "Pattern/Story/{stage}_{mission}"; missions picked by one index (special,
-	/// hard, arbeit) use it alone, raids their raid index and challenges stage and mission.
+	/// Under a folder named by the mission type's number: story missions are
+	/// "Pattern/0/{stage}_{mission}"; missions picked by one index (special, hard, arbeit) use it
+	/// alone, raids their raid index and challenges stage and mission.
 	/// </summary>
 	public static string PatternPath()
 	{
@@ -85,13 +86,13 @@ public class PatternManager : MonoBehaviour
 			case MissionType.SpecialMission:
 			case MissionType.HardMission:
 			case MissionType.Arbeit:
-				return string.Format("Pattern/{0}/{1}", g.MissionType, g.SpecialMissionIdx);
+				return string.Format("Pattern/{0}/{1}", (int)g.MissionType, g.SpecialMissionIdx);
 			case MissionType.Raid:
-				return string.Format("Pattern/{0}/{1}", g.MissionType, g.RaidInfoIdx);
+				return string.Format("Pattern/{0}/{1}", (int)g.MissionType, g.RaidInfoIdx);
 			case MissionType.Challenge:
-				return string.Format("Pattern/{0}/{1}_{2}", g.MissionType, g.ChallengeStageIdx, g.ChallengeMissionIdx);
+				return string.Format("Pattern/{0}/{1}_{2}", (int)g.MissionType, g.ChallengeStageIdx, g.ChallengeMissionIdx);
 			default:
-				return string.Format("Pattern/{0}/{1}_{2}", g.MissionType, g.StageId, g.MissionId);
+				return string.Format("Pattern/{0}/{1}_{2}", (int)g.MissionType, g.StageId, g.MissionId);
 		}
 	}
 

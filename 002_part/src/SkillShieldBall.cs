@@ -10,7 +10,7 @@ public class SkillShieldBall : MonoBehaviour
 	public static SkillShieldBall Instance { get; private set; }
 
 	public Vector3 Vel = Vector3.zero;
-	public float Duration = 5f;
+	private const float Duration = 5f;
 
 	private float remainTime;
 

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// HUD piece (HP bar, damage number, marker) from the HUD pool, kept over its target: at the
-/// target's position plus offset, scaled down by the HUD's own scale. With no target it stays
-/// where SetPosition put it.
+/// target's position plus offset. With no target it stays where SetPosition put it.
 /// </summary>
 public class UnitHUD : MonoBehaviour
 {
@@ -28,7 +27,6 @@ public class UnitHUD : MonoBehaviour
 		{
 			return;
 		}
-		// The offset is in the HUD's units on the screen: up the screen is -z in the field.
-		transform.position = target.position + new Vector3(offset.x, 0f, -offset.y);
+		transform.position = target.position + offset;
 	}
 }

@@ -77,25 +77,36 @@ public class GameServer : IDisposable
     }
 
     /// <summary>
-    /// Every request class of the game (MSGCM_*, and the ping) by its command code, with the code
-    /// of its reply class (the code after it when it names none).
+    /// Every request class of the game (MSGCM_X) by its command code, with the code of its reply
+    /// class MSGSM_X; a request without one (the ping) is answered in its own form and code. The
+    /// classes are only built to read their headers: ResponseProtocol is the client's to call.
     /// </summary>
     private void MapRequests()
     {
-        foreach (Type t in typeof(Protocol).Assembly.GetTypes())
+        Assembly game = typeof(Protocol).Assembly;
+        foreach (Type t in game.GetTypes())
         {
-            FieldInfo header = t.GetField("MSGHeader");
-            if (t.IsAbstract || !t.IsSubclassOf(typeof(Protocol)) || header == null || !t.Name.StartsWith("MSGCM_") || t.GetConstructor(Type.EmptyTypes) == null)
+            if (t.IsAbstract || !t.IsSubclassOf(typeof(Protocol)) || !t.Name.StartsWith("MSGCM_"))
                 continue;
-            Protocol request = (Protocol)Activator.CreateInstance(t);
-            long cmd = ((_MSGHeader)header.GetValue(request)).nCmd;
+            long cmd = Command(t);
+            if (cmd < 0)
+                continue;
             if (m_RequestNames.ContainsKey(cmd))
                 throw new InvalidOperationException("command " + cmd + " used by " + m_RequestNames[cmd] + " and " + t.Name);
             m_RequestNames[cmd] = t.Name;
-            Protocol reply = request.ResponseProtocol();
-            FieldInfo replyHeader = reply != null ? reply.GetType().GetField("MSGHeader") : null;
-            m_ReplyCmds[cmd] = replyHeader != null ? ((_MSGHeader)replyHeader.GetValue(reply)).nCmd : cmd + 1;
+            Type reply = game.GetType("MSGSM_" + t.Name.Substring("MSGCM_".Length));
+            long replyCmd = reply != null ? Command(reply) : -1;
+            m_ReplyCmds[cmd] = replyCmd >= 0 ? replyCmd : cmd;
         }
+    }
+
+    /// <summary>The nCmd of a message class's header, or -1 when it has none.</summary>
+    private static long Command(Type t)
+    {
+        FieldInfo header = t.GetField("MSGHeader");
+        if (header == null || t.GetConstructor(Type.EmptyTypes) == null)
+            return -1;
+        return ((_MSGHeader)header.GetValue(Activator.CreateInstance(t))).nCmd;
     }
 
     private void Loop()

@@ -52,6 +52,8 @@ namespace GamePlayer
         /// <summary>Installs the scene loader and loads the Login scene.</summary>
         public static void Boot()
         {
+            // The scenes name the game's classes, which live in Game.dll; nothing has loaded it yet.
+            System.Reflection.Assembly.Load("Game");
             Application.sceneLoader = BuildScene;
             Application.LoadLevel("Login");
         }
@@ -159,13 +161,14 @@ namespace GamePlayer
         private static void Show(Transform t, string path, StringBuilder sb)
         {
             if (!t.gameObject.activeSelf) return;
+            // The components it carries (GetComponent would give a blank placeholder whatever it is asked for).
             List<string> parts = new List<string>();
-            UILabel label = t.GetComponent<UILabel>();
-            if (label != null && !string.IsNullOrEmpty(label.text)) parts.Add("label \"" + label.text + "\"");
-            UISprite sprite = t.GetComponent<UISprite>();
-            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite " + sprite.spriteName);
-            UIButton button = t.GetComponent<UIButton>();
-            if (button != null) parts.Add(button.isEnabled ? "button" : "button (disabled)");
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                if (c is UILabel label && !string.IsNullOrEmpty(label.text)) parts.Add("label \"" + label.text + "\"");
+                else if (c is UISprite sprite && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite " + sprite.spriteName);
+                else if (c is UIButton button) parts.Add(button.isEnabled ? "button" : "button (disabled)");
+            }
             if (parts.Count > 0 || t.parent == null) sb.AppendLine(path + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
             for (int i = 0; i < t.childCount; i++)
             {

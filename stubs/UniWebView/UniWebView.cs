@@ -18,8 +18,6 @@ public class UniWebView : MonoBehaviour
     public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 
     private string pendingUrl;
-    private bool shown;
-    private bool toolBarShown;
 
     /// <summary>The page is not fetched; OnLoadComplete reports the failure on the next frame.</summary>
     public void Load(string url)
@@ -35,11 +33,12 @@ public class UniWebView : MonoBehaviour
         if (OnLoadComplete != null) OnLoadComplete(this, false, "No web view on this machine: " + url);
     }
 
-    public void Show() { shown = true; }
+    /// <summary>Nothing is drawn here, so showing and hiding the view change nothing.</summary>
+    public void Show() { }
 
-    public void Hide() { shown = false; }
+    public void Hide() { }
 
-    public void ShowToolBar(bool animate) { toolBarShown = true; }
+    public void ShowToolBar(bool animate) { }
 }
 
 /// <summary>A list of handlers joined with += and left with -=, as an event.</summary>

@@ -10,9 +10,10 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         internal bool m_KeepOnLoad;
-        /// <summary>Made by Placeholders for a scene object that is not written: it answers GetComponent of any
-        /// component type with one, as the real object would have carried it.</summary>
-        internal bool m_IsPlaceholder;
+        /// <summary>Built from JSON or as a blank placeholder, for a scene object or prefab that is not written: asked
+        /// for an engine or UI component (a stand-in type) it lacks, it adds one, as the real object would have carried it.
+        /// Game scripts and physics components are never added this way, so that type checks keep their answer.</summary>
+        internal bool m_Unwritten;
         private Transform m_Transform;
         private string m_Tag = "Untagged";
 
@@ -100,16 +101,17 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) return t;
-            return m_IsPlaceholder ? (T)(object)Supply(typeof(T)) : default(T);
+            return m_Unwritten ? (T)(object)Supply(typeof(T)) : default(T);
         }
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return m_IsPlaceholder ? Supply(type) : null;
+            return m_Unwritten ? Supply(type) : null;
         }
         private Component Supply(Type type)
         {
-            if (m_Destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            if (m_Destroyed || type.IsAbstract || type.Assembly != typeof(GameObject).Assembly || !typeof(Component).IsAssignableFrom(type)
+                || typeof(Collider).IsAssignableFrom(type) || type == typeof(Rigidbody)) return null;
             return AddComponent(type);
         }
         public Component GetComponent(string type)

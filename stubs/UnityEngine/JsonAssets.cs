@@ -88,6 +88,7 @@ namespace UnityEngine
         {
             string name = v.TryGetProperty("name", out JsonElement ne) && ne.ValueKind == JsonValueKind.String ? ne.GetString() : defaultName;
             GameObject go = new GameObject(name, true);
+            go.m_Unwritten = true;
             if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
             foreach (JsonProperty p in v.EnumerateObject())
             {

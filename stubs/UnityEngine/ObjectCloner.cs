@@ -43,7 +43,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, false);
             go.m_ActiveSelf = src.m_ActiveSelf;
-            go.m_IsPlaceholder = src.m_IsPlaceholder;
+            go.m_Unwritten = src.m_Unwritten;
             go.tag = src.tag;
             go.layer = src.layer;
             map[src] = go;

@@ -52,7 +52,7 @@ namespace UnityEngine
             {
                 if (depth >= MaxDepth || (type != typeof(GameObject) && type.IsAbstract)) return null;
                 GameObject child = new GameObject(name, owner.m_IsAsset);
-                child.m_IsPlaceholder = true;
+                child.m_Unwritten = true;
                 child.transform.m_Parent = owner.transform;
                 owner.transform.m_Children.Add(child.transform);
                 Object result = child;
