@@ -8,7 +8,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         /// <summary>How many levels of placeholders may carry placeholders of their own.</summary>
-        internal const int MaxDepth = 2;
+        internal const int MaxDepth = 3;
 
         internal static void FillTree(GameObject go) { FillTree(go, 0); }
 

@@ -70,6 +70,42 @@ public class UnityLoopTests
         Assert.Equal(10f, plane.transform.position.z, 3);
     }
 
+    [Fact]
+    public void ShieldWallCountsEachBulletThatEntersItAndLetsItPassThrough()
+    {
+        UnityEngine.FrameLoop.Reset();
+        UnityEngine.GameObject wall = new UnityEngine.GameObject("Wall");
+        wall.transform.position = new UnityEngine.Vector3(0f, 0f, -1f);
+        UnityEngine.BoxCollider wallBox = wall.AddComponent<UnityEngine.BoxCollider>();
+        wallBox.size = new UnityEngine.Vector3(2f, 1f, 0.2f);
+        wallBox.isTrigger = true;
+        EnemyShieldWall shield = wall.AddComponent<EnemyShieldWall>();
+
+        UnityEngine.GameObject shot = new UnityEngine.GameObject("Shot");
+        shot.tag = TagHelper.BulletTag;
+        shot.transform.position = new UnityEngine.Vector3(0.3f, 0f, -3f);
+        shot.AddComponent<UnityEngine.BoxCollider>().size = new UnityEngine.Vector3(0.1f, 0.1f, 0.1f);
+        Bullet bullet = shot.AddComponent<Bullet>();
+        bullet.passThroughNum = 2;
+        UnityEngine.FrameLoop.Step();
+        Assert.Equal(0, shield.shieldCount);
+
+        // entering counts once, staying inside counts no more
+        shot.transform.position = new UnityEngine.Vector3(0.3f, 0f, -1f);
+        UnityEngine.FrameLoop.Run(0.1f);
+        Assert.Equal(1, shield.shieldCount);
+        Assert.Equal(1, bullet.passThroughNum);
+
+        // out and in again is a second hit
+        shot.transform.position = new UnityEngine.Vector3(0.3f, 0f, -3f);
+        UnityEngine.FrameLoop.Step();
+        shot.transform.position = new UnityEngine.Vector3(-0.5f, 0f, -1.05f);
+        UnityEngine.FrameLoop.Step();
+        Assert.Equal(2, shield.shieldCount);
+        Assert.Equal(0, bullet.passThroughNum);
+        Assert.Empty(UnityEngine.FrameLoop.errors);
+    }
+
     private static IEnumerator Track(IEnumerator routine, System.Action onEnd)
     {
         yield return routine;

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests
+{
+    [Fact]
+    public void LoginThroughThePlayerReachesTheMainPanelWithThePlayersData()
+    {
+        FrameLoop.Reset();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using (GameServer server = GameServer.Start(port))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+            StringWriter output = new StringWriter();
+            GamePlayer.PlayerProgram.Run(new StringReader(
+                "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+                "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nshow\nquit\n"), output);
+            string screen = output.ToString();
+
+            Assert.Contains("[scene MainMenu]", screen);
+            Assert.Contains("MainMenuPanelManager/PanelRootObj/Main(Clone)", screen);
+            Assert.Contains("UserInfoUI/NicknameLabel: label \"Pilot\"", screen);
+            Assert.Contains("MSGCM_Login", server.Received);
+        }
+    }
+}
