@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
 
         internal AsyncOperation() { }
         internal AsyncOperation(Action onDone)
@@ -22,7 +20,7 @@ namespace UnityEngine
 
         internal void Tick()
         {
-            if (m_Done || !allowSceneActivation) return;
+            if (m_Done) return;
             FrameLoop.s_Operations.Remove(this);
             m_Done = true;
             m_OnDone?.Invoke();

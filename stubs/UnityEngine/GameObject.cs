@@ -37,7 +37,6 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
@@ -63,10 +62,8 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         // ---- components
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -169,12 +166,6 @@ namespace UnityEngine
                 foreach (Component c in t.m_GameObject.m_Components) if (c is T found && !c.m_Destroyed) return found;
             return default(T);
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> l = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent) l.AddRange(t.m_GameObject.GetComponents<T>());
-            return l.ToArray();
-        }
 
         public bool CompareTag(string tag) { return m_Tag == tag; }
 
@@ -232,7 +223,7 @@ namespace UnityEngine
                 }
                 else if (go.name == first && (go.m_Transform.m_Parent == null || !name.StartsWith("/")))
                 {
-                    Transform t = go.m_Transform.Find(path.Substring(slash + 1));
+                    Transform t = go.m_Transform.Find(path.Substring(slash + 1), false);
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }

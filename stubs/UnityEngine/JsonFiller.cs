@@ -20,22 +20,44 @@ namespace UnityEngine
             {
                 if (!s_Types.TryGetValue(name, out all))
                 {
-                    List<Type> l = new List<Type>();
-                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                    {
-                        if (a.IsDynamic) continue;
-                        Type[] ts;
-                        try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types; }
-                        foreach (Type t in ts)
-                            if (t != null && (t.Name == name || t.FullName == name)) l.Add(t);
-                    }
-                    all = l.ToArray();
+                    all = Search(name);
+                    // the game's assembly may not be loaded yet when data is read before any of its code ran
+                    if (all.Length == 0 && LoadReferenced()) all = Search(name);
                     // a name not found yet may come with an assembly loaded later
                     if (all.Length > 0) s_Types[name] = all;
                 }
             }
             foreach (Type t in all) if (baseType == null || baseType.IsAssignableFrom(t)) return t;
             return null;
+        }
+
+        private static Type[] Search(string name)
+        {
+            List<Type> l = new List<Type>();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (a.IsDynamic) continue;
+                Type[] ts;
+                try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types; }
+                foreach (Type t in ts)
+                    if (t != null && (t.Name == name || t.FullName == name)) l.Add(t);
+            }
+            return l.ToArray();
+        }
+
+        /// <summary>Loads the assemblies that the loaded ones name and that are not loaded yet; true if any was.</summary>
+        private static bool LoadReferenced()
+        {
+            HashSet<string> loaded = new HashSet<string>();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) loaded.Add(a.GetName().Name);
+            bool any = false;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (AssemblyName r in a.GetReferencedAssemblies())
+                {
+                    if (!loaded.Add(r.Name)) continue;
+                    try { Assembly.Load(r); any = true; } catch (Exception) { }
+                }
+            return any;
         }
 
         /// <summary>Fills target's serialized fields from the JSON object's members of the same names.</summary>

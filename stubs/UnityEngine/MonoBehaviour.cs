@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_EnableSent;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartRoutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
@@ -20,7 +18,6 @@ namespace UnityEngine
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(string methodName) { FrameLoop.StopRoutines(this, methodName, null); }
         public void StopCoroutine(IEnumerator routine) { FrameLoop.StopRoutines(this, null, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
@@ -32,7 +29,5 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { FrameLoop.CancelInvokes(this, methodName); }
         public bool IsInvoking() { return FrameLoop.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

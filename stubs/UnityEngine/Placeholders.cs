@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         /// <summary>How many levels of placeholders may carry placeholders of their own.</summary>
         internal const int MaxDepth = 3;
+        /// <summary>How many blank elements an unset array of references gets: a scene's fixed rows (tabs, deck slots, stars) are up to six long.</summary>
+        internal const int BlankArrayLength = 6;
 
         internal static void FillTree(GameObject go) { FillTree(go, 0); }
 
@@ -27,7 +29,11 @@ namespace UnityEngine
                 if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                 {
                     Array a = (Array)f.GetValue(c);
-                    if (a == null) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                    if (a == null || a.Length == 0)
+                    {
+                        a = Array.CreateInstance(ft.GetElementType(), BlankArrayLength);
+                        f.SetValue(c, a);
+                    }
                     for (int i = 0; i < a.Length; i++)
                         if ((object)a.GetValue(i) == null) a.SetValue(Make(c.gameObject, f.Name + "_" + i, ft.GetElementType(), depth), i);
                     continue;

@@ -72,6 +72,5 @@ namespace UnityEngine
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(null); }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

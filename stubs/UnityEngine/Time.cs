@@ -10,12 +10,10 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         public static float deltaTime { get { return FrameLoop.fixedStep * timeScale; } }
         public static float unscaledDeltaTime { get { return FrameLoop.fixedStep; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledTime { get { return s_Unscaled; } }
         /// <summary>Loop time, not wall-clock time, so that runs repeat.</summary>
         public static float realtimeSinceStartup { get { return s_Unscaled; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return s_Time; } }
+        /// <summary>The loop runs one FixedUpdate a frame.</summary>
+        public static float fixedDeltaTime { get { return FrameLoop.fixedStep; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_Frame; } }
 
@@ -24,7 +22,6 @@ namespace UnityEngine
             s_Time = s_Unscaled = s_LevelLoadTime = 0f;
             s_Frame = 0;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

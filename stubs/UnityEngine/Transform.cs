@@ -46,23 +46,12 @@ namespace UnityEngine
         public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
         public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true;
-            return false;
-        }
-        public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null) return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         /// <summary>Finds a child by name, or by a path of names such as "Panel/Label".</summary>
-        public Transform Find(string name)
+        public Transform Find(string name) { return Find(name, true); }
+
+        /// <summary>With supply, an unwritten prefab or placeholder has the children the code looks for, blank.</summary>
+        internal Transform Find(string name, bool supply)
         {
             if (name == null) return null;
             Transform cur = this;
@@ -71,6 +60,15 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform next = null;
                 foreach (Transform c in cur.m_Children) if (c.m_GameObject.name == part) { next = c; break; }
+                if (next == null && supply && cur.m_GameObject.m_Unwritten && !cur.m_GameObject.m_Destroyed)
+                {
+                    GameObject child = new GameObject(part, cur.m_GameObject.m_IsAsset);
+                    child.m_Unwritten = true;
+                    child.transform.m_Parent = cur;
+                    cur.m_Children.Add(child.transform);
+                    if (!cur.m_GameObject.m_IsAsset) FrameLoop.ActivateTree(child);
+                    next = child.transform;
+                }
                 if (next == null) return null;
                 cur = next;
             }
@@ -121,7 +119,6 @@ namespace UnityEngine
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         // ---- moving
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
@@ -151,12 +148,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
             else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
