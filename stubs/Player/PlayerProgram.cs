@@ -13,13 +13,57 @@ namespace GamePlayer
 {
     public static class PlayerProgram
     {
-        /// <summary>The root objects of each scene the code loads: each root is named after the class it carries.</summary>
+        /// <summary>
+        /// The root objects of each scene the code loads: each root is named after the class it carries,
+        /// or given as prefab JSON when the scene sets values the code cannot run without.
+        /// </summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
-            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenuPanelManager" } },
-            { "Game", new[] { "NetworkManager", "InfozHelper", "BackgroundManager", "PatternManager", "ItemManager", "BossCutScene", "PlayerPlanes", "Player", "GameUI" } },
+            // The formation list's deck has its five card slots, which the formation and hangar panels fill.
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI",
+                "{\"name\":\"MainMenuPanelManager\",\"components\":[{\"type\":\"MainMenuPanelManager\",\"formationList\":{\"formations\":[{\"cards\":[{},{},{},{},{}]}]}}]}" } },
+            { "Game", new[] {
+                "NetworkManager", "InfozHelper",
+                Pool("Bullets"), Pool("Enemies"), Pool("Items"), Pool("Skills"), Pool("Shadows"), Pool("HUD"), Pool("Effects"),
+                // The Player is what enemy bullets and items touch; the squad flies in front of it.
+                "{\"name\":\"Player\",\"tag\":\"Player\",\"localPosition\":[0,0,-0.3],\"components\":[\"Player\",{\"type\":\"BoxCollider\",\"isTrigger\":true,\"size\":[0.1,0.1,0.1]}]}",
+                Squad(),
+                // The item timers are one row per item type; the star count's pop and the clear flight need a point to start from.
+                "{\"name\":\"GameUI\",\"components\":[{\"type\":\"GameUI\",\"ItemTimes\":{\"Objs\":" + Blanks(13) + ",\"Foregrounds\":" + Blanks(13) + "},"
+                    + "\"star\":{\"curve\":{\"keys\":[{\"time\":0,\"value\":1}]}},"
+                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + "}]}",
+                "BackgroundManager", "ItemManager", "BossCutScene", "PatternManager" } },
         };
+
+        /// <summary>A pool of the scene, found by its name.</summary>
+        private static string Pool(string name)
+        {
+            return "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"SpawnPool\",\"poolName\":\"" + name + "\"}]}";
+        }
+
+        /// <summary>The squad: a plane in each of the six slots, its launcher in front of it.</summary>
+        private static string Squad()
+        {
+            string[] planes = new string[6], names = new string[6];
+            for (int i = 0; i < 6; i++)
+            {
+                planes[i] = "{\"name\":\"Plane" + i + "\",\"localPosition\":[0,0,-0.3],\"components\":[{\"type\":\"PlayerPlane\",\"launcher\":\"Plane" + i + "/Launcher\"},\"PlayerPlaneNextWaveBasic\"],"
+                    + "\"children\":[{\"name\":\"Launcher\",\"localPosition\":[0,0,-0.1],\"components\":[\"PlayerBulletLauncher\"]}]}";
+                names[i] = "\"Plane" + i + "\"";
+            }
+            return "{\"name\":\"PlayerPlanes\",\"components\":[{\"type\":\"PlayerPlanes\",\"planes\":[" + string.Join(",", names) + "]}],"
+                + "\"children\":[" + string.Join(",", planes) + "]}";
+        }
+
+        /// <summary>A curve of a single point: the flight starts and ends where the plane is.</summary>
+        private const string OnePoint = "{\"points\":[{\"point\":[0,0,0]}]}";
+
+        /// <summary>An array of n blank references (the scene's rows beyond the usual six).</summary>
+        private static string Blanks(int n)
+        {
+            return "[null" + new StringBuilder().Insert(0, ",null", n - 1) + "]";
+        }
 
         public static int Main(string[] args)
         {
@@ -84,11 +128,17 @@ namespace GamePlayer
             }
             // Every scene has its main camera.
             FrameLoop.AddSceneObject("{\"name\":\"Main Camera\",\"tag\":\"MainCamera\",\"components\":[{\"type\":\"Camera\"}]}");
-            foreach (string name in roots)
+            foreach (string root in roots)
             {
+                // A root given as prefab JSON is made as written.
+                if (root.StartsWith("{", StringComparison.Ordinal))
+                {
+                    FrameLoop.AddSceneObject(root);
+                    continue;
+                }
                 // An object that outlived the last scene (DontDestroyOnLoad) is not made twice.
-                if (GameObject.Find(name) != null) continue;
-                FrameLoop.AddSceneObject("{\"name\":\"" + name + "\",\"components\":[{\"type\":\"" + name + "\"}]}");
+                if (GameObject.Find(root) != null) continue;
+                FrameLoop.AddSceneObject("{\"name\":\"" + root + "\",\"components\":[{\"type\":\"" + root + "\"}]}");
             }
         }
 

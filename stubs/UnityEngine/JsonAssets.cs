@@ -77,7 +77,7 @@ namespace UnityEngine
             {
                 List<KeyValuePair<Component, JsonElement>> fills = new List<KeyValuePair<Component, JsonElement>>();
                 GameObject root = Build(v, defaultName, null, fills);
-                foreach (KeyValuePair<Component, JsonElement> p in fills) JsonFiller.Fill(p.Key, p.Value, root);
+                foreach (KeyValuePair<Component, JsonElement> p in fills) JsonFiller.Fill(p.Key, p.Value, p.Key.gameObject);
                 Placeholders.FillTree(root);
                 return root;
             }
