@@ -75,7 +75,7 @@ namespace GamePlayer
             });
             reader.IsBackground = true;
             reader.Start();
-            return Run(Console.Out, true);
+            return RunInRealTime(Console.Out);
         }
 
         private static readonly BlockingCollection<string> s_Input = new BlockingCollection<string>();
@@ -102,13 +102,14 @@ namespace GamePlayer
             Application.LoadLevel("Login");
         }
 
-        private static int Run(TextWriter output, bool realTime)
+        /// <summary>Runs the commands as they are typed, stepping one frame each frame's time meanwhile.</summary>
+        private static int RunInRealTime(TextWriter output)
         {
             Boot();
             while (!FrameLoop.quitRequested)
             {
                 string line;
-                if (s_Input.TryTake(out line, realTime ? (int)(FrameLoop.fixedStep * 1000) : 0))
+                if (s_Input.TryTake(out line, (int)(FrameLoop.fixedStep * 1000)))
                 {
                     if (!Execute(line, output)) break;
                 }
@@ -118,7 +119,8 @@ namespace GamePlayer
             return 0;
         }
 
-        private static void BuildScene(string scene)
+        /// <summary>Makes the root objects of the scene (what Application.LoadLevel asks the Player for).</summary>
+        public static void BuildScene(string scene)
         {
             string[] roots;
             if (!Scenes.TryGetValue(scene, out roots))

@@ -2,55 +2,10 @@ using Xunit;
 
 public class InGameTests
 {
-	/// <summary>
-	/// The Game scene's root objects as the scene holds them: the pools, the squad with a plane in each
-	/// slot (a launcher in front of it), the Player, the UI and the managers.
-	/// </summary>
-	private static void BuildGameScene()
-	{
-		foreach (string pool in new[] { "Bullets", "Enemies", "Items", "Skills", "Shadows", "HUD", "Effects" })
-		{
-			UnityEngine.FrameLoop.AddSceneObject("{\"name\":\"" + pool + "\",\"components\":[{\"type\":\"SpawnPool\",\"poolName\":\"" + pool + "\"}]}");
-		}
-		UnityEngine.FrameLoop.AddSceneObject("{\"name\":\"Player\",\"tag\":\"Player\",\"localPosition\":[0,0,-0.3],\"components\":[{\"type\":\"Player\"},{\"type\":\"BoxCollider\",\"isTrigger\":true,\"size\":[0.1,0.1,0.1]}]}");
-		string planes = "";
-		string names = "";
-		string btns = "";
-		for (int i = 0; i < 6; i++)
-		{
-			planes += (i > 0 ? "," : "") + "{\"name\":\"Plane" + i + "\",\"localPosition\":[0,0,-0.3],\"components\":[{\"type\":\"PlayerPlane\",\"launcher\":\"Plane" + i
-				+ "/Launcher\"},{\"type\":\"PlayerPlaneNextWaveBasic\"}],\"children\":[{\"name\":\"Launcher\",\"localPosition\":[0,0,-0.1],\"components\":[{\"type\":\"PlayerBulletLauncher\"}]}]}";
-			names += (i > 0 ? "," : "") + "\"Plane" + i + "\"";
-			btns += (i > 0 ? "," : "") + "{\"stars\":[null,null,null,null,null,null]}";
-		}
-		UnityEngine.FrameLoop.AddSceneObject("{\"name\":\"PlayerPlanes\",\"components\":[{\"type\":\"PlayerPlanes\",\"planes\":[" + names + "],\"btns\":[" + btns + "]}],\"children\":[" + planes + "]}");
-		string thirteen = "[null,null,null,null,null,null,null,null,null,null,null,null,null]";
-		UnityEngine.FrameLoop.AddSceneObject("{\"name\":\"GameUI\",\"components\":[{\"type\":\"GameUI\",\"ItemTimes\":{\"Objs\":" + thirteen + ",\"Foregrounds\":" + thirteen + "}}]}");
-		foreach (string root in new[] { "BackgroundManager", "ItemManager", "BossCutScene", "PatternManager" })
-		{
-			UnityEngine.FrameLoop.AddSceneObject("{\"name\":\"" + root + "\",\"components\":[{\"type\":\"" + root + "\"}]}");
-		}
-	}
-
-	private static void LoadShippedTables()
-	{
-		new UnityEngine.GameObject("InfozHelper").AddComponent<InfozHelper>();
-		foreach (System.Collections.IEnumerator download in new[] { ResourceManager.Instance.DownloadInfozBundle(), ResourceManager.Instance.DownloadPlayerModelBundle(0) })
-		{
-			for (int frame = 0; frame < 3000 && download.MoveNext(); frame++)
-			{
-				UnityEngine.FrameLoop.Step();
-			}
-		}
-		GameData.LoadFromBundle(1);
-		LanguageData.Load();
-	}
-
 	[Fact]
 	public void StageOnePlaysThroughItsWaves()
 	{
-		UnityEngine.FrameLoop.Reset();
-		LoadShippedTables();
+		ShippedTables.Load();
 		GlobalVariables g = GlobalVariables.Instance;
 		g.MissionType = MissionType.Story;
 		g.StageId = 1;
@@ -62,8 +17,8 @@ public class InGameTests
 		g.CardWingmanz = new _CardWingman[6];
 		g.UserCards = new UserCardData[6];
 
-		BuildGameScene();
-		// This scene has no wave counter or wave notice.
+		GamePlayer.PlayerProgram.BuildScene("Game");
+		// The wave counter and wave notice are blank placeholders that throw without their art.
 		PatternManager.Instance.waveUI = null;
 		PatternManager.Instance.waveNoti = null;
 

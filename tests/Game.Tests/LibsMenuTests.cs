@@ -97,27 +97,10 @@ public class LibsMenuTests
         Assert.Same(again, pool[0]);
     }
 
-    /// <summary>
-    /// Downloads the shipped table bundle the way LoginUI does and loads the design and string
-    /// tables.
-    /// </summary>
-    private static void LoadShippedTables()
-    {
-        UnityEngine.FrameLoop.Reset();
-        new UnityEngine.GameObject("InfozHelper").AddComponent<InfozHelper>();
-        IEnumerator download = ResourceManager.Instance.DownloadInfozBundle();
-        for (int frame = 0; frame < 3000 && download.MoveNext(); frame++)
-        {
-            UnityEngine.FrameLoop.Step();
-        }
-        GameData.LoadFromBundle(1);
-        LanguageData.Load();
-    }
-
     [Fact]
     public void CardDictionaryTabListsOneItemPerCardWithNameAndMaxLevel()
     {
-        LoadShippedTables();
+        ShippedTables.Load();
 
         // The dictionary panel as the MainMenu scene carries it: a clipped scroll view over a grid,
         // with the list item prefab as template.
@@ -209,7 +192,7 @@ public class LibsMenuTests
     [Fact]
     public void DailyAchievementIsSatisfiedWhenItsCounterReachesTheGoal()
     {
-        LoadShippedTables();
+        ShippedTables.Load();
         _PCInfo pcInfo = new _PCInfo();
         pcInfo.m_Data.Daily_nTotal_Upgrade = 3;
         for (int i = 0; i < GlobalVariables.DeckCount; i++)

@@ -10,21 +10,10 @@ public class NetworkTests
         UnityEngine.FrameLoop.Reset();
         Protocol.ResetSession();
         NetworkManager.PopAllSendState();
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
-        // What the Login scene carries: the table helper, and the shared popup and spinner the
-        // error paths use.
+        // What the Login scene carries: the table helper. The shared popup and spinner the error
+        // paths use come with the CommonUI prefab.
         new UnityEngine.GameObject("InfozHelper").AddComponent<InfozHelper>();
-        if (UnityEngine.Resources.Load("Prefabs/GUI/CommonUI") == null)
-        {
-            UnityEngine.GameObject commonUI = new UnityEngine.GameObject("CommonUI");
-            commonUI.AddComponent<CommonUI>();
-            UnityEngine.FrameLoop.FillBlankReferences(commonUI);
-        }
-        return GameServer.Start(port);
+        return LoopbackServer.Start();
     }
 
     /// <summary>Runs frames until the server has had the message and NetworkManager has finished with its reply.</summary>

@@ -1,27 +1,22 @@
-using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 public class PlayerTests
 {
+    /// <summary>Agree to the terms, log in once the version is checked, and tap the title screen.</summary>
+    private const string LogInToTheMainMenu =
+        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\n";
+
     [Fact]
     public void LoginThroughThePlayerReachesTheMainPanelWithThePlayersData()
     {
         FrameLoop.Reset();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using (GameServer server = GameServer.Start(port))
+        using (GameServer server = LoopbackServer.Start())
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
             StringWriter output = new StringWriter();
-            GamePlayer.PlayerProgram.Run(new StringReader(
-                "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-                "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nshow\nquit\n"), output);
+            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu + "show\nquit\n"), output);
             string screen = output.ToString();
 
             Assert.Contains("[scene MainMenu]", screen);
@@ -35,18 +30,12 @@ public class PlayerTests
     public void AStoryStageStartedFromTheMenuPlaysThroughToItsResult()
     {
         FrameLoop.Reset();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using (GameServer server = GameServer.Start(port))
+        using (GameServer server = LoopbackServer.Start())
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
             StringWriter output = new StringWriter();
             // Stage 1-1 with the player's deck and no helper: main menu, formation, wingman list, play.
             GamePlayer.PlayerProgram.Run(new StringReader(
-                "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-                "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+                LogInToTheMainMenu + "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
                 "send MainMenuPanelManager ChangePanelToNextMission\nwait 3\n" +
                 "send MainMenuPanelManager/PanelRootObj/FormationSelect(Clone) OnClickedStartBtn\nwait 3\n" +
                 "send MainMenuPanelManager/PanelRootObj/FriendsWingman(Clone) OnClickedNotFriend\nwait 40\nshow\nquit\n"), output);
