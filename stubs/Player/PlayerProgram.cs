@@ -21,8 +21,7 @@ namespace GamePlayer
         {
             { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
-            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI",
-                "{\"name\":\"MainMenuPanelManager\",\"components\":[{\"type\":\"MainMenuPanelManager\",\"formationList\":{\"formations\":[{\"cards\":[{},{},{},{},{}]}]}}]}" } },
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
             { "Game", new[] {
                 "NetworkManager", "InfozHelper",
                 Pool("Bullets"), Pool("Enemies"), Pool("Items"), Pool("Skills"), Pool("Shadows"), Pool("HUD"), Pool("Effects"),
@@ -132,10 +131,15 @@ namespace GamePlayer
             FrameLoop.AddSceneObject("{\"name\":\"Main Camera\",\"tag\":\"MainCamera\",\"components\":[{\"type\":\"Camera\"}]}");
             foreach (string root in roots)
             {
-                // A root given as prefab JSON is made as written.
+                // A root given as prefab JSON is made as written; a .json name is such a root in stubs/Player/Scenes/.
                 if (root.StartsWith("{", StringComparison.Ordinal))
                 {
                     FrameLoop.AddSceneObject(root);
+                    continue;
+                }
+                if (root.EndsWith(".json", StringComparison.Ordinal))
+                {
+                    FrameLoop.AddSceneObject(File.ReadAllText(Path.Combine(Application.dataPath, "stubs", "Player", "Scenes", root)));
                     continue;
                 }
                 // An object that outlived the last scene (DontDestroyOnLoad) is not made twice.
