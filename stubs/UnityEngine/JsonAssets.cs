@@ -134,13 +134,15 @@ namespace UnityEngine
             if (v.ValueKind == JsonValueKind.String)
             {
                 string path = v.GetString();
-                if (owner != null)
+                Transform root = owner != null ? owner.transform.root : null;
+                if (root != null)
                 {
-                    Transform root = owner.transform.root;
-                    Transform t = path == "" || path == "." ? root : root.Find(path);
+                    Transform t = path == "" || path == "." ? root : root.Find(path, false);
                     if (t != null) found = t.gameObject;
                 }
                 if (found == null) found = Resources.Load(path, typeof(Component).IsAssignableFrom(type) ? typeof(GameObject) : type);
+                // not written in the prefab nor under Resources: a blank child the code may reach there
+                if (found == null && root != null) found = root.Find(path)?.gameObject;
             }
             else if (v.ValueKind == JsonValueKind.Object)
             {
