@@ -172,6 +172,16 @@ namespace GamePlayer
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return true;
                     }
+                case "type":
+                    {
+                        // What NGUI's UIInput does with a person's typing: the text goes into its label.
+                        if (words.Length < 3) { output.WriteLine("usage: type <label path> <text>"); return true; }
+                        GameObject go = GameObject.Find(words[1]);
+                        UILabel label = go != null ? go.GetComponent<UILabel>() : null;
+                        if (label == null) { output.WriteLine("no label " + words[1]); return true; }
+                        label.text = string.Join(" ", words, 2, words.Length - 2);
+                        return true;
+                    }
                 case "wait":
                     {
                         float seconds;
@@ -190,7 +200,7 @@ namespace GamePlayer
                 case "quit":
                     return false;
                 default:
-                    output.WriteLine("unknown command " + words[0] + " (send, click, show, wait, quit)");
+                    output.WriteLine("unknown command " + words[0] + " (send, click, type, show, wait, quit)");
                     return true;
             }
         }

@@ -1,0 +1,42 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Achievements, friends and chat through the Player.</summary>
+public class SocialPlayerTests
+{
+    /// <summary>Log in, tap the title screen and close the points popup.</summary>
+    private const string LogInToTheMainPanel =
+        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
+
+    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
+
+    /// <summary>Runs the commands after logging in; gives each screen shown and the requests the server received.</summary>
+    private static string[] Play(string commands, out string received)
+    {
+        FrameLoop.Reset();
+        using (GameServer server = LoopbackServer.Start())
+        {
+            StringWriter output = new StringWriter();
+            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainPanel + commands + "quit\n"), output);
+            received = string.Join(",", server.Received);
+            return output.ToString().Split("[scene ");
+        }
+    }
+
+    [Fact]
+    public void ChatListsTheReceivedMessagesAndTheOneSent()
+    {
+        string received;
+        string screen = Play("send UserInfoUI OnChatBtnClicked\nwait 3\n" +
+            "type MainMenuPanelManager/ChatBoxUI/inputLabel Count me in\nsend MainMenuPanelManager/ChatBoxUI OnSendBtnClicked\nwait 3\nshow\n", out received)[1];
+        string items = "MainMenuPanelManager/ChatBoxUI/pool/";
+
+        // Newest on top: the message sent, then the two received.
+        Assert.Contains(items + "000/label: label \"[ffffff][Lv. 0 Pilot][-]\nCount me in\"", screen);
+        Assert.Contains(items + "001/label: label \"[ffffff][Lv. 0 Falcon][-]\nRaid at nine?\"", screen);
+        Assert.Contains(items + "002/label: label \"[ffffff][Lv. 0 Wingmate][-]\nGood flight!\"", screen);
+        Assert.Contains("MSGCM_CHAT_SEND", received);
+    }
+}
