@@ -26,6 +26,33 @@ public class SocialPlayerTests
     }
 
     [Fact]
+    public void FriendRequestsAreAcceptedAndFriendsListedAndSearched()
+    {
+        string received;
+        string[] screens = Play("send MainMenuPanelManager OnClickedFriendTab\nwait 3\nshow\n" +
+            "click " + Panels + "FriendRequestAccept(Clone)/ScrollView/Grid/000/TopBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\nshow\n" +
+            "send CommonUI/CommonPopup ClickedConfirmBtn\nsend MainMenuPanelManager/friendMenu OnClickedFriendListBtn\nwait 3\nshow\n" +
+            "send MainMenuPanelManager/friendMenu OnClickedSearchFriendBtn\nwait 3\nshow\n" +
+            "type " + Panels + "FriendSearch(Clone)/inputLabel Ace\nsend " + Panels + "FriendSearch(Clone) OnClickedSearchBtn\nwait 3\nshow\n", out received);
+        string requests = Panels + "FriendRequestAccept(Clone)/ScrollView/Grid/", friends = Panels + "FriendList(Clone)/ScrollView/Grid/";
+        string search = Panels + "FriendSearch(Clone)/ScrollView/Grid/";
+
+        // The friend tab opens the two requests; accepting the first tells its result.
+        Assert.Contains(requests + "000/NickNameLabel: label \"Raven\"", screens[1]);
+        Assert.Contains(requests + "001/NickNameLabel: label \"Viper\"", screens[1]);
+        Assert.Contains("MSGCM_Buddy_AcceptAdd", received);
+        Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Raven is now your friend.\"", screens[2]);
+        Assert.Contains(friends + "000/NickNameLabel: label \"Wingmate\"", screens[3]);
+        Assert.Contains(friends + "001/NickNameLabel: label \"Falcon\"", screens[3]);
+        // Two recommended players, then the one the search found.
+        Assert.Contains(search + "000/NickNameLabel: label \"Ace\"", screens[4]);
+        Assert.Contains(search + "001/NickNameLabel: label \"Blaze\"", screens[4]);
+        Assert.Contains(search + "000/NickNameLabel: label \"Ace\"", screens[5]);
+        Assert.DoesNotContain(search + "001/", screens[5]);
+        Assert.Contains("MSGCM_Buddy_Search", received);
+    }
+
+    [Fact]
     public void ChatListsTheReceivedMessagesAndTheOneSent()
     {
         string received;
