@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,23 @@ public class SocialPlayerTests
             received = string.Join(",", server.Received);
             return output.ToString().Split("[scene ");
         }
+    }
+
+    [Fact]
+    public void AchievementsListBasicDailyAndWeeklyRowsAndAFinishedOneIsClaimed()
+    {
+        string received;
+        string screen = Play("send " + Panels + "Main(Clone) OnClickAchievementBtn\nwait 3\nshow\n" +
+            "click " + Panels + "Achievement(Clone)/ScrollView/Grid/002/TakeRewardBtn\nwait 3\n", out received)[1];
+        string rows = Panels + "Achievement(Clone)/ScrollView/Grid/";
+
+        // Basic: 0 of 1 (not claimable), 1 of 2 buddies invited, 3 of 3 added (claimable); then today's daily and this week's weekly.
+        Assert.Contains(rows + "000/TakeRewardBtn: button (disabled)", screen);
+        Assert.Contains(rows + "001/ProgressLabel: label \"1/2\"", screen);
+        Assert.Contains(rows + "002/TakeRewardBtn: button" + Environment.NewLine, screen);
+        Assert.Matches(Regex.Escape(rows + "003/TitleLabel: label") + " \"(Special missions|Raid host)\"", screen);
+        Assert.Matches(Regex.Escape(rows + "004/TitleLabel: label") + " \"(Special missions|Raid host)\"", screen);
+        Assert.Contains("MSGCM_Req_Achievement", received);
     }
 
     [Fact]
