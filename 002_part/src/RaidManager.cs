@@ -124,8 +124,8 @@ public class RaidManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The room as the server has it: HP the others took off since is taken off here too, and
-	/// shown on the boss HP bar as their part.
+	/// The room as the server has it: its damage ranking is shown, and HP the others took off
+	/// since is taken off here too, and shown on the boss HP bar as their part.
 	/// </summary>
 	private void SetRoom(_RaidRoom room)
 	{
@@ -134,6 +134,10 @@ public class RaidManager : MonoBehaviour
 			return;
 		}
 		RaidRoom = room;
+		if (GameUI.Instance != null)
+		{
+			GameUI.Instance.RaidScoreUI.UpdateUI(room, MaxHP);
+		}
 		// The server has not had this player's unsent damage yet.
 		float hp = room.nCurrentBossHP - sendDamage;
 		if (hp < CurHP)

@@ -15,7 +15,9 @@ using MiniJSON;
 /// The reply is the header {nCmd, bResult:true, nTimeStamp}, then what replies/&lt;request
 /// class&gt;.json holds (its "MSGHeader" keys override the header, its "m_Data" is the data, other
 /// keys such as "nKind" are copied), with player.json as m_Data.m_PCInfo from the login on,
-/// encoded back the way NetworkManager decodes it. Any GET serves the file at that path under AssetBundles/.
+/// encoded back the way NetworkManager decodes it. A reply file may hold one reply per value of a
+/// request field ("ByRequest"), and a time written "now" is sent as the server's clock. Any GET
+/// serves the file at that path under AssetBundles/.
 /// </summary>
 public class GameServer : IDisposable
 {
@@ -160,6 +162,10 @@ public class GameServer : IDisposable
 
         long now = LAUtils.Epoch1000FromDateTime(DateTime.Now);
         Dictionary<string, object> reply = ReadJson(Path.Combine(m_Root, "stubs", "GameServer", "replies", name + ".json")) ?? new Dictionary<string, object>();
+        // A reply that differs by one field of the request: "ByRequest" names the field, and the
+        // reply for each of its values is kept under that value.
+        if (reply.ContainsKey("ByRequest"))
+            reply = reply[Convert.ToString(((IDictionary)msg["m_Data"])[(string)reply["ByRequest"]])] as Dictionary<string, object> ?? new Dictionary<string, object>();
         Dictionary<string, object> header = new Dictionary<string, object> { { "nCmd", m_ReplyCmds[cmd] }, { "bResult", true }, { "nTimeStamp", now } };
         if (reply.ContainsKey("MSGHeader"))
             foreach (DictionaryEntry e in (IDictionary)reply["MSGHeader"]) header[(string)e.Key] = e.Value;
@@ -177,10 +183,20 @@ public class GameServer : IDisposable
             data["m_PCInfo"] = pcInfo;
         }
         reply["m_Data"] = data;
+        Stamp(reply, now);
 
         Console.Error.WriteLine("GameServer: " + name + (header["bResult"] is bool ok && !ok ? " -> failed" : ""));
         string encoded = "\"" + Cryptography.Encrypt(Json.Serialize(reply)) + "\"";
         return Zlib.Zip(Encoding.UTF8.GetBytes(encoded));
+    }
+
+    /// <summary>A time written "now" in a reply or in the player is the server's clock.</summary>
+    private static object Stamp(object value, long now)
+    {
+        if (value as string == "now") return now;
+        if (value is IDictionary d) foreach (object k in new ArrayList(d.Keys)) d[k] = Stamp(d[k], now);
+        else if (value is IList l) for (int i = 0; i < l.Count; i++) l[i] = Stamp(l[i], now);
+        return value;
     }
 
     private static Dictionary<string, object> ReadJson(string path)

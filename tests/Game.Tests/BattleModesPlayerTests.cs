@@ -1,0 +1,51 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Raid, PvP, challenge and explore, played through the Player from the main panel.</summary>
+public class BattleModesPlayerTests
+{
+    /// <summary>Agree to the terms, log in, tap the title screen and close the points popup.</summary>
+    private const string LogInToTheMainPanel =
+        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
+
+    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
+
+    /// <summary>Plays the commands after logging in; returns the screens shown.</summary>
+    private static string Play(string commands, out GameServer server)
+    {
+        FrameLoop.Reset();
+        server = LoopbackServer.Start();
+        StringWriter output = new StringWriter();
+        GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainPanel + commands + "quit\n"), output);
+        return output.ToString();
+    }
+
+    [Fact]
+    public void ARaidRoomMadeFromTheListPlaysAndShowsItsScore()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickRaidBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Raid(Clone) OnNewRoomBtnClicked\nwait 3\nshow\n" +
+            "send " + Panels + "RaidNewRoom(Clone)/DragPanel/Grid/000 OnClicked\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n" +
+            "send " + Panels + "RaidRoom(Clone) OnStartBtnClicked\nwait 3\n" +
+            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 3\n" +
+            "send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend\nwait 20\nshow\n", out server);
+        using (server)
+        {
+            // The player's cleared room and the friend's running one; then the two raids open now, the past one left out.
+            Assert.Contains(Panels + "Raid(Clone)/DragPanel/Grid/000/HPValueLabel: label \"0K / 100K\"", screen);
+            Assert.Contains(Panels + "Raid(Clone)/DragPanel/Grid/001/HPValueLabel: label \"150K / 200K\"", screen);
+            Assert.Contains(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/001/TitleLabel: label \"RaidName_1\"", screen);
+            Assert.DoesNotContain(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/002/", screen);
+            // The raid plays in the Game scene, sends its damage and shows the room's ranking.
+            Assert.Contains("[scene Game]", screen);
+            Assert.Contains("MSGCM_Raid_Start", server.Received);
+            Assert.Contains("MSGCM_Raid_Attack", server.Received);
+            Assert.Contains("GameUI/RaidScoreUI/nicks_0: label \"Pilot\"", screen);
+            Assert.Contains("GameUI/RaidScoreUI/scoreLeft_0: label \"5000\"", screen);
+        }
+    }
+}
