@@ -1,4 +1,4 @@
-// Stand-in for the scenes and prefabs that are not here (Unity engine): null serialized references get blank placeholders.
+// Stand-in for the scenes and prefabs that are not here (Unity engine): null serialized references get blank placeholders (not [HideInInspector] ones).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -25,6 +25,8 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in ObjectCloner.SerializedFields(c.GetType()))
             {
+                // the inspector cannot set a [HideInInspector] field: Unity leaves it as the code sets it
+                if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                 {
