@@ -19,7 +19,8 @@ namespace GamePlayer
         /// </summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
-            { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
+            // The NetworkManager keeps the server chosen at login through the later scenes (Permanent).
+            { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
             { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
             { "Game", new[] {
