@@ -19,7 +19,7 @@ namespace GamePlayer
         /// </summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
-            // The network manager keeps the server list it got at login for the later scenes (the raid server).
+            // The NetworkManager keeps the server chosen at login through the later scenes (Permanent).
             { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
             { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
