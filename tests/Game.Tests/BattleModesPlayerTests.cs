@@ -48,4 +48,47 @@ public class BattleModesPlayerTests
             Assert.Contains("GameUI/RaidScoreUI/scoreLeft_0: label \"5000\"", screen);
         }
     }
+
+    [Fact]
+    public void PvPOpensAtItsRankListsItsOpponentsAndStartsAMatch()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickPVPBtn\nwait 3\nshow\n" +
+            "send " + Panels + "PVP(Clone)/DragPanel/Grid/001 OnClickedMidBtn\nwait 3\n" +
+            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // A random opponent first, then the friend of PvP rank.
+            Assert.Contains(Panels + "PVP(Clone)/DragPanel/Grid/000/NickNameLabel: label \"PVP_AnonymousEnemy_Label\"", screen);
+            Assert.Contains(Panels + "PVP(Clone)/DragPanel/Grid/001/NickNameLabel: label \"Rival\"", screen);
+            Assert.Contains("[scene Game]", screen);
+            Assert.Equal(MissionType.PVP, GlobalVariables.Instance.MissionType);
+            Assert.NotNull(PatternManager.Instance.formationWave);
+        }
+    }
+
+    [Fact]
+    public void ChallengeListsItsStagesStartsOneAndRanksThePlayer()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickedRankingBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Main(Clone)/RankingPopup OnClickedCloseBtn\nwait 2\n" +
+            "send " + Panels + "Main(Clone) OnClickChallengeBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Challenge(Clone)/ChallengeStageItem OnClicked\nwait 2\n" +
+            "send " + Panels + "Challenge(Clone)/StagePopup OnClickedOKBtn\nwait 3\n" +
+            "click MainMenuPanelManager/CardList/List/pool/001\nwait 1\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card0\nwait 1\n" +
+            "send " + Panels + "ChallengeDeck(Clone) OnClickStartBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // The season's rows and the player's own rank.
+            Assert.Contains(Panels + "Main(Clone)/RankingPopup/DragPanel/Grid/001/nickLabel: label \"Wingmate\"", screen);
+            Assert.Contains(Panels + "Main(Clone)/RankingPopup/MyItem/rankLabel: label \"3\"", screen);
+            // Ten stages, the first one current; it starts in the Game scene.
+            Assert.Contains(Panels + "Challenge(Clone)/ChallengeStageItem/numLabel: label \"10\"", screen);
+            Assert.Contains("MSGCM_ChallengeMissionUpdate", server.Received);
+            Assert.Contains("GameUI/StageLabel: label \"1 / 10\"", screen);
+        }
+    }
 }
