@@ -38,7 +38,7 @@ public class CardsPlayerTests
             Assert.DoesNotContain(Decks + "Deck0/", screens[1]);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[2]);
             Assert.DoesNotContain("CardInfo(Clone)", screens[3]);
-            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"5 / 100\"", screens[3]);
+            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"7 / 100\"", screens[3]);
             // The five cards by the time they were got, then by stars (card row 4, three stars, first).
             Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[4]);
             Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[4]);
@@ -46,6 +46,28 @@ public class CardsPlayerTests
             // One row for each set deck.
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[6]);
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[6]);
+        }
+    }
+
+    [Fact]
+    public void UpgradeNeedsMaterialsSendsTheRequestWithTwoAndShowsItsResult()
+    {
+        GameServer server;
+        const string Upgrade = Root + "CardUpgrade(Clone)/";
+        const string PickCard1 = "send MainMenuPanelManager ChangePanel CardUpgradeSelect\nwait 2\nclick " + Cards + "000\nwait 1\n";
+        string[] screens = Play(PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/SpecialUpgrade\nwait 2\nshow\n" +
+            PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/BasicUpgrade\nwait 2\n" +
+            "click " + Upgrade + "StartUpgradeBtn\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            // Cards 8 and 9, in no deck, are the materials.
+            "click " + Upgrade + "SelectAllBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+            "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "SpecialUpgrade(Clone)/cardItem/CharSprite: sprite icon_001_00", screens[1]);
+            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
+            Assert.Contains("MSGCM_Player_Upgrade", server.Received);
+            Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[3]);
+            Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[3]);
         }
     }
 }
