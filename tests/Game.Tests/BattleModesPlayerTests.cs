@@ -91,4 +91,28 @@ public class BattleModesPlayerTests
             Assert.Contains("GameUI/StageLabel: label \"1 / 10\"", screen);
         }
     }
+
+    [Fact]
+    public void ExploreShowsItsSlotsSendsACardAndEndsOne()
+    {
+        GameServer server;
+        string explore = Panels + "Explore(Clone)/";
+        string screen = Play(
+            "send MainMenuPanelManager ChangePanel Explore\nwait 3\nshow\n" +
+            "send " + explore + "Slot1 OnClickedExploreStartBtn\nwait 3\n" +
+            "click MainMenuPanelManager/CardList/List/pool/005\nwait 1\nclick MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 3\nshow\n" +
+            "send " + Panels + "ExploreTime(Clone) OnClickedStartExploreBtn\nwait 3\n" +
+            "send " + explore + "Slot0 OnClickedExploreRewardBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // A finished mission, a free slot and the next slot to buy.
+            Assert.Contains(explore + "Slot0/RemainTimeHourLabel: label \"+12\"", screen);
+            Assert.Contains(explore + "Slot2/BuySlotCashLabel", screen);
+            Assert.Contains(Panels + "ExploreTime(Clone)/Time0BtnLabel: label \"Common_Time_Hour 1\"", screen);
+            Assert.Contains("MSGCM_Explore_Start", server.Received);
+            Assert.Contains("MSGCM_Explore_End", server.Received);
+            // The card is at the start of level 1 (the level table read by level).
+            Assert.Contains(explore + "resultPopup/expPercentLabel: label \"0.00 %\"", screen);
+        }
+    }
 }
