@@ -382,14 +382,28 @@ public class GlobalVariables : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the Game scene for the mission and deck set above.
+    /// Tells the server that the mission set above starts, with the items used and the helper's
+    /// payment type, and loads the Game scene on its reply; a game without a mission row loads at once.
     /// </summary>
     public void StartGame()
     {
         IsResult = false;
         GameResultData = null;
         Continue_Count = 1;
-        Application.LoadLevel("Game");
+        MissionInfozData mission = GetMissionInfozData();
+        if (mission == null)
+        {
+            Application.LoadLevel("Game");
+            return;
+        }
+        NetworkManager.GameStart(mission.nIdx, IngameItems, (int)FriendHelperType, (p) =>
+        {
+            MSGSM_GAME_START reply = p as MSGSM_GAME_START;
+            if (reply != null && reply.MSGHeader.bResult)
+            {
+                Application.LoadLevel("Game");
+            }
+        });
     }
 
     public IEnumerator WaitForOneSecond()
