@@ -21,7 +21,9 @@ namespace GamePlayer
         {
             { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
-            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json",
+                // The menu's background, which the world and dungeon panels tint.
+                "{\"name\":\"MainBG\",\"components\":[\"UITexture\"]}" } },
             { "Game", new[] {
                 "NetworkManager", "InfozHelper",
                 Pool("Bullets"), Pool("Enemies"), Pool("Items"), Pool("Skills"), Pool("Shadows"), Pool("HUD"), Pool("Effects"),
@@ -31,7 +33,9 @@ namespace GamePlayer
                 // The item timers are one row per item type; the star count's pop and the clear flight need a point to start from.
                 "{\"name\":\"GameUI\",\"components\":[{\"type\":\"GameUI\",\"ItemTimes\":{\"Objs\":" + Blanks(13) + ",\"Foregrounds\":" + Blanks(13) + "},"
                     + "\"star\":{\"curve\":{\"keys\":[{\"time\":0,\"value\":1}]}},"
-                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + "}]}",
+                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + ",\"SkillBtn\":\"SkillBtn\"}],"
+                    // The active skill button plays the lead plane's skill when tapped.
+                    + "\"children\":[{\"name\":\"SkillBtn\",\"components\":[\"ActiveSkillBtnUI\",{\"type\":\"UIButtonMessage\",\"functionName\":\"OnClickedBtn\"}]}]}",
                 "BackgroundManager", "ItemManager", "BossCutScene", "PatternManager" } },
         };
 
