@@ -95,4 +95,26 @@ public class ShopPlayerTests
         Assert.Contains(LoginEvent + "Tomorrow/Reward/Cash/valueLabel: label \"10\"", screen);
         Assert.Contains(LoginEvent + "Day9/Reward/Card/CharSprite: sprite icon_002_00", screen);
     }
+
+    [Fact]
+    public void APackagePopupOpensFromThePackageButtonClosesAndIsNotShownTodayAndTheStaminaOfferShowsItsTexts()
+    {
+        System.Collections.Generic.List<string> received;
+        string screen = Play(
+            "send MainMenuPanelManager/PackagePopup00/CloseBtn/Popup00 OnClick\nsend MainMenuPanelManager/PackagePopup01/CloseBtn/Popup01 OnClick\n" +
+            "send MainMenuPanelManager/PanelRootObj/Main(Clone) OnClickedPackageBtn\nwait 1\nshow\n" +
+            "click MainMenuPanelManager/PackagePopup00/NotTodayBtn/Popup00\nclick MainMenuPanelManager/PackagePopup00/CloseBtn/Popup00\nwait 1\nshow\n" +
+            // The stamina offer follows the too-little-stamina popup.
+            "send CommonUI/CommonPopup ShowInsufficientStaminaPopup\nwait 1\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\nshow\n", out received);
+        string[] screens = screen.Split("[scene MainMenu]");
+
+        Assert.Contains("MainMenuPanelManager/PackagePopup00/NotTodayBtn/Popup00/Label: " + Label(LanguageKey.Shop_BuyPackagePopup_NotAgain), screens[1]);
+        Assert.Contains("MainMenuPanelManager/PackagePopup01/", screens[1]);
+        Assert.DoesNotContain("MainMenuPanelManager/PackagePopup00/", screens[2]);
+        // The popup of the package shown first (the last row) is not to be shown again today.
+        Assert.Equal(System.DateTime.Now.Day, PlayerPrefs.GetInt("NotPopup_1"));
+        Assert.Contains("MainMenuPanelManager/TriggerPopup/titleLabel: " + Label("TriggerPopup_Common_Title"), screens[3]);
+        Assert.Contains("MainMenuPanelManager/TriggerPopup/descLabel: label \"" + string.Format(LanguageData.UIString("TriggerPopup_Stamina_Desc"), 10, 1) + "\"", screens[3]);
+        Assert.Contains("MainMenuPanelManager/TriggerPopup/priceLabel: label \"10\"", screens[3]);
+    }
 }
