@@ -66,7 +66,7 @@ public class ShopPlayerTests
         System.Collections.Generic.List<string> received;
         const string Items = "MainMenuPanelManager/PanelRootObj/ItemInventory(Clone)/DragPanel/Grid/";
         string screen = Play(
-            "send MainMenuPanelManager ChangePanel ItemInventory\nwait 2\nshow\n" +
+            "send MainMenuPanelManager ChangePanel World\nwait 2\nsend MainMenuPanelManager/PanelRootObj/World(Clone) OnClickItemInventory\nwait 2\nshow\n" +
             "click " + Items + "001/UseBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n", out received);
 
         Assert.Contains(Items + "000/ItemName: " + Label("Item_00"), screen);
@@ -75,20 +75,25 @@ public class ShopPlayerTests
     }
 
     [Fact]
-    public void TheGiftListTakesOneGiftThenAllAndTheDailyLoginPopupShowsItsDays()
+    public void TheGiftListTakesOneGiftOpensABoxThenTakesAllAndTheDailyLoginPopupShowsItsDays()
     {
         System.Collections.Generic.List<string> received;
         const string Gift = "MainMenuPanelManager/PanelRootObj/Gift(Clone)";
         const string LoginEvent = "MainMenuPanelManager/PanelRootObj/Main(Clone)/LoginEventPopup/";
         string screen = Play(
             "send MainMenuPanelManager ChangePanel Gift\nwait 2\nshow\n" +
-            "click " + Gift + "/DragPanel/Grid/001\nwait 2\nsend " + Gift + " OnClickPopupCloseBtn\n" +
+            "click " + Gift + "/DragPanel/Grid/002\nwait 2\nsend " + Gift + " OnClickPopupCloseBtn\n" +
+            // The card box: the picked box holds the reply's card.
+            "click " + Gift + "/DragPanel/Grid/001\nwait 3\nclick " + Gift + "/RewardBoxUI(Clone)/UIObj/Box2\nwait 5\nshow\n" +
+            "click " + Gift + "/RewardBoxUI(Clone)/UIObj/OKBtn\nwait 1\n" +
             "send " + Gift + " OnClickAllTakeBtn\nwait 2\nsend MainMenuPanelManager ChangePanel Main\nwait 3\n" +
             "send MainMenuPanelManager/PanelRootObj/Main(Clone) OnClickLoginEventBtn\nwait 2\nshow\n", out received);
 
         Assert.Contains(Gift + "/DragPanel/Grid/000/TitleLabel: label \"Daily bonus\"", screen);
-        Assert.Contains(Gift + "/DragPanel/Grid/001/TitleLabel: label \"Welcome\"", screen);
+        Assert.Contains(Gift + "/DragPanel/Grid/002/TitleLabel: label \"Welcome\"", screen);
+        Assert.Contains(Gift + "/RewardBoxUI(Clone)/UIObj/Box2/Reward/Card/CharSprite: sprite icon_001_00", screen);
         Assert.Contains("MSGCM_Gift_Take", received);
+        Assert.Contains("MSGCM_Gift_RewardBox", received);
         Assert.Contains("MSGCM_All_Gift_Take", received);
         // Today's ghem, tomorrow's cash and the tenth day's card.
         Assert.Contains(LoginEvent + "Today/Reward/Money/valueLabel: label \"1000\"", screen);
