@@ -107,7 +107,7 @@ public class BattleModesPlayerTests
         {
             // A finished mission, a free slot and the next slot to buy.
             Assert.Contains(explore + "Slot0/RemainTimeHourLabel: label \"+12\"", screen);
-            Assert.Contains(explore + "Slot2/BuySlotCashLabel", screen);
+            Assert.Contains(explore + "Slot2/BuySlotCashLabel: label \"30\"", screen);
             Assert.Contains(Panels + "ExploreTime(Clone)/Time0BtnLabel: label \"Common_Time_Hour 1\"", screen);
             Assert.Contains("MSGCM_Explore_Start", server.Received);
             Assert.Contains("MSGCM_Explore_End", server.Received);
