@@ -39,8 +39,8 @@ public class SocialPlayerTests
         Assert.Contains(rows + "000/TakeRewardBtn: button (disabled)", screen);
         Assert.Contains(rows + "001/ProgressLabel: label \"1/2\"", screen);
         Assert.Contains(rows + "002/TakeRewardBtn: button" + Environment.NewLine, screen);
-        Assert.Matches(Regex.Escape(rows + "003/TitleLabel: label") + " \"(Special missions|Raid host)\"", screen);
-        Assert.Matches(Regex.Escape(rows + "004/TitleLabel: label") + " \"(Special missions|Raid host)\"", screen);
+        Assert.Matches(Regex.Escape(rows + "003/TitleLabel: label") + " \"PeriodicAchievement_(SpecialMissionClear|CreateRoomRaidMission)_Title\"", screen);
+        Assert.Matches(Regex.Escape(rows + "004/TitleLabel: label") + " \"PeriodicAchievement_(SpecialMissionClear|CreateRoomRaidMission)_Title\"", screen);
         Assert.Contains("MSGCM_Req_Achievement", received);
     }
 
@@ -60,9 +60,9 @@ public class SocialPlayerTests
         Assert.Contains(requests + "000/NickNameLabel: label \"Raven\"", screens[1]);
         Assert.Contains(requests + "001/NickNameLabel: label \"Viper\"", screens[1]);
         Assert.Contains("MSGCM_Buddy_AcceptAdd", received);
-        Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Raven is now your friend.\"", screens[2]);
+        Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Friend_Accept_ResultDesc Raven\"", screens[2]);
         Assert.Contains(friends + "000/NickNameLabel: label \"Wingmate\"", screens[3]);
-        Assert.Contains(friends + "001/NickNameLabel: label \"Falcon\"", screens[3]);
+        Assert.Contains(friends + "001/NickNameLabel: label \"Rival\"", screens[3]);
         // Two recommended players, then the one the search found.
         Assert.Contains(search + "000/NickNameLabel: label \"Ace\"", screens[4]);
         Assert.Contains(search + "001/NickNameLabel: label \"Blaze\"", screens[4]);
@@ -81,7 +81,7 @@ public class SocialPlayerTests
 
         // Newest on top: the message sent, then the two received.
         Assert.Contains(items + "000/label: label \"[ffffff][Lv. 0 Pilot][-]\nCount me in\"", screen);
-        Assert.Contains(items + "001/label: label \"[ffffff][Lv. 0 Falcon][-]\nRaid at nine?\"", screen);
+        Assert.Contains(items + "001/label: label \"[ffffff][Lv. 0 Rival][-]\nRaid at nine?\"", screen);
         Assert.Contains(items + "002/label: label \"[ffffff][Lv. 0 Wingmate][-]\nGood flight!\"", screen);
         Assert.Contains("MSGCM_CHAT_SEND", received);
     }

@@ -1,0 +1,118 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Raid, PvP, challenge and explore, played through the Player from the main panel.</summary>
+public class BattleModesPlayerTests
+{
+    /// <summary>Agree to the terms, log in, tap the title screen and close the points popup.</summary>
+    private const string LogInToTheMainPanel =
+        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
+
+    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
+
+    /// <summary>Plays the commands after logging in; returns the screens shown.</summary>
+    private static string Play(string commands, out GameServer server)
+    {
+        FrameLoop.Reset();
+        server = LoopbackServer.Start();
+        StringWriter output = new StringWriter();
+        GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainPanel + commands + "quit\n"), output);
+        return output.ToString();
+    }
+
+    [Fact]
+    public void ARaidRoomMadeFromTheListPlaysAndShowsItsScore()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickRaidBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Raid(Clone) OnNewRoomBtnClicked\nwait 3\nshow\n" +
+            "send " + Panels + "RaidNewRoom(Clone)/DragPanel/Grid/000 OnClicked\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n" +
+            "send " + Panels + "RaidRoom(Clone) OnStartBtnClicked\nwait 3\n" +
+            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 3\n" +
+            "send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend\nwait 20\nshow\n", out server);
+        using (server)
+        {
+            // The player's cleared room and the friend's running one; then the two raids open now, the past one left out.
+            Assert.Contains(Panels + "Raid(Clone)/DragPanel/Grid/000/HPValueLabel: label \"0K / 100K\"", screen);
+            Assert.Contains(Panels + "Raid(Clone)/DragPanel/Grid/001/HPValueLabel: label \"150K / 200K\"", screen);
+            Assert.Contains(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/001/TitleLabel: label \"RaidName_1\"", screen);
+            Assert.DoesNotContain(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/002/", screen);
+            // The raid plays in the Game scene, sends its damage and shows the room's ranking.
+            Assert.Contains("[scene Game]", screen);
+            Assert.Contains("MSGCM_Raid_Start", server.Received);
+            Assert.Contains("MSGCM_Raid_Attack", server.Received);
+            Assert.Contains("GameUI/RaidScoreUI/nicks_0: label \"Pilot\"", screen);
+            Assert.Contains("GameUI/RaidScoreUI/scoreLeft_0: label \"5000\"", screen);
+        }
+    }
+
+    [Fact]
+    public void PvPOpensAtItsRankListsItsOpponentsAndStartsAMatch()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickPVPBtn\nwait 3\nshow\n" +
+            "send " + Panels + "PVP(Clone)/DragPanel/Grid/001 OnClickedMidBtn\nwait 3\n" +
+            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // A random opponent first, then the friend of PvP rank.
+            Assert.Contains(Panels + "PVP(Clone)/DragPanel/Grid/000/NickNameLabel: label \"PVP_AnonymousEnemy_Label\"", screen);
+            Assert.Contains(Panels + "PVP(Clone)/DragPanel/Grid/001/NickNameLabel: label \"Rival\"", screen);
+            Assert.Contains("[scene Game]", screen);
+            Assert.Equal(MissionType.PVP, GlobalVariables.Instance.MissionType);
+            Assert.NotNull(PatternManager.Instance.formationWave);
+        }
+    }
+
+    [Fact]
+    public void ChallengeListsItsStagesStartsOneAndRanksThePlayer()
+    {
+        GameServer server;
+        string screen = Play(
+            "send " + Panels + "Main(Clone) OnClickedRankingBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Main(Clone)/RankingPopup OnClickedCloseBtn\nwait 2\n" +
+            "send " + Panels + "Main(Clone) OnClickChallengeBtn\nwait 3\nshow\n" +
+            "send " + Panels + "Challenge(Clone)/ChallengeStageItem OnClicked\nwait 2\n" +
+            "send " + Panels + "Challenge(Clone)/StagePopup OnClickedOKBtn\nwait 3\n" +
+            "click MainMenuPanelManager/CardList/List/pool/001\nwait 1\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card0\nwait 1\n" +
+            "send " + Panels + "ChallengeDeck(Clone) OnClickStartBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // The season's rows and the player's own rank.
+            Assert.Contains(Panels + "Main(Clone)/RankingPopup/DragPanel/Grid/001/nickLabel: label \"Wingmate\"", screen);
+            Assert.Contains(Panels + "Main(Clone)/RankingPopup/MyItem/rankLabel: label \"3\"", screen);
+            // Ten stages, the first one current; it starts in the Game scene.
+            Assert.Contains(Panels + "Challenge(Clone)/ChallengeStageItem/numLabel: label \"10\"", screen);
+            Assert.Contains("MSGCM_ChallengeMissionUpdate", server.Received);
+            Assert.Contains("GameUI/StageLabel: label \"1 / 10\"", screen);
+        }
+    }
+
+    [Fact]
+    public void ExploreShowsItsSlotsSendsACardAndEndsOne()
+    {
+        GameServer server;
+        string explore = Panels + "Explore(Clone)/";
+        string screen = Play(
+            "send MainMenuPanelManager ChangePanel Explore\nwait 3\nshow\n" +
+            "send " + explore + "Slot1 OnClickedExploreStartBtn\nwait 3\n" +
+            "click MainMenuPanelManager/CardList/List/pool/005\nwait 1\nclick MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 3\nshow\n" +
+            "send " + Panels + "ExploreTime(Clone) OnClickedStartExploreBtn\nwait 3\n" +
+            "send " + explore + "Slot0 OnClickedExploreRewardBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            // A finished mission, a free slot and the next slot to buy.
+            Assert.Contains(explore + "Slot0/RemainTimeHourLabel: label \"+12\"", screen);
+            Assert.Contains(explore + "Slot2/BuySlotCashLabel: label \"30\"", screen);
+            Assert.Contains(Panels + "ExploreTime(Clone)/Time0BtnLabel: label \"Common_Time_Hour 1\"", screen);
+            Assert.Contains("MSGCM_Explore_Start", server.Received);
+            Assert.Contains("MSGCM_Explore_End", server.Received);
+            // The card is at the start of level 1 (the level table read by level).
+            Assert.Contains(explore + "resultPopup/expPercentLabel: label \"0.00 %\"", screen);
+        }
+    }
+}
