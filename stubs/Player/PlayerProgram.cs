@@ -21,7 +21,8 @@ namespace GamePlayer
         {
             { "Login", new[] { "NetworkManager", "InfozHelper", "WebView", "LoginUI" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
-            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
+            // The evolve panel's plane views fire into the bullet pool.
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", Pool("Bullets"), "MainMenu/MainMenuPanelManager.json" } },
             { "Game", new[] {
                 "NetworkManager", "InfozHelper",
                 Pool("Bullets"), Pool("Enemies"), Pool("Items"), Pool("Skills"), Pool("Shadows"), Pool("HUD"), Pool("Effects"),

@@ -70,4 +70,23 @@ public class CardsPlayerTests
             Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[3]);
         }
     }
+
+    [Fact]
+    public void EvolveWithItsMaterialSendsTheRequestAndShowsTheEvolvedCard()
+    {
+        GameServer server;
+        const string Select = "click MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 2\n";
+        // Card 6 (card row 0, at its max level) evolves into card row 1 with card 8 as its one-star material.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel CardEvolveSelect\nwait 2\nclick " + Cards + "003\nwait 1\n" + Select +
+            "click " + Root + "CardEvolve(Clone)/Material0\nwait 2\nclick " + Cards + "005\nwait 1\n" + Select + "show\n" +
+            "click " + Root + "CardEvolve(Clone)/EvolveBtn\nwait 5\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "CardEvolve(Clone)/resultCardItem/CharSprite: sprite icon_001_00", screens[1]);
+            Assert.Contains(Root + "CardEvolve(Clone)/Material0/CharSprite: sprite icon_001_00", screens[1]);
+            Assert.Contains(Root + "CardEvolve(Clone)/EvolveBtn: button\n", screens[1]);
+            Assert.Contains("MSGCM_Player_Evolution", server.Received);
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[2]);
+        }
+    }
 }
