@@ -38,7 +38,7 @@ public class CardsPlayerTests
             Assert.DoesNotContain(Decks + "Deck0/", screens[1]);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[2]);
             Assert.DoesNotContain("CardInfo(Clone)", screens[3]);
-            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"7 / 100\"", screens[3]);
+            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[3]);
             // The five cards by the time they were got, then by stars (card row 4, three stars, first).
             Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[4]);
             Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[4]);
@@ -87,6 +87,29 @@ public class CardsPlayerTests
             Assert.Contains(Root + "CardEvolve(Clone)/EvolveBtn: button\n", screens[1]);
             Assert.Contains("MSGCM_Player_Evolution", server.Received);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void SaleSendsItsRequestPiecesMakeACardOnlyWhenEnoughAndTheDictionaryListsItsCards()
+    {
+        GameServer server;
+        const string Pieces = Root + "CardPiece(Clone)/DragPanel/Grid/";
+        // Cards 8 and 9 are sold; card row 4 has 12 of its 10 pieces, card row 5 only 3.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel CardSale\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+            "click " + Root + "CardSale(Clone)/SaleBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n" +
+            "send MainMenuPanelManager ChangePanel CardPiece\nwait 2\nclick " + Pieces + "001\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            "click " + Pieces + "000\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 4\nshow\n" +
+            "send MainMenuPanelManager ChangePanel CardDictionary\nwait 2\nclick " + Root + "CardDictionary(Clone)/Tab2\nwait 1\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains("MSGCM_SHOP_SELL_Card", server.Received);
+            Assert.Contains(Pieces + "000/labelPiece: label \"12\"", screens[1]);
+            Assert.Contains(Pieces + "001/labelPiece: label \"3\"", screens[1]);
+            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Piece_Lack_Desc\"", screens[1]);
+            Assert.Single(server.Received.FindAll(m => m == "MSGCM_UseCardPiece"));
+            Assert.Contains(Root + "CardPieceResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_4\"", screens[2]);
+            Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[3]);
         }
     }
 }
