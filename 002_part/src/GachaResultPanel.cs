@@ -620,5 +620,6 @@ public class GachaResultPanel : BasePanel {
 	}
 	
 	public static void SetUserCardBooks() {
+		InitUserCards();
 	}
 }

@@ -159,7 +159,13 @@ public class GameServer : IDisposable
         lock (m_Received) m_Received.Add(name);
 
         long now = LAUtils.Epoch1000FromDateTime(DateTime.Now);
-        Dictionary<string, object> reply = ReadJson(Path.Combine(m_Root, "stubs", "GameServer", "replies", name + ".json")) ?? new Dictionary<string, object>();
+        // A request of one field has a reply for each of its values where <class>.<value>.json is written (one gacha of several).
+        string replies = Path.Combine(m_Root, "stubs", "GameServer", "replies");
+        IDictionary requestData = msg.Contains("m_Data") ? msg["m_Data"] as IDictionary : null;
+        object value = null;
+        if (requestData != null && requestData.Count == 1) foreach (DictionaryEntry e in requestData) value = e.Value;
+        Dictionary<string, object> reply = (value is long || value is string ? ReadJson(Path.Combine(replies, name + "." + value + ".json")) : null)
+            ?? ReadJson(Path.Combine(replies, name + ".json")) ?? new Dictionary<string, object>();
         Dictionary<string, object> header = new Dictionary<string, object> { { "nCmd", m_ReplyCmds[cmd] }, { "bResult", true }, { "nTimeStamp", now } };
         if (reply.ContainsKey("MSGHeader"))
             foreach (DictionaryEntry e in (IDictionary)reply["MSGHeader"]) header[(string)e.Key] = e.Value;

@@ -178,6 +178,14 @@ namespace GamePlayer
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return true;
                     }
+                case "tap":
+                    {
+                        // A touch on the screen: the button is down for one frame and up the next.
+                        Input.SetKey(KeyCode.Mouse0, true);
+                        FrameLoop.Step();
+                        Input.SetKey(KeyCode.Mouse0, false);
+                        return true;
+                    }
                 case "wait":
                     {
                         float seconds;
@@ -196,7 +204,7 @@ namespace GamePlayer
                 case "quit":
                     return false;
                 default:
-                    output.WriteLine("unknown command " + words[0] + " (send, click, show, wait, quit)");
+                    output.WriteLine("unknown command " + words[0] + " (send, click, tap, show, wait, quit)");
                     return true;
             }
         }

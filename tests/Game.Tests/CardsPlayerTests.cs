@@ -112,4 +112,28 @@ public class CardsPlayerTests
             Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[3]);
         }
     }
+
+    [Fact]
+    public void OneDrawShowsItsNewCardsInfoElevenShowAllTheirCardsAndASecretCardIsUsed()
+    {
+        GameServer server;
+        const string Result = Root + "GachaResult(Clone)/";
+        const string Confirm = "wait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n";
+        // A tap pulls the lever. The one draw (gacha 9) gives card row 5, not in the player's book; the eleven (gacha 11) card rows 1-3.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Gacha\nwait 2\nclick " + Root + "Gacha(Clone)/FriendOnceBtn\n" + Confirm + "tap\nwait 10\nshow\n" +
+            "click " + Root + "CardInfo(Clone)/PrevBtn\nwait 3\nclick " + Result + "BackBtn\nwait 2\n" +
+            "click " + Root + "Gacha(Clone)/FriendElevenBtn\n" + Confirm + "tap\nwait 20\nshow\n" +
+            // The secret card (card 10) opens with its key item.
+            "send MainMenuPanelManager ChangePanel Inventory\nwait 2\nclick " + Cards + "007\n" + Confirm + "wait 2\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_5\"", screens[1]);
+            Assert.Contains(Result + "Card00/CharSprite: sprite icon_001_00", screens[2]);
+            Assert.Contains(Result + "Card10/CharSprite: sprite icon_002_00", screens[2]);
+            Assert.Contains(Result + "BackBtn: button", screens[2]);
+            Assert.Equal(2, server.Received.FindAll(m => m == "MSGCM_SHOP_BUY_GOTCHA").Count);
+            Assert.Contains("MSGCM_UseSecretCard", server.Received);
+            Assert.Contains(Root + "SecretCardResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_3\"", screens[3]);
+        }
+    }
 }
