@@ -20,7 +20,9 @@ namespace GamePlayer
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             // The NetworkManager keeps the server chosen at login through the later scenes (Permanent).
-            { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI" } },
+            { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI",
+                // The version label in a corner of the login screen.
+                "{\"name\":\"UIVersion\",\"components\":[{\"type\":\"UIVersion\",\"label\":\"Label\"}],\"children\":[{\"name\":\"Label\",\"components\":[\"UILabel\"]}]}" } },
             // The formation list's deck has its five card slots, which the formation and hangar panels fill.
             { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json" } },
             { "Game", new[] {
