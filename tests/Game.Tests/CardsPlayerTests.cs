@@ -26,26 +26,30 @@ public class CardsPlayerTests
     public void TheHangarSwitchesDecksOpensCardInfoAndListsTheCardsAndSetDecks()
     {
         GameServer server;
-        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "NextBtn\nwait 1\nshow\n" +
+        string[] screens = Play("click " + Root + "Main(Clone)/formationUI/Slot0\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\n" +
+            // Back on the main panel, the points received popup shows again.
+            "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "NextBtn\nwait 1\nshow\n" +
             "click " + Decks + "Deck1/Card0\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\nshow\n" +
             "send MainMenuPanelManager ChangePanel Inventory\nwait 2\nshow\nsend MainMenuPanelManager/CardList/List SortStar\nwait 1\nshow\n" +
             "send MainMenuPanelManager ChangePanel SetDeck\nwait 2\nshow\n", out server).Split("[scene ");
         using (server)
         {
-            // The second deck (cards 6 and 7: card rows 0 and 4), then card 6's info, and back.
-            Assert.Contains(Decks + "Deck1/Card0/CharSprite: sprite icon_000_00", screens[1]);
-            Assert.Contains(Decks + "Deck1/Card1/CharSprite: sprite icon_004_00", screens[1]);
-            Assert.DoesNotContain(Decks + "Deck0/", screens[1]);
-            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[2]);
-            Assert.DoesNotContain("CardInfo(Clone)", screens[3]);
-            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[3]);
+            // The main panel's front card (card 1), the hangar's second deck (cards 6 and 7: card rows 0 and 4), card 6's info, and back.
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[1]);
+            Assert.Contains(Decks + "Deck1/Card0/CharSprite: sprite icon_000_00", screens[2]);
+            Assert.Contains(Decks + "Deck1/Card1/CharSprite: sprite icon_004_00", screens[2]);
+            Assert.DoesNotContain(Decks + "Deck0/", screens[2]);
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[3]);
+            Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
+            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[4]);
             // The five cards by the time they were got, then by stars (card row 4, three stars, first).
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[4]);
-            Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[4]);
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[5]);
+            Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[5]);
+            Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[5]);
+            Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[6]);
             // One row for each set deck.
-            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[6]);
-            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[6]);
+            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[7]);
+            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[7]);
         }
     }
 
