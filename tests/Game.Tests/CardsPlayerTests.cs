@@ -31,7 +31,8 @@ public class CardsPlayerTests
             "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
             "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "NextBtn\nwait 1\nshow\n" +
             "click " + Decks + "Deck1/Card0\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\nshow\n" +
-            "send MainMenuPanelManager ChangePanel Inventory\nwait 2\nshow\nsend MainMenuPanelManager/CardList/List SortStar\nwait 1\nshow\n" +
+            "click " + Root + "Hangar(Clone)/InventoryBtn\nwait 2\nshow\n" +
+            "click MainMenuPanelManager/CardList/List/SortBtn\nwait 1\nclick MainMenuPanelManager/CardList/List/SortPopup/SortStar\nwait 1\nshow\n" +
             "send MainMenuPanelManager ChangePanel SetDeck\nwait 2\nshow\n", out server).Split("[scene ");
         using (server)
         {
@@ -58,7 +59,7 @@ public class CardsPlayerTests
     {
         GameServer server;
         const string Upgrade = Root + "CardUpgrade(Clone)/";
-        const string PickCard1 = "send MainMenuPanelManager ChangePanel CardUpgradeSelect\nwait 2\nclick " + Cards + "000\nwait 1\n";
+        const string PickCard1 = "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/UpgradeBtn\nwait 2\nclick " + Cards + "000\nwait 1\n";
         string[] screens = Play(PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/SpecialUpgrade\nwait 2\nshow\n" +
             PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/BasicUpgrade\nwait 2\n" +
             "click " + Upgrade + "StartUpgradeBtn\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
@@ -81,7 +82,7 @@ public class CardsPlayerTests
         GameServer server;
         const string Select = "click MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 2\n";
         // Card 6 (card row 0, at its max level) evolves into card row 1 with card 8 as its one-star material.
-        string[] screens = Play("send MainMenuPanelManager ChangePanel CardEvolveSelect\nwait 2\nclick " + Cards + "003\nwait 1\n" + Select +
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/EvolveBtn\nwait 2\nclick " + Cards + "003\nwait 1\n" + Select +
             "click " + Root + "CardEvolve(Clone)/Material0\nwait 2\nclick " + Cards + "005\nwait 1\n" + Select + "show\n" +
             "click " + Root + "CardEvolve(Clone)/EvolveBtn\nwait 5\nshow\n", out server).Split("[scene ");
         using (server)
@@ -95,25 +96,25 @@ public class CardsPlayerTests
     }
 
     [Fact]
-    public void SaleSendsItsRequestPiecesMakeACardOnlyWhenEnoughAndTheDictionaryListsItsCards()
+    public void SaleSendsItsRequestTheDictionaryListsItsCardsAndPiecesMakeACardOnlyWhenEnough()
     {
         GameServer server;
         const string Pieces = Root + "CardPiece(Clone)/DragPanel/Grid/";
         // Cards 8 and 9 are sold; card row 4 has 12 of its 10 pieces, card row 5 only 3.
-        string[] screens = Play("send MainMenuPanelManager ChangePanel CardSale\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/SaleBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
             "click " + Root + "CardSale(Clone)/SaleBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n" +
-            "send MainMenuPanelManager ChangePanel CardPiece\nwait 2\nclick " + Pieces + "001\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
-            "click " + Pieces + "000\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 4\nshow\n" +
-            "send MainMenuPanelManager ChangePanel CardDictionary\nwait 2\nclick " + Root + "CardDictionary(Clone)/Tab2\nwait 1\nshow\n", out server).Split("[scene ");
+            "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/DictionaryBtn\nwait 2\nclick " + Root + "CardDictionary(Clone)/Tab2\nwait 1\nshow\n" +
+            "click " + Root + "CardDictionary(Clone)/SwitchBtn\nwait 2\nclick " + Pieces + "001\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            "click " + Pieces + "000\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 4\nshow\n", out server).Split("[scene ");
         using (server)
         {
             Assert.Contains("MSGCM_SHOP_SELL_Card", server.Received);
-            Assert.Contains(Pieces + "000/labelPiece: label \"12\"", screens[1]);
-            Assert.Contains(Pieces + "001/labelPiece: label \"3\"", screens[1]);
-            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Piece_Lack_Desc\"", screens[1]);
+            Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[1]);
+            Assert.Contains(Pieces + "000/labelPiece: label \"12\"", screens[2]);
+            Assert.Contains(Pieces + "001/labelPiece: label \"3\"", screens[2]);
+            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Piece_Lack_Desc\"", screens[2]);
             Assert.Single(server.Received.FindAll(m => m == "MSGCM_UseCardPiece"));
-            Assert.Contains(Root + "CardPieceResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_4\"", screens[2]);
-            Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[3]);
+            Assert.Contains(Root + "CardPieceResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_4\"", screens[3]);
         }
     }
 
