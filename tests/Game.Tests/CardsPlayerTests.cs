@@ -65,14 +65,16 @@ public class CardsPlayerTests
             "click " + Upgrade + "StartUpgradeBtn\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
             // Cards 8 and 9, in no deck, are the materials.
             "click " + Upgrade + "SelectAllBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
-            "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
+            "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nshow\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
         using (server)
         {
             Assert.Contains(Root + "SpecialUpgrade(Clone)/cardItem/CharSprite: sprite icon_001_00", screens[1]);
             Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
+            // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
+            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
-            Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[3]);
-            Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[3]);
+            Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[4]);
+            Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[4]);
         }
     }
 
