@@ -1,0 +1,55 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class GirlEventPlayerTests
+{
+    private const string LogInToTheMainMenu =
+        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
+        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\n" +
+        "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
+
+    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
+    private const string Script = Panels + "GirlScript(Clone)";
+
+    /// <summary>Taps the text box through the script's two lines, waits out the ride home and taps the result.</summary>
+    private const string PlayToTheResult =
+        "send " + Script + " OnClickBox\nwait 1\nsend " + Script + " OnClickBox\nwait 2\n" +
+        "send " + Script + " OnClickBox\nwait 1\nsend " + Script + " OnClickBox\nwait 7\nshow\n" +
+        "send " + Script + " OnClickedResultPopup\nwait 3\n";
+
+    [Fact]
+    public void TheGirlListLeadsToHerDetailsADateAndAPresent()
+    {
+        FrameLoop.Reset();
+        using (GameServer server = LoopbackServer.Start())
+        {
+            StringWriter output = new StringWriter();
+            // The list, the second girl's details, a date at the first location, then the department store's first present.
+            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu +
+                "send " + Panels + "Main(Clone) OnClickGirlsEventBtn\nwait 3\nshow\n" +
+                "click " + Panels + "GirlEvent(Clone)/GirlEventListUI/favGirlsParentObj/02\n" +
+                "send " + Panels + "GirlEvent(Clone) OnClickDetailBtn\nwait 3\nshow\n" +
+                "send MainMenuPanelManager ChangePrevPanel\nwait 3\n" +
+                "send " + Panels + "GirlEvent(Clone) OnClickLocationBtn\nwait 3\n" +
+                "click " + Panels + "GirlEventLocation(Clone)/GirlEventLocationListUI/favLocationParentObj/01\n" +
+                "send " + Panels + "GirlEventLocation(Clone) OnClickStartBtn\nwait 6\n" + PlayToTheResult +
+                "send " + Panels + "GirlEvent(Clone) OnClickLocationBtn\nwait 3\n" +
+                "send " + Panels + "GirlEventLocation(Clone) OnClickDepartmentStoreBtn\nwait 7\n" +
+                "send " + Script + "/ShopUI/items_0 OnClicked\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n" +
+                PlayToTheResult + "show\nquit\n"), output);
+            string screen = output.ToString();
+
+            Assert.Contains("favGirlsParentObj/01/spriteGirl: sprite mini002", screen);
+            Assert.Contains("favGirlsParentObj/02/spriteGirl: sprite mini005", screen);
+            Assert.Contains("GirlEventDetailInfo(Clone)/profileNameLabel: label \"FavorGirl_Profile_Name_Format GirlName_5\"", screen);
+            // The date's line gives 30 favour, the present's 20; each result is sent and leads back to the girl list.
+            Assert.Contains("GirlScript(Clone)/ResultExpValueLabel: label \"30\"", screen);
+            Assert.Contains("GirlScript(Clone)/ResultExpValueLabel: label \"20\"", screen);
+            Assert.Contains(Panels + "GirlEvent(Clone)/profileNameLabel: label \"FavorGirl_Profile_Name_Format GirlName_5\"",
+                screen.Substring(screen.LastIndexOf("[scene")));
+            Assert.Equal(2, server.Received.FindAll(r => r == "MSGCM_Update_Girl").Count);
+            Assert.Contains("MSGCM_Shop_Buy_Girl_Present", server.Received);
+        }
+    }
+}
