@@ -75,17 +75,24 @@ public class UIButtonMessage : MonoBehaviour
     }
 }
 
-/// <summary>A bar filled from 0 to 1.</summary>
+/// <summary>A bar filled from 0 to 1; a change of value runs onChange.</summary>
 public class UIProgressBar : MonoBehaviour
 {
     public UIWidget foregroundWidget;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField] float mValue = 1f;
 
     public float value
     {
         get { return mValue; }
-        set { mValue = Mathf.Clamp01(value); }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (mValue == v) return;
+            mValue = v;
+            EventDelegate.Execute(onChange);
+        }
     }
 }
 

@@ -52,4 +52,28 @@ public class GirlEventPlayerTests
             Assert.Contains("MSGCM_Shop_Buy_Girl_Present", server.Received);
         }
     }
+
+    [Fact]
+    public void FromTheEtcTabOptionOpensTheVolumeSettingsAndConfirmSavesThem()
+    {
+        FrameLoop.Reset();
+        using (GameServer server = LoopbackServer.Start())
+        {
+            StringWriter output = new StringWriter();
+            const string popup = Panels + "World(Clone)/VolumeSettingPopup/AnimObj/";
+            // Music up two steps and effects down one from the default 0.5, then confirm.
+            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu +
+                "send MainMenuPanelManager OnClickEtcTab\nwait 2\nclick " + Panels + "World(Clone)/BtnOption\nwait 2\nshow\n" +
+                "click " + popup + "BGMUpBtn\nclick " + popup + "BGMUpBtn\nclick " + popup + "EffectDownBtn\n" +
+                "click " + popup + "ConfirmBtn\nwait 2\nshow\nquit\n"), output);
+            string screen = output.ToString();
+            string last = screen.Substring(screen.LastIndexOf("[scene"));
+
+            Assert.Contains(popup + "TitleLabel: label \"Etc_GameOption_Btn\"", screen);
+            Assert.DoesNotContain(popup, last);
+            Assert.Equal(0.6f, PlayerPrefs.GetFloat("CurrentBGMVolume"), 3);
+            Assert.Equal(0.45f, PlayerPrefs.GetFloat("CurrentEffectVolume"), 3);
+            Assert.Equal(0.6f, AudioManager.Instance.BackGroundMusicVolume, 3);
+        }
+    }
 }
