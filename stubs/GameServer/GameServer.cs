@@ -24,6 +24,7 @@ public class GameServer : IDisposable
     private readonly Dictionary<long, string> m_RequestNames = new Dictionary<long, string>();
     private readonly Dictionary<long, long> m_ReplyCmds = new Dictionary<long, long>();
     private readonly List<string> m_Received = new List<string>();
+    private string m_PlayerFile = "player.json";
 
     public int Port { get; private set; }
 
@@ -169,7 +170,13 @@ public class GameServer : IDisposable
         // The player goes with the login and with every message sent in a session; the version check
         // and server list come before login, when the game has no tables loaded for a player yet.
         bool inSession = name == "MSGCM_Login" || !string.IsNullOrEmpty(requestHeader["szSession0"] as string);
-        Dictionary<string, object> pcInfo = inSession ? ReadJson(Path.Combine(m_Root, "stubs", "GameServer", "player.json")) : null;
+        // A login key with a player file of its own (player_<key>.json) plays that player until the next login.
+        if (name == "MSGCM_Login")
+        {
+            string own = "player_" + ((IDictionary)msg["m_Data"])["szLoginKey"] + ".json";
+            m_PlayerFile = File.Exists(Path.Combine(m_Root, "stubs", "GameServer", own)) ? own : "player.json";
+        }
+        Dictionary<string, object> pcInfo = inSession ? ReadJson(Path.Combine(m_Root, "stubs", "GameServer", m_PlayerFile)) : null;
         if (pcInfo != null)
         {
             // The player's clock is the server's clock now; nothing else in it changes.
