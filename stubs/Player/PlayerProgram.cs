@@ -33,9 +33,12 @@ namespace GamePlayer
                 // The item timers are one row per item type; the star count's pop and the clear flight need a point to start from.
                 "{\"name\":\"GameUI\",\"components\":[{\"type\":\"GameUI\",\"ItemTimes\":{\"Objs\":" + Blanks(13) + ",\"Foregrounds\":" + Blanks(13) + "},"
                     + "\"star\":{\"curve\":{\"keys\":[{\"time\":0,\"value\":1}]}},"
-                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + ",\"SkillBtn\":\"SkillBtn\"}],"
-                    // The active skill button plays the lead plane's skill when tapped.
-                    + "\"children\":[{\"name\":\"SkillBtn\",\"components\":[\"ActiveSkillBtnUI\",{\"type\":\"UIButtonMessage\",\"functionName\":\"OnClickedBtn\"}]}]}",
+                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + ",\"SkillBtn\":\"SkillBtn\",\"pauseBtn\":\"pauseBtn\",\"pause\":\"pause\",\"Continue\":\"Continue\"}],"
+                    // The active skill button plays the lead plane's skill when tapped; the pause button, the pause panel's
+                    // resume and main menu and the continue popup's buttons call GameUI.
+                    + "\"children\":[{\"name\":\"SkillBtn\",\"components\":[\"ActiveSkillBtnUI\",{\"type\":\"UIButtonMessage\",\"target\":\"SkillBtn\",\"functionName\":\"OnClickedBtn\"}]},"
+                    + Button("pauseBtn", "OnBtnPause") + ",{\"name\":\"pause\",\"children\":[" + Button("ResumeBtn", "OnBtnResume") + "," + Button("MainBtn", "OnBtnMain") + "]},"
+                    + "{\"name\":\"Continue\",\"active\":false,\"children\":[" + Button("ContinueBtn", "OnClickedContinueBtn") + "," + Button("EndBtn", "OnClickedEndBtn") + "]}]}",
                 "BackgroundManager", "ItemManager", "BossCutScene", "PatternManager" } },
         };
 
@@ -57,6 +60,12 @@ namespace GamePlayer
             }
             return "{\"name\":\"PlayerPlanes\",\"components\":[{\"type\":\"PlayerPlanes\",\"planes\":[" + string.Join(",", names) + "]}],"
                 + "\"children\":[" + string.Join(",", planes) + "]}";
+        }
+
+        /// <summary>A button of GameUI that calls its function when tapped.</summary>
+        private static string Button(string name, string function)
+        {
+            return "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"UISprite\"},\"UIButton\",{\"type\":\"UIButtonMessage\",\"target\":\".\",\"functionName\":\"" + function + "\"}]}";
         }
 
         /// <summary>A curve of a single point: the flight starts and ends where the plane is.</summary>
