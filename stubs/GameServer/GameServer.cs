@@ -15,7 +15,9 @@ using MiniJSON;
 /// The reply is the header {nCmd, bResult:true, nTimeStamp}, then what replies/&lt;request
 /// class&gt;.json holds (its "MSGHeader" keys override the header, its "m_Data" is the data, other
 /// keys such as "nKind" are copied), with player.json as m_Data.m_PCInfo from the login on,
-/// encoded back the way NetworkManager decodes it. Any GET serves the file at that path under AssetBundles/.
+/// encoded back the way NetworkManager decodes it. A reply file may hold one reply per value of a
+/// request field ("ByRequest"), and a time written "now" is sent as the server's clock. Any GET
+/// serves the file at that path under AssetBundles/.
 /// </summary>
 public class GameServer : IDisposable
 {
@@ -24,6 +26,7 @@ public class GameServer : IDisposable
     private readonly Dictionary<long, string> m_RequestNames = new Dictionary<long, string>();
     private readonly Dictionary<long, long> m_ReplyCmds = new Dictionary<long, long>();
     private readonly List<string> m_Received = new List<string>();
+    private string m_PlayerFile = "player.json";
 
     public int Port { get; private set; }
 
@@ -159,13 +162,11 @@ public class GameServer : IDisposable
         lock (m_Received) m_Received.Add(name);
 
         long now = LAUtils.Epoch1000FromDateTime(DateTime.Now);
-        // A request of one field has a reply for each of its values where <class>.<value>.json is written (one gacha of several).
-        string replies = Path.Combine(m_Root, "stubs", "GameServer", "replies");
-        IDictionary requestData = msg.Contains("m_Data") ? msg["m_Data"] as IDictionary : null;
-        object value = null;
-        if (requestData != null && requestData.Count == 1) foreach (DictionaryEntry e in requestData) value = e.Value;
-        Dictionary<string, object> reply = (value is long || value is string ? ReadJson(Path.Combine(replies, name + "." + value + ".json")) : null)
-            ?? ReadJson(Path.Combine(replies, name + ".json")) ?? new Dictionary<string, object>();
+        Dictionary<string, object> reply = ReadJson(Path.Combine(m_Root, "stubs", "GameServer", "replies", name + ".json")) ?? new Dictionary<string, object>();
+        // A reply that differs by one field of the request: "ByRequest" names the field, and the
+        // reply for each of its values is kept under that value.
+        if (reply.ContainsKey("ByRequest"))
+            reply = reply[Convert.ToString(((IDictionary)msg["m_Data"])[(string)reply["ByRequest"]])] as Dictionary<string, object> ?? new Dictionary<string, object>();
         Dictionary<string, object> header = new Dictionary<string, object> { { "nCmd", m_ReplyCmds[cmd] }, { "bResult", true }, { "nTimeStamp", now } };
         if (reply.ContainsKey("MSGHeader"))
             foreach (DictionaryEntry e in (IDictionary)reply["MSGHeader"]) header[(string)e.Key] = e.Value;
@@ -175,7 +176,13 @@ public class GameServer : IDisposable
         // The player goes with the login and with every message sent in a session; the version check
         // and server list come before login, when the game has no tables loaded for a player yet.
         bool inSession = name == "MSGCM_Login" || !string.IsNullOrEmpty(requestHeader["szSession0"] as string);
-        Dictionary<string, object> pcInfo = inSession ? ReadJson(Path.Combine(m_Root, "stubs", "GameServer", "player.json")) : null;
+        // A login key with a player file of its own (player_<key>.json) plays that player until the next login.
+        if (name == "MSGCM_Login")
+        {
+            string own = "player_" + ((IDictionary)msg["m_Data"])["szLoginKey"] + ".json";
+            m_PlayerFile = File.Exists(Path.Combine(m_Root, "stubs", "GameServer", own)) ? own : "player.json";
+        }
+        Dictionary<string, object> pcInfo = inSession ? ReadJson(Path.Combine(m_Root, "stubs", "GameServer", m_PlayerFile)) : null;
         if (pcInfo != null)
         {
             // The player's clock is the server's clock now; nothing else in it changes.
@@ -183,10 +190,20 @@ public class GameServer : IDisposable
             data["m_PCInfo"] = pcInfo;
         }
         reply["m_Data"] = data;
+        Stamp(reply, now);
 
         Console.Error.WriteLine("GameServer: " + name + (header["bResult"] is bool ok && !ok ? " -> failed" : ""));
         string encoded = "\"" + Cryptography.Encrypt(Json.Serialize(reply)) + "\"";
         return Zlib.Zip(Encoding.UTF8.GetBytes(encoded));
+    }
+
+    /// <summary>A time written "now" in a reply or in the player is the server's clock.</summary>
+    private static object Stamp(object value, long now)
+    {
+        if (value as string == "now") return now;
+        if (value is IDictionary d) foreach (object k in new ArrayList(d.Keys)) d[k] = Stamp(d[k], now);
+        else if (value is IList l) for (int i = 0; i < l.Count; i++) l[i] = Stamp(l[i], now);
+        return value;
     }
 
     private static Dictionary<string, object> ReadJson(string path)
