@@ -23,8 +23,7 @@ namespace GamePlayer
             { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI",
                 // The version label in a corner of the login screen.
                 "{\"name\":\"UIVersion\",\"components\":[{\"type\":\"UIVersion\",\"label\":\"Label\"}],\"children\":[{\"name\":\"Label\",\"components\":[\"UILabel\"]}]}" } },
-            // The formation list's deck has its five card slots, which the formation and hangar panels fill.
-            // The evolve panel's plane views fire into the bullet pool.
+            // The panel manager (with its deck and card lists) is written in its JSON file; the evolve panel's plane views fire into the bullet pool.
             { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", Pool("Bullets"), "MainMenu/MainMenuPanelManager.json",
                 // The menu's background, which the world and dungeon panels tint.
                 "{\"name\":\"MainBG\",\"components\":[\"UITexture\"]}" } },
