@@ -44,7 +44,7 @@ public class CardsPlayerTests
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[3]);
             Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
             Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[4]);
-            // The five cards by the time they were got, then by stars (card row 4, three stars, first).
+            // The cards by the time they were got (card 1 first), then by stars (card row 4, three stars, first).
             Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[5]);
             Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[5]);
             Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[6]);
