@@ -20,9 +20,11 @@ namespace GamePlayer
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             // The NetworkManager keeps the server chosen at login through the later scenes (Permanent).
-            { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI" } },
-            // The formation list's deck has its five card slots, which the formation and hangar panels fill.
-            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", "MainMenu/MainMenuPanelManager.json",
+            { "Login", new[] { "{\"name\":\"NetworkManager\",\"components\":[\"NetworkManager\",\"Permanent\"]}", "InfozHelper", "WebView", "LoginUI",
+                // The version label in a corner of the login screen.
+                "{\"name\":\"UIVersion\",\"components\":[{\"type\":\"UIVersion\",\"label\":\"Label\"}],\"children\":[{\"name\":\"Label\",\"components\":[\"UILabel\"]}]}" } },
+            // The panel manager (with its deck and card lists) is written in its JSON file; the evolve panel's plane views fire into the bullet pool.
+            { "MainMenu", new[] { "InfozHelper", "WebView", "UserInfoUI", Pool("Bullets"), "MainMenu/MainMenuPanelManager.json",
                 // The menu's background, which the world and dungeon panels tint.
                 "{\"name\":\"MainBG\",\"components\":[\"UITexture\"]}" } },
             { "Game", new[] {
@@ -34,9 +36,12 @@ namespace GamePlayer
                 // The item timers are one row per item type; the star count's pop and the clear flight need a point to start from.
                 "{\"name\":\"GameUI\",\"components\":[{\"type\":\"GameUI\",\"ItemTimes\":{\"Objs\":" + Blanks(13) + ",\"Foregrounds\":" + Blanks(13) + "},"
                     + "\"star\":{\"curve\":{\"keys\":[{\"time\":0,\"value\":1}]}},"
-                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + ",\"SkillBtn\":\"SkillBtn\"}],"
-                    // The active skill button plays the lead plane's skill when tapped.
-                    + "\"children\":[{\"name\":\"SkillBtn\",\"components\":[\"ActiveSkillBtnUI\",{\"type\":\"UIButtonMessage\",\"functionName\":\"OnClickedBtn\"}]}]}",
+                    + "\"ClearOutLeftCurve\":" + OnePoint + ",\"ClearOutRightCurve\":" + OnePoint + ",\"ClearInCurve\":" + OnePoint + ",\"SkillBtn\":\"SkillBtn\",\"pauseBtn\":\"pauseBtn\",\"pause\":\"pause\",\"Continue\":\"Continue\"}],"
+                    // The active skill button plays the lead plane's skill when tapped; the pause button, the pause panel's
+                    // resume and main menu and the continue popup's buttons call GameUI.
+                    + "\"children\":[{\"name\":\"SkillBtn\",\"components\":[\"ActiveSkillBtnUI\",{\"type\":\"UIButtonMessage\",\"target\":\"SkillBtn\",\"functionName\":\"OnClickedBtn\"}]},"
+                    + Button("pauseBtn", "OnBtnPause") + ",{\"name\":\"pause\",\"children\":[" + Button("ResumeBtn", "OnBtnResume") + "," + Button("MainBtn", "OnBtnMain") + "]},"
+                    + "{\"name\":\"Continue\",\"active\":false,\"children\":[" + Button("ContinueBtn", "OnClickedContinueBtn") + "," + Button("EndBtn", "OnClickedEndBtn") + "]}]}",
                 "BackgroundManager", "ItemManager", "BossCutScene", "PatternManager" } },
         };
 
@@ -58,6 +63,12 @@ namespace GamePlayer
             }
             return "{\"name\":\"PlayerPlanes\",\"components\":[{\"type\":\"PlayerPlanes\",\"planes\":[" + string.Join(",", names) + "]}],"
                 + "\"children\":[" + string.Join(",", planes) + "]}";
+        }
+
+        /// <summary>A button of GameUI that calls its function when tapped.</summary>
+        private static string Button(string name, string function)
+        {
+            return "{\"name\":\"" + name + "\",\"components\":[{\"type\":\"UISprite\"},\"UIButton\",{\"type\":\"UIButtonMessage\",\"target\":\".\",\"functionName\":\"" + function + "\"}]}";
         }
 
         /// <summary>A curve of a single point: the flight starts and ends where the plane is.</summary>
@@ -177,6 +188,14 @@ namespace GamePlayer
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return true;
                     }
+                case "tap":
+                    {
+                        // A touch on the screen: the button is down for one frame and up the next.
+                        Input.SetKey(KeyCode.Mouse0, true);
+                        FrameLoop.Step();
+                        Input.SetKey(KeyCode.Mouse0, false);
+                        return true;
+                    }
                 case "type":
                     {
                         // What NGUI's UIInput does with a person's typing: the text goes into its label.
@@ -205,7 +224,7 @@ namespace GamePlayer
                 case "quit":
                     return false;
                 default:
-                    output.WriteLine("unknown command " + words[0] + " (send, click, type, show, wait, quit)");
+                    output.WriteLine("unknown command " + words[0] + " (send, click, tap, type, show, wait, quit)");
                     return true;
             }
         }

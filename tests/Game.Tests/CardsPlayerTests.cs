@@ -26,26 +26,31 @@ public class CardsPlayerTests
     public void TheHangarSwitchesDecksOpensCardInfoAndListsTheCardsAndSetDecks()
     {
         GameServer server;
-        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "NextBtn\nwait 1\nshow\n" +
+        string[] screens = Play("click " + Root + "Main(Clone)/formationUI/Slot0\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\n" +
+            // Back on the main panel, the points received popup shows again.
+            "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "NextBtn\nwait 1\nshow\n" +
             "click " + Decks + "Deck1/Card0\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\nshow\n" +
-            "send MainMenuPanelManager ChangePanel Inventory\nwait 2\nshow\nsend MainMenuPanelManager/CardList/List SortStar\nwait 1\nshow\n" +
+            "click " + Root + "Hangar(Clone)/InventoryBtn\nwait 2\nshow\n" +
+            "click MainMenuPanelManager/CardList/List/SortBtn\nwait 1\nclick MainMenuPanelManager/CardList/List/SortPopup/SortStar\nwait 1\nshow\n" +
             "send MainMenuPanelManager ChangePanel SetDeck\nwait 2\nshow\n", out server).Split("[scene ");
         using (server)
         {
-            // The second deck (cards 6 and 7: card rows 0 and 4), then card 6's info, and back.
-            Assert.Contains(Decks + "Deck1/Card0/CharSprite: sprite icon_000_00", screens[1]);
-            Assert.Contains(Decks + "Deck1/Card1/CharSprite: sprite icon_004_00", screens[1]);
-            Assert.DoesNotContain(Decks + "Deck0/", screens[1]);
-            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[2]);
-            Assert.DoesNotContain("CardInfo(Clone)", screens[3]);
-            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"7 / 100\"", screens[3]);
-            // The five cards by the time they were got, then by stars (card row 4, three stars, first).
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[4]);
-            Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[4]);
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[5]);
+            // The main panel's front card (card 1), the hangar's second deck (cards 6 and 7: card rows 0 and 4), card 6's info, and back.
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[1]);
+            Assert.Contains(Decks + "Deck1/Card0/CharSprite: sprite icon_000_00", screens[2]);
+            Assert.Contains(Decks + "Deck1/Card1/CharSprite: sprite icon_004_00", screens[2]);
+            Assert.DoesNotContain(Decks + "Deck0/", screens[2]);
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[3]);
+            Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
+            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[4]);
+            // The cards by the time they were got (card 1 first), then by stars (card row 4, three stars, first).
+            Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[5]);
+            Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[5]);
+            Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[6]);
             // One row for each set deck.
-            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[6]);
-            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[6]);
+            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[7]);
+            Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[7]);
         }
     }
 
@@ -54,20 +59,88 @@ public class CardsPlayerTests
     {
         GameServer server;
         const string Upgrade = Root + "CardUpgrade(Clone)/";
-        const string PickCard1 = "send MainMenuPanelManager ChangePanel CardUpgradeSelect\nwait 2\nclick " + Cards + "000\nwait 1\n";
+        const string PickCard1 = "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/UpgradeBtn\nwait 2\nclick " + Cards + "000\nwait 1\n";
         string[] screens = Play(PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/SpecialUpgrade\nwait 2\nshow\n" +
             PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/BasicUpgrade\nwait 2\n" +
             "click " + Upgrade + "StartUpgradeBtn\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
             // Cards 8 and 9, in no deck, are the materials.
             "click " + Upgrade + "SelectAllBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
-            "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
+            "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nshow\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
         using (server)
         {
             Assert.Contains(Root + "SpecialUpgrade(Clone)/cardItem/CharSprite: sprite icon_001_00", screens[1]);
             Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
+            // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
+            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
-            Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[3]);
-            Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[3]);
+            Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[4]);
+            Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[4]);
+        }
+    }
+
+    [Fact]
+    public void EvolveWithItsMaterialSendsTheRequestAndShowsTheEvolvedCard()
+    {
+        GameServer server;
+        const string Select = "click MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 2\n";
+        // Card 6 (card row 0, at its max level) evolves into card row 1 with card 8 as its one-star material.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/EvolveBtn\nwait 2\nclick " + Cards + "003\nwait 1\n" + Select +
+            "click " + Root + "CardEvolve(Clone)/Material0\nwait 2\nclick " + Cards + "005\nwait 1\n" + Select + "show\n" +
+            "click " + Root + "CardEvolve(Clone)/EvolveBtn\nwait 5\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "CardEvolve(Clone)/resultCardItem/CharSprite: sprite icon_001_00", screens[1]);
+            Assert.Contains(Root + "CardEvolve(Clone)/Material0/CharSprite: sprite icon_001_00", screens[1]);
+            Assert.Contains(Root + "CardEvolve(Clone)/EvolveBtn: button\n", screens[1]);
+            Assert.Contains("MSGCM_Player_Evolution", server.Received);
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void SaleSendsItsRequestTheDictionaryListsItsCardsAndPiecesMakeACardOnlyWhenEnough()
+    {
+        GameServer server;
+        const string Pieces = Root + "CardPiece(Clone)/DragPanel/Grid/";
+        // Cards 8 and 9 are sold; card row 4 has 12 of its 10 pieces, card row 5 only 3.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/SaleBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+            "click " + Root + "CardSale(Clone)/SaleBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n" +
+            "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/DictionaryBtn\nwait 2\nclick " + Root + "CardDictionary(Clone)/Tab2\nwait 1\nshow\n" +
+            "click " + Root + "CardDictionary(Clone)/SwitchBtn\nwait 2\nclick " + Pieces + "001\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
+            "click " + Pieces + "000\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 4\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains("MSGCM_SHOP_SELL_Card", server.Received);
+            Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[1]);
+            Assert.Contains(Pieces + "000/labelPiece: label \"12\"", screens[2]);
+            Assert.Contains(Pieces + "001/labelPiece: label \"3\"", screens[2]);
+            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Piece_Lack_Desc\"", screens[2]);
+            Assert.Single(server.Received.FindAll(m => m == "MSGCM_UseCardPiece"));
+            Assert.Contains(Root + "CardPieceResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_4\"", screens[3]);
+        }
+    }
+
+    [Fact]
+    public void OneDrawShowsItsNewCardsInfoElevenShowAllTheirCardsAndASecretCardIsUsed()
+    {
+        GameServer server;
+        const string Result = Root + "GachaResult(Clone)/";
+        const string Confirm = "wait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n";
+        // A tap pulls the lever. The one draw (gacha 9) gives card row 5, not in the player's book; the eleven (gacha 11) card rows 1-3.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Gacha\nwait 2\nclick " + Root + "Gacha(Clone)/FriendOnceBtn\n" + Confirm + "tap\nwait 10\nshow\n" +
+            "click " + Root + "CardInfo(Clone)/PrevBtn\nwait 3\nclick " + Result + "BackBtn\nwait 2\n" +
+            "click " + Root + "Gacha(Clone)/FriendElevenBtn\n" + Confirm + "tap\nwait 20\nshow\n" +
+            // The secret card (card 10) opens with its key item.
+            "send MainMenuPanelManager ChangePanel Inventory\nwait 2\nclick " + Cards + "007\n" + Confirm + "wait 2\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_5\"", screens[1]);
+            Assert.Contains(Result + "Card00/CharSprite: sprite icon_001_00", screens[2]);
+            Assert.Contains(Result + "Card10/CharSprite: sprite icon_002_00", screens[2]);
+            Assert.Contains(Result + "BackBtn: button", screens[2]);
+            Assert.Equal(2, server.Received.FindAll(m => m == "MSGCM_SHOP_BUY_GOTCHA").Count);
+            Assert.Contains("MSGCM_UseSecretCard", server.Received);
+            Assert.Contains(Root + "SecretCardResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_3\"", screens[3]);
         }
     }
 }
