@@ -102,7 +102,7 @@ public class StagesPlayerTests
         {
             // Login key 2 is a new player: no nickname, no cards.
             string input = Panels + "Input(Clone)/";
-            string screen = Play(LogIn(2) + "show\nsend " + input + "NickPopupNicknameLabel set_text Ace\nclick " + input + "NickNameOKBtn\nwait 3\nshow\n" +
+            string screen = Play(LogIn(2) + "show\ntype " + input + "NickPopupNicknameLabel Ace\nclick " + input + "NickNameOKBtn\nwait 3\nshow\n" +
                 "click " + input + "RedBtn\nwait 10\nshow\n");
             string[] screens = screen.Split("[scene ");
 
