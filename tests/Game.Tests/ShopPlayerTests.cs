@@ -66,7 +66,7 @@ public class ShopPlayerTests
         System.Collections.Generic.List<string> received;
         const string Items = "MainMenuPanelManager/PanelRootObj/ItemInventory(Clone)/DragPanel/Grid/";
         string screen = Play(
-            "send MainMenuPanelManager ChangePanel World\nwait 2\nsend MainMenuPanelManager/PanelRootObj/World(Clone) OnClickItemInventory\nwait 2\nshow\n" +
+            "send MainMenuPanelManager OnClickEtcTab\nwait 2\nclick MainMenuPanelManager/PanelRootObj/World(Clone)/BtnItemInventory\nwait 2\nshow\n" +
             "click " + Items + "001/UseBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n", out received);
 
         Assert.Contains(Items + "000/ItemName: " + Label("Item_00"), screen);
