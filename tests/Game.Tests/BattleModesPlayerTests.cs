@@ -1,25 +1,15 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>Raid, PvP, challenge and explore, played through the Player from the main panel.</summary>
 public class BattleModesPlayerTests
 {
-    /// <summary>Agree to the terms, log in, tap the title screen and close the points popup.</summary>
-    private const string LogInToTheMainPanel =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-
-    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
-
     /// <summary>Plays the commands after logging in; returns the screens shown.</summary>
     private static string Play(string commands, out GameServer server)
     {
-        FrameLoop.Reset();
         server = LoopbackServer.Start();
-        StringWriter output = new StringWriter();
-        GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainPanel + commands + "quit\n"), output);
-        return output.ToString();
+        return Run(LogInToTheMainPanel + commands);
     }
 
     [Fact]

@@ -1,25 +1,19 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>The card screens through the Player: hangar, card info, lists, upgrade, evolve, sale, pieces, dictionary, gacha.</summary>
 public class CardsPlayerTests
 {
-    private const string LogIn =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-    private const string Root = "MainMenuPanelManager/PanelRootObj/";
+    private const string Root = Panels;
     private const string Decks = "MainMenuPanelManager/FormationList/List/";
     private const string Cards = "MainMenuPanelManager/CardList/List/pool/";
 
     /// <summary>Logs in, plays the commands and quits; returns what the screen showed.</summary>
     private static string Play(string commands, out GameServer server)
     {
-        FrameLoop.Reset();
         server = LoopbackServer.Start();
-        StringWriter output = new StringWriter();
-        GamePlayer.PlayerProgram.Run(new StringReader(LogIn + commands + "quit\n"), output);
-        return output.ToString();
+        return Run(LogInToTheMainPanel + commands);
     }
 
     [Fact]

@@ -1,15 +1,9 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 public class GirlEventPlayerTests
 {
-    private const string LogInToTheMainMenu =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\n" +
-        "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-
-    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
     private const string Script = Panels + "GirlScript(Clone)";
 
     /// <summary>Taps the text box through the script's two lines, waits out the ride home and taps the result.</summary>
@@ -21,12 +15,10 @@ public class GirlEventPlayerTests
     [Fact]
     public void TheGirlListLeadsToHerDetailsADateAndAPresent()
     {
-        FrameLoop.Reset();
         using (GameServer server = LoopbackServer.Start())
         {
-            StringWriter output = new StringWriter();
             // The list, the second girl's details, a date at the first location, then the department store's first present.
-            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu +
+            string screen = Run(LogInToTheMainPanel +
                 "send " + Panels + "Main(Clone) OnClickGirlsEventBtn\nwait 3\nshow\n" +
                 "click " + Panels + "GirlEvent(Clone)/GirlEventListUI/favGirlsParentObj/02\n" +
                 "send " + Panels + "GirlEvent(Clone) OnClickDetailBtn\nwait 3\nshow\n" +
@@ -37,8 +29,7 @@ public class GirlEventPlayerTests
                 "send " + Panels + "GirlEvent(Clone) OnClickLocationBtn\nwait 3\n" +
                 "send " + Panels + "GirlEventLocation(Clone) OnClickDepartmentStoreBtn\nwait 7\n" +
                 "send " + Script + "/ShopUI/items_0 OnClicked\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n" +
-                PlayToTheResult + "show\nquit\n"), output);
-            string screen = output.ToString();
+                PlayToTheResult + "show\n");
 
             Assert.Contains("favGirlsParentObj/01/spriteGirl: sprite mini002", screen);
             Assert.Contains("favGirlsParentObj/02/spriteGirl: sprite mini005", screen);
@@ -56,17 +47,14 @@ public class GirlEventPlayerTests
     [Fact]
     public void FromTheEtcTabOptionOpensTheVolumeSettingsAndConfirmSavesThem()
     {
-        FrameLoop.Reset();
         using (GameServer server = LoopbackServer.Start())
         {
-            StringWriter output = new StringWriter();
             const string popup = Panels + "World(Clone)/VolumeSettingPopup/AnimObj/";
             // Music up two steps and effects down one from the default 0.5, then confirm.
-            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu +
+            string screen = Run(LogInToTheMainPanel +
                 "send MainMenuPanelManager OnClickEtcTab\nwait 2\nclick " + Panels + "World(Clone)/BtnOption\nwait 2\nshow\n" +
                 "click " + popup + "BGMUpBtn\nclick " + popup + "BGMUpBtn\nclick " + popup + "EffectDownBtn\n" +
-                "click " + popup + "ConfirmBtn\nwait 2\nshow\nquit\n"), output);
-            string screen = output.ToString();
+                "click " + popup + "ConfirmBtn\nwait 2\nshow\n");
             string last = screen.Substring(screen.LastIndexOf("[scene"));
 
             Assert.Contains(popup + "TitleLabel: label \"Etc_GameOption_Btn\"", screen);

@@ -1,25 +1,18 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 public class MainMenuPlayerTests
 {
-    /// <summary>Agree to the terms, log in, tap the title screen and close the points popup.</summary>
-    private const string LogInToTheMainMenu =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-
     /// <summary>Plays the commands; returns the screens shown and the requests the server received.</summary>
     private static string Play(string commands, out List<string> received)
     {
-        FrameLoop.Reset();
         using (GameServer server = LoopbackServer.Start())
         {
-            StringWriter output = new StringWriter();
-            GamePlayer.PlayerProgram.Run(new StringReader(commands + "quit\n"), output);
+            string screen = Run(commands);
             received = server.Received;
-            return output.ToString();
+            return screen;
         }
     }
 
@@ -27,7 +20,7 @@ public class MainMenuPlayerTests
     public void TheMainPanelRunsCleanOnTheChosenServerAndTheQuitPopupShowsTomorrowsReward()
     {
         List<string> received;
-        string screen = Play("wait 1\nshow\n" + LogInToTheMainMenu + "wait 3\nshow\nsend MainMenuPanelManager ShowQuitPopup\nwait 2\nshow\n", out received);
+        string screen = Play("wait 1\nshow\n" + LogInToTheMainPanel + "wait 3\nshow\nsend MainMenuPanelManager ShowQuitPopup\nwait 2\nshow\n", out received);
 
         Assert.Contains("UIVersion/Label: label \"v 1\"", screen);
         // Only the strings' preload repeats when an earlier test of this process logged in (the game loads them once a run).
@@ -47,7 +40,7 @@ public class MainMenuPlayerTests
         const string MyInfo = "MainMenuPanelManager/PanelRootObj/MyInfo(Clone)";
         const string Titles = "MainMenuPanelManager/TitlePopup/TitleList/Grid/";
         List<string> received;
-        string screen = Play(LogInToTheMainMenu +
+        string screen = Play(LogInToTheMainPanel +
             "send MainMenuPanelManager OnClickedRank\nwait 1\nshow\n" +
             "send UserInfoUI OnTitleBtnClicked\nwait 1\nshow\n" +
             "click " + Titles + "001\nsend MainMenuPanelManager/TitlePopup OnClickConfirmBtn\nwait 2\n", out received);

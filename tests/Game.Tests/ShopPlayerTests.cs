@@ -1,26 +1,19 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 public class ShopPlayerTests
 {
-    /// <summary>Agree to the terms, log in, tap the title screen and close the points popup.</summary>
-    private const string LogInToTheMainMenu =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-
     private const string Shop = "MainMenuPanelManager/PanelRootObj/Shop(Clone)";
 
     /// <summary>Plays the commands after logging in; returns the screens shown and the requests the server received.</summary>
     private static string Play(string commands, out System.Collections.Generic.List<string> received)
     {
-        FrameLoop.Reset();
         using (GameServer server = LoopbackServer.Start())
         {
-            StringWriter output = new StringWriter();
-            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainMenu + commands + "quit\n"), output);
+            string screen = Run(LogInToTheMainPanel + commands);
             received = server.Received;
-            return output.ToString();
+            return screen;
         }
     }
 

@@ -1,29 +1,20 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>Achievements, friends and chat through the Player.</summary>
 public class SocialPlayerTests
 {
-    /// <summary>Log in, tap the title screen and close the points popup.</summary>
-    private const string LogInToTheMainPanel =
-        "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login 1\nwait 20\n" +
-        "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n";
-
-    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
-
     /// <summary>Runs the commands after logging in; gives each screen shown and the requests the server received.</summary>
     private static string[] Play(string commands, out string received)
     {
-        FrameLoop.Reset();
         using (GameServer server = LoopbackServer.Start())
         {
-            StringWriter output = new StringWriter();
-            GamePlayer.PlayerProgram.Run(new StringReader(LogInToTheMainPanel + commands + "quit\n"), output);
+            string screen = Run(LogInToTheMainPanel + commands);
             received = string.Join(",", server.Received);
-            return output.ToString().Split("[scene ");
+            return screen.Split("[scene ");
         }
     }
 

@@ -2,30 +2,14 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static PlayerSession;
 
 public class StagesPlayerTests
 {
-    /// <summary>Agree to the terms, log in with the key, tap the title screen.</summary>
-    private static string LogIn(int key)
-    {
-        return "wait 1\nsend LoginUI OnClickAgree\nwait 3\nsend LoginUI Login " + key + "\nwait 20\n" +
-            "send MainMenuPanelManager/PanelRootObj/Title(Clone) OnClicked\nwait 3\n";
-    }
-
-    private const string Panels = "MainMenuPanelManager/PanelRootObj/";
-
     /// <summary>From the closed points popup: the formation's start, then the helper list's answer.</summary>
     private static string Start(string helper)
     {
         return "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 3\nshow\n" + helper + "\nwait 3\nshow\n";
-    }
-
-    private static string Play(string commands)
-    {
-        FrameLoop.Reset();
-        StringWriter output = new StringWriter();
-        GamePlayer.PlayerProgram.Run(new StringReader(commands + "quit\n"), output);
-        return output.ToString();
     }
 
     [Fact]
@@ -36,7 +20,7 @@ public class StagesPlayerTests
         if (day == DayOfWeek.Saturday || day == DayOfWeek.Sunday) day = DayOfWeek.Monday;
         using (GameServer server = LoopbackServer.Start())
         {
-            string screen = Play(LogIn(1) + "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\nsend MainMenuPanelManager OnClickEtcTab\nwait 2\n" +
+            string screen = Run(LogInToTheMainPanel + "send MainMenuPanelManager OnClickEtcTab\nwait 2\n" +
                 "click " + Panels + "World(Clone)/BtnWeekdayDungeon\nwait 3\nclick " + Panels + "WeekdayDungeonList(Clone)/Btn" + day + "\nwait 3\n" +
                 "send " + Panels + "SpecialQuest(Clone)/pool/" + ((int)day).ToString("000") + "_001 OnClicked\nwait 3\n" +
                 Start("click " + Panels + "FriendsWingman(Clone)/ScrollView/Grid/001/MidBtn") + "wait 20\nshow\nclick GameUI/Continue/ContinueBtn\nwait 2\nshow\nclick GameUI/pauseBtn\nclick GameUI/pause/MainBtn\nwait 3\nshow\n");
@@ -61,7 +45,7 @@ public class StagesPlayerTests
     {
         using (GameServer server = LoopbackServer.Start())
         {
-            string screen = Play(LogIn(1) + "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\nsend MainMenuPanelManager OnClickEtcTab\nwait 2\n" +
+            string screen = Run(LogInToTheMainPanel + "send MainMenuPanelManager OnClickEtcTab\nwait 2\n" +
                 "click " + Panels + "World(Clone)/BtnHardDungeon\nwait 3\nclick " + Panels + "HardDungeonList(Clone)/Btn_000\nwait 3\n" +
                 "send " + Panels + "SpecialQuest(Clone)/pool/001_001 OnClicked\nwait 3\n" +
                 Start("send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend") + "wait 8\nclick GameUI/SkillBtn\nwait 1\nshow\n" +
@@ -84,7 +68,7 @@ public class StagesPlayerTests
     {
         using (GameServer server = LoopbackServer.Start())
         {
-            string screen = Play(LogIn(1) + "send CommonUI/CommonPopup ClickedCancelBtn\nwait 1\nsend MainMenuPanelManager ChangePanelToNextMission\nwait 3\n" +
+            string screen = Run(LogInToTheMainPanel + "send MainMenuPanelManager ChangePanelToNextMission\nwait 3\n" +
                 Start("send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend") + "wait 40\nshow\n");
 
             // The won card and the player's five other reward boxes, one in each box.
@@ -102,7 +86,7 @@ public class StagesPlayerTests
         {
             // Login key 2 is a new player: no nickname, no cards.
             string input = Panels + "Input(Clone)/";
-            string screen = Play(LogIn(2) + "show\ntype " + input + "NickPopupNicknameLabel Ace\nclick " + input + "NickNameOKBtn\nwait 3\nshow\n" +
+            string screen = Run(LogIn(2) + "show\ntype " + input + "NickPopupNicknameLabel Ace\nclick " + input + "NickNameOKBtn\nwait 3\nshow\n" +
                 "click " + input + "RedBtn\nwait 10\nshow\n");
             string[] screens = screen.Split("[scene ");
 
