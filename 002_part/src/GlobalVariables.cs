@@ -387,6 +387,14 @@ public class GlobalVariables : MonoBehaviour
     /// </summary>
     public void StartGame()
     {
+        // The helper chosen on the friend wingman screen flies in the slot the formation left -1 for it.
+        PlayingCardInfozData helperCard = FriendHelper == null ? null : GameData.playingCards.GetPlayingCard(FriendHelper.leaderCardIdx);
+        if (helperCard != null && CardIdxz[CardCountInDeck] == -1)
+        {
+            BaseCardIdxz[CardCountInDeck] = helperCard.nBaseCardIdx;
+            CardIdxz[CardCountInDeck] = FriendHelper.leaderCardIdx;
+            CardLevelz[CardCountInDeck] = GameData.levels.GetLevel(FriendHelper.leaderCardExp, helperCard.nMaxLevel);
+        }
         IsResult = false;
         GameResultData = null;
         Continue_Count = 1;

@@ -455,11 +455,14 @@ public class ResourceManager : Singleton<ResourceManager>
     }
 
     /// <summary>
-    /// Plays the same mission again.
+    /// Ends a cleared tutorial mission: the tutorial moves on to step 2 (the first story mission)
+    /// on the main menu.
     /// </summary>
     public void ReLoadStage()
     {
-        GlobalVariables.Instance.StartGame();
+        TutorialUI.TutorialStep = 2;
+        GlobalVariables.Instance.MainMenuPanelName = PanelNames.PANEL_MAIN;
+        LoadMainMenuScene();
     }
 
     public void LoadMainMenuScene()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static PlayerSession;
@@ -80,6 +81,23 @@ public class StagesPlayerTests
     }
 
     [Fact]
+    public void AStoryStageFliesTheChosenHelpersLeaderCardInTheHelperSlot()
+    {
+        using (GameServer server = LoopbackServer.Start())
+        {
+            string screen = Run(LogInToTheMainPanel + "send MainMenuPanelManager ChangePanelToNextMission\nwait 3\n" +
+                Start("click " + Panels + "FriendsWingman(Clone)/ScrollView/Grid/002/MidBtn"));
+            string[] screens = screen.Split("[scene ");
+
+            // Row 002 is a recommended player: his leader card flies in the last slot, the helper's.
+            string card = Regex.Match(screens[1], "Grid/002/CardItem/CharSprite: sprite (\\S+)").Groups[1].Value;
+            Assert.Equal(FriendHelperType.Recommend, GlobalVariables.Instance.FriendHelperType);
+            Assert.StartsWith("Game]", screens[2]);
+            Assert.Contains("PlayerPlanes/btns_5/SpriteCharacter: sprite " + card + "\n", screens[2]);
+        }
+    }
+
+    [Fact]
     public void ANewPlayerIsLedFromTheNicknameThroughTheTutorialMission()
     {
         using (GameServer server = LoopbackServer.Start())
@@ -87,7 +105,7 @@ public class StagesPlayerTests
             // Login key 2 is a new player: no nickname, no cards.
             string input = Panels + "Input(Clone)/";
             string screen = Run(LogIn(2) + "show\ntype " + input + "NickPopupNicknameLabel Ace\nclick " + input + "NickNameOKBtn\nwait 3\nshow\n" +
-                "click " + input + "RedBtn\nwait 10\nshow\n");
+                "click " + input + "RedBtn\nwait 3\nshow\nwait 10\nshow\n");
             string[] screens = screen.Split("[scene ");
 
             Assert.Contains("CommonUI/Tutorial(Clone)/UIObj/RightNPC", screens[1]);
@@ -96,7 +114,11 @@ public class StagesPlayerTests
             Assert.True(server.Received.IndexOf("MSGCM_Change_NickName") < server.Received.IndexOf("MSGCM_InitUserInfo"));
             Assert.True(server.Received.IndexOf("MSGCM_InitUserInfo") < server.Received.IndexOf("MSGCM_GAME_START"));
             Assert.Equal(MissionType.Tutorial, GlobalVariables.Instance.MissionType);
-            Assert.Equal(30, TutorialUI.TutorialStep);
+            // The cleared mission is played once and leads back to the main panel, at step 2: the story button's prompt.
+            Assert.StartsWith("MainMenu]", screens[4]);
+            Assert.Contains("CommonUI/Tutorial(Clone)/UIObj/RightTopTextBox/Label: label \"Tutor_2_0\"", screens[4]);
+            Assert.Single(server.Received.FindAll(m => m == "MSGCM_GAME_START"));
+            Assert.Equal(2, TutorialUI.TutorialStep);
         }
     }
 }
