@@ -383,7 +383,7 @@ public class GlobalVariables : MonoBehaviour
 
     /// <summary>
     /// Tells the server that the mission set above starts, with the items used and the helper's
-    /// payment type, and loads the Game scene on its reply; a game without a mission row loads at once.
+    /// payment type, and loads the Game scene on its reply, as it does for a raid or a PvP match; RVR loads at once.
     /// </summary>
     public void StartGame()
     {
@@ -393,7 +393,26 @@ public class GlobalVariables : MonoBehaviour
         MissionInfozData mission = GetMissionInfozData();
         if (mission == null)
         {
-            Application.LoadLevel("Game");
+            // A raid enters its room and a PvP match starts on the server first, as a mission does.
+            NetworkManager.EventHandler loadGame = delegate(Protocol p)
+            {
+                if (p != null)
+                {
+                    Application.LoadLevel("Game");
+                }
+            };
+            if (MissionType == MissionType.Raid)
+            {
+                NetworkManager.RaidEnter(RaidInfoIdx, RaidRoomIdx, IngameItems, (int)FriendHelperType, IP, Port, loadGame);
+            }
+            else if (MissionType == MissionType.PVP)
+            {
+                NetworkManager.PVPStart(PVPMission, IngameItems, loadGame);
+            }
+            else
+            {
+                Application.LoadLevel("Game");
+            }
             return;
         }
         NetworkManager.GameStart(mission.nIdx, IngameItems, (int)FriendHelperType, (p) =>

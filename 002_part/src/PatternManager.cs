@@ -6,7 +6,8 @@ using UnityEngine;
 /// Plays the enemy waves of the mission. The mission's pattern is a prefab under
 /// Resources/Pattern (see PatternPath) whose children are its waves, each carrying an
 /// EnemyFormationWave. One wave runs at a time; once its enemies are all gone, or its bosses are
-/// dead, the squad flies on to the next wave, and after the last one the mission ends.
+/// dead, the squad flies on to the next wave, and after the last one the mission ends; a PvP match
+/// plays its waves over again until the squad is down.
 /// </summary>
 public class PatternManager : MonoBehaviour
 {
@@ -134,7 +135,7 @@ public class PatternManager : MonoBehaviour
 	{
 		DespawnAllEnemyBullets();
 
-		if (waveIdx + 1 >= wavePrefabs.Count)
+		if (waveIdx + 1 >= wavePrefabs.Count && GlobalVariables.Instance.MissionType != MissionType.PVP)
 		{
 			IsEnd = true;
 			StopSpawn = true;
@@ -161,7 +162,7 @@ public class PatternManager : MonoBehaviour
 			yield return new WaitForSeconds(NextWaveTime);
 		}
 
-		StartWave(waveIdx + 1);
+		StartWave((waveIdx + 1) % wavePrefabs.Count);
 		NowNextWave = false;
 	}
 

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Raid boss shared by the players of a raid room. It asks the raid server for the room when made,
 /// counts this player's damage on the boss (the score), sends it every few seconds, and shows on
-/// the boss HP bar what the others dealt meanwhile. The raid is clear once the boss HP is gone.
+/// the boss HP bar what the others dealt meanwhile. The raid is clear once the boss HP is gone;
+/// its time (the raid's nMissionTime) runs down on the time label, and at zero the mission ends.
 /// Made on first use.
 /// </summary>
 public class RaidManager : MonoBehaviour
@@ -40,6 +41,7 @@ public class RaidManager : MonoBehaviour
 	private EnemyBase boss;
 	private int sendDamage;
 	private float sendTime;
+	private float remainTime;
 
 	private const float sendPeriod = 3f;
 
@@ -49,6 +51,7 @@ public class RaidManager : MonoBehaviour
 		RaidRoom = new _RaidRoom();
 		RaidInfozData data = GameData.raids != null ? GameData.raids.GetRaid(GlobalVariables.Instance.RaidInfoIdx) : null;
 		MaxHP = data != null ? data.nBossHP : 1;
+		remainTime = data != null ? data.nMissionTime : 0;
 		InitCurHP = MaxHP;
 		CurHP = MaxHP;
 		BossHP = CurHP;
@@ -110,6 +113,16 @@ public class RaidManager : MonoBehaviour
 
 	void Update()
 	{
+		// The clock stops once the squad is down or the mission is over.
+		if (remainTime > 0f && !Player.Instance.IsDead() && !Player.Instance.IsClear())
+		{
+			remainTime -= Time.deltaTime;
+			GameUI.Instance.SetTime(Mathf.CeilToInt(remainTime));
+			if (remainTime <= 0f)
+			{
+				Player.Instance.EndMission();
+			}
+		}
 		if (sendDamage <= 0)
 		{
 			return;

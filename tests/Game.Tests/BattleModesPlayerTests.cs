@@ -13,7 +13,7 @@ public class BattleModesPlayerTests
     }
 
     [Fact]
-    public void ARaidRoomMadeFromTheListPlaysAndShowsItsScore()
+    public void ARaidRoomMadeFromTheListIsEnteredShowsItsScoreAndEndsWhenItsTimeIsUp()
     {
         GameServer server;
         string screen = Play(
@@ -22,7 +22,7 @@ public class BattleModesPlayerTests
             "send " + Panels + "RaidNewRoom(Clone)/DragPanel/Grid/000 OnClicked\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 3\n" +
             "send " + Panels + "RaidRoom(Clone) OnStartBtnClicked\nwait 3\n" +
             "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 3\n" +
-            "send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend\nwait 20\nshow\n", out server);
+            "send " + Panels + "FriendsWingman(Clone) OnClickedNotFriend\nwait 1\nshow\nwait 19\nshow\nwait 170\nshow\n", out server);
         using (server)
         {
             // The player's cleared room and the friend's running one; then the two raids open now, the past one left out.
@@ -30,23 +30,29 @@ public class BattleModesPlayerTests
             Assert.Contains(Panels + "Raid(Clone)/DragPanel/Grid/001/HPValueLabel: label \"150K / 200K\"", screen);
             Assert.Contains(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/001/TitleLabel: label \"RaidName_1\"", screen);
             Assert.DoesNotContain(Panels + "RaidNewRoom(Clone)/DragPanel/Grid/002/", screen);
-            // The raid plays in the Game scene, sends its damage and shows the room's ranking.
+            // The room made is entered; the raid plays in the Game scene, sends its damage and shows the room's ranking.
             Assert.Contains("[scene Game]", screen);
-            Assert.Contains("MSGCM_Raid_Start", server.Received);
+            Assert.True(server.Received.IndexOf("MSGCM_Raid_Start") < server.Received.IndexOf("MSGCM_Raid_Enter"));
+            Assert.Equal(3, GlobalVariables.Instance.RaidRoomIdx);
             Assert.Contains("MSGCM_Raid_Attack", server.Received);
             Assert.Contains("GameUI/RaidScoreUI/nicks_0: label \"Pilot\"", screen);
             Assert.Contains("GameUI/RaidScoreUI/scoreLeft_0: label \"5000\"", screen);
+            // Its three minutes run down; with the boss alive, the raid ends at zero and shows its result.
+            Assert.Contains("GameUI/RaidTimeLabel: label \"3:00\"", screen);
+            Assert.Contains("GameUI/RaidTimeLabel: label \"0:00\"", screen);
+            Assert.Contains("MSGCM_Raid_End", server.Received);
+            Assert.Contains("GameUI/ResultUI/ResultLabel_Raid: label", screen);
         }
     }
 
     [Fact]
-    public void PvPOpensAtItsRankListsItsOpponentsAndStartsAMatch()
+    public void PvPOpensAtItsRankListsItsOpponentsAndPlaysAMatchUntilTheSquadIsDown()
     {
         GameServer server;
         string screen = Play(
             "send " + Panels + "Main(Clone) OnClickPVPBtn\nwait 3\nshow\n" +
             "send " + Panels + "PVP(Clone)/DragPanel/Grid/001 OnClickedMidBtn\nwait 3\n" +
-            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 5\nshow\n", out server);
+            "send " + Panels + "FormationSelect(Clone) OnClickedStartBtn\nwait 5\nshow\nwait 115\nshow\n", out server);
         using (server)
         {
             // A random opponent first, then the friend of PvP rank.
@@ -55,6 +61,9 @@ public class BattleModesPlayerTests
             Assert.Contains("[scene Game]", screen);
             Assert.Equal(MissionType.PVP, GlobalVariables.Instance.MissionType);
             Assert.NotNull(PatternManager.Instance.formationWave);
+            // The match starts on the server; its waves come again until the squad is down, and then its score is sent and shown.
+            Assert.True(server.Received.IndexOf("MSGCM_PVP_Start") < server.Received.IndexOf("MSGCM_PVP_Result"));
+            Assert.Contains("GameUI/ResultUI/PlayTimeLabelInLabel_PVP: label \"0:", screen);
         }
     }
 
