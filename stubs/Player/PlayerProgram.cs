@@ -188,6 +188,23 @@ namespace GamePlayer
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return true;
                     }
+                case "drag":
+                    {
+                        // A finger's drag on a scroll view: the content moves by dx, dy, then the drag ends.
+                        float dx, dy;
+                        if (words.Length < 4 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                            || !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+                        {
+                            output.WriteLine("usage: drag <scroll view path> <dx> <dy>");
+                            return true;
+                        }
+                        GameObject go = GameObject.Find(words[1]);
+                        UIScrollView scrollView = go != null ? go.GetComponent<UIScrollView>() : null;
+                        if (scrollView == null) { output.WriteLine("no scroll view " + words[1]); return true; }
+                        scrollView.MoveRelative(new Vector3(dx, dy, 0f));
+                        if (scrollView.onDragFinished != null) scrollView.onDragFinished();
+                        return true;
+                    }
                 case "tap":
                     {
                         // A touch on the screen: the button is down for one frame and up the next.
@@ -224,7 +241,7 @@ namespace GamePlayer
                 case "quit":
                     return false;
                 default:
-                    output.WriteLine("unknown command " + words[0] + " (send, click, tap, type, show, wait, quit)");
+                    output.WriteLine("unknown command " + words[0] + " (send, click, drag, tap, type, show, wait, quit)");
                     return true;
             }
         }

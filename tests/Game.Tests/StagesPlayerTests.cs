@@ -41,6 +41,26 @@ public class StagesPlayerTests
     }
 
     [Fact]
+    public void TheHelperListShowsTheFriendsAfterADragAndAFriendGoesWithTheStart()
+    {
+        using (GameServer server = LoopbackServer.Start())
+        {
+            string list = Panels + "FriendsWingman(Clone)/ScrollView";
+            string screen = Run(LogInToTheMainPanel + "send MainMenuPanelManager ChangePanelToNextMission\nwait 3\n" +
+                Start("drag " + list + " 0 400\nwait 1\nshow\nclick " + list + "/Grid/004/MidBtn"));
+            string[] screens = screen.Split("[scene ");
+
+            // Two helpers, two recommended players, then the two friends: the last row comes in with the drag.
+            Assert.DoesNotContain("NickNameLabel: label \"Rival\"", screens[1]);
+            Assert.Contains(list + "/Grid/003/NickNameLabel: label \"Wingmate\"", screens[2]);
+            Assert.Contains(list + "/Grid/004/NickNameLabel: label \"Rival\"", screens[2]);
+            Assert.StartsWith("Game]", screens[3]);
+            Assert.Equal("Rival", GlobalVariables.Instance.FriendHelper.nickName);
+            Assert.Contains("MSGCM_GAME_START", server.Received);
+        }
+    }
+
+    [Fact]
     public void AHardStagePlaysItsBossWaveWithAnActiveSkillAndPause()
     {
         using (GameServer server = LoopbackServer.Start())
