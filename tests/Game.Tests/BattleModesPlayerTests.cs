@@ -66,8 +66,8 @@ public class BattleModesPlayerTests
             "send " + Panels + "Main(Clone) OnClickedRankingBtn\nwait 3\nshow\n" +
             "send " + Panels + "Main(Clone)/RankingPopup OnClickedCloseBtn\nwait 2\n" +
             "send " + Panels + "Main(Clone) OnClickChallengeBtn\nwait 3\nshow\n" +
-            "send " + Panels + "Challenge(Clone)/ChallengeStageItem OnClicked\nwait 2\n" +
-            "send " + Panels + "Challenge(Clone)/StagePopup OnClickedOKBtn\nwait 3\n" +
+            "click " + Panels + "Challenge(Clone)/Stage2\nwait 2\nshow\n" +
+            "click " + Panels + "Challenge(Clone)/Stage1\nwait 2\nclick " + Panels + "Challenge(Clone)/StagePopup/OkBtn\nwait 3\n" +
             "click MainMenuPanelManager/CardList/List/pool/001\nwait 1\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card0\nwait 1\n" +
             "send " + Panels + "ChallengeDeck(Clone) OnClickStartBtn\nwait 5\nshow\n", out server);
         using (server)
@@ -75,8 +75,9 @@ public class BattleModesPlayerTests
             // The season's rows and the player's own rank.
             Assert.Contains(Panels + "Main(Clone)/RankingPopup/DragPanel/Grid/001/nickLabel: label \"Wingmate\"", screen);
             Assert.Contains(Panels + "Main(Clone)/RankingPopup/MyItem/rankLabel: label \"3\"", screen);
-            // Ten stages, the first one current; it starts in the Game scene.
-            Assert.Contains(Panels + "Challenge(Clone)/ChallengeStageItem/numLabel: label \"10\"", screen);
+            // Ten stages, the first one current: a later one cannot be started; the first starts in the Game scene.
+            Assert.Contains(Panels + "Challenge(Clone)/Stage10/numLabel: label \"10\"", screen);
+            Assert.Contains(Panels + "Challenge(Clone)/StagePopup/OkBtn: button (disabled)", screen);
             Assert.Contains("MSGCM_ChallengeMissionUpdate", server.Received);
             Assert.Contains("GameUI/StageLabel: label \"1 / 10\"", screen);
         }
