@@ -64,8 +64,8 @@ public class CardsPlayerTests
         {
             Assert.Contains(Root + "SpecialUpgrade(Clone)/cardItem/CharSprite: sprite icon_001_00", screens[1]);
             Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
-            // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
-            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
+            // Card 8, a one-star card at its max level 20, counts a tenth of its level's exp (a level's exp is read at its level's row).
+            Assert.Contains(Upgrade + "LabelExpGetValue: label \"3810\"", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
             Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[4]);
             Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[4]);
