@@ -37,7 +37,7 @@ public class CardsPlayerTests
             Assert.DoesNotContain(Decks + "Deck0/", screens[2]);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[3]);
             Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
-            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[4]);
+            Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"10 / 100\"", screens[4]);
             // The cards by the time they were got (card 1 first), then by stars (card row 4, three stars, first).
             Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[5]);
             Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[5]);
@@ -88,6 +88,25 @@ public class CardsPlayerTests
             Assert.Contains(Root + "CardEvolve(Clone)/EvolveBtn: button\n", screens[1]);
             Assert.Contains("MSGCM_Player_Evolution", server.Received);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void AThreeStarCardAtLevel40IsAThreeStarEvolveMaterialAndOneAtLevel30IsNot()
+    {
+        GameServer server;
+        const string Select = "click MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 2\n";
+        // Card 2 (two stars) shows its info; card 7 (card row 4, three stars, level 40) is the base, cards 11 and 12 (card row 4) at levels 40 and 30 are listed for its third slot, only the first enabled.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Decks + "Deck0/Card1\nwait 2\nshow\nclick " + Root + "CardInfo(Clone)/PrevBtn\nwait 2\n" +
+            "click " + Root + "Hangar(Clone)/EvolveBtn\nwait 2\nclick " + Cards + "004\nwait 1\nshow\n" + Select +
+            "click " + Root + "CardEvolve(Clone)/Material2\nwait 2\nshow\nclick " + Cards + "008\nwait 1\n" + Select + "show\n", out server).Split("[scene ");
+        using (server)
+        {
+            Assert.Contains(Root + "CardInfo(Clone)/LevelMaxLabel: label \"Main_MaxLevel_Format 30\"", screens[1]);
+            Assert.Contains("MainMenuPanelManager/SimpleCardInfo/LabelLevel: label \"40 / 40\"", screens[2]);
+            Assert.DoesNotContain(Cards + "008/disableSprite", screens[3]);
+            Assert.Contains(Cards + "009/disableSprite: sprite card_disable", screens[3]);
+            Assert.Contains(Root + "CardEvolve(Clone)/Material2/LabelLevel: label \"Lv.MAX\"", screens[4]);
         }
     }
 

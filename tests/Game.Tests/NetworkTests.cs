@@ -48,7 +48,7 @@ public class NetworkTests
             Assert.Equal("Pilot", Protocol.NickName);
             Assert.Equal("Pilot", UserData.Instance.Nickname);
             Assert.Equal(100, UserData.Instance.Cash);
-            Assert.Equal(8, UserData.Instance.Cards.Count);
+            Assert.Equal(10, UserData.Instance.Cards.Count);
             Assert.Equal(new[] { "MSGCM_Version", "MSGCM_Login" }, server.Received.ToArray());
         }
     }
