@@ -63,7 +63,8 @@ public class CardsPlayerTests
         using (server)
         {
             Assert.Contains(Root + "SpecialUpgrade(Clone)/cardItem/CharSprite: sprite icon_001_00", screens[1]);
-            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
+            Assert.Contains("CommonUI/CommonPopup/Popup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
+            Assert.DoesNotContain("Upgrade_Error_MaterialDesc", screens[3]);
             // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
             Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
@@ -108,7 +109,7 @@ public class CardsPlayerTests
             Assert.Contains(Root + "CardDictionary(Clone)/DragPanel/Grid/001/LabelName: label", screens[1]);
             Assert.Contains(Pieces + "000/labelPiece: label \"12\"", screens[2]);
             Assert.Contains(Pieces + "001/labelPiece: label \"3\"", screens[2]);
-            Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Piece_Lack_Desc\"", screens[2]);
+            Assert.Contains("CommonUI/CommonPopup/Popup/descLabel: label \"Piece_Lack_Desc\"", screens[2]);
             Assert.Single(server.Received.FindAll(m => m == "MSGCM_UseCardPiece"));
             Assert.Contains(Root + "CardPieceResult(Clone)/bigCardItem/LabelPlaneName: label \"CardName_4\"", screens[3]);
         }

@@ -30,8 +30,8 @@ public class MainMenuPlayerTests
         Assert.Equal("127.0.0.1", NetworkManager.Instance.Url);
         Assert.Contains("formationUI/LevelTitleLabel: label \"Main_Level_Format 1\"", screen);
         Assert.Contains("MSGCM_GM_GetLoginEventInfo", received);
-        Assert.Contains("CommonUI/CommonPopup/titleLabel: label \"Quit_Popup_Title\"", screen);
-        Assert.Contains("CommonUI/CommonPopup/Exit/Tomorrow/Reward/Cash/valueLabel: label \"10\"", screen);
+        Assert.Contains("CommonUI/CommonPopup/Popup/titleLabel: label \"Quit_Popup_Title\"", screen);
+        Assert.Contains("CommonUI/CommonPopup/Popup/Exit/Tomorrow/Reward/Cash/valueLabel: label \"10\"", screen);
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public class SocialPlayerTests
         Assert.Contains(requests + "000/NickNameLabel: label \"Raven\"", screens[1]);
         Assert.Contains(requests + "001/NickNameLabel: label \"Viper\"", screens[1]);
         Assert.Contains("MSGCM_Buddy_AcceptAdd", received);
-        Assert.Contains("CommonUI/CommonPopup/descLabel: label \"Friend_Accept_ResultDesc Raven\"", screens[2]);
+        Assert.Contains("CommonUI/CommonPopup/Popup/descLabel: label \"Friend_Accept_ResultDesc Raven\"", screens[2]);
         Assert.Contains(friends + "000/NickNameLabel: label \"Wingmate\"", screens[3]);
         Assert.Contains(friends + "001/NickNameLabel: label \"Rival\"", screens[3]);
         // Two recommended players, then the one the search found.
