@@ -39,9 +39,9 @@ public class CardsPlayerTests
             Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
             Assert.Contains(Root + "Hangar(Clone)/CardInvenCountLabel: label \"8 / 100\"", screens[4]);
             // The cards by the time they were got (card 1 first), then by stars (card row 4, three stars, first).
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_001_00", screens[5]);
-            Assert.Contains(Cards + "004/CharSprite: sprite icon_004_00", screens[5]);
-            Assert.Contains(Cards + "000/CharSprite: sprite icon_004_00", screens[6]);
+            Assert.Contains(Cards + "000/Active/CharSprite: sprite icon_001_00", screens[5]);
+            Assert.Contains(Cards + "004/Active/CharSprite: sprite icon_004_00", screens[5]);
+            Assert.Contains(Cards + "000/Active/CharSprite: sprite icon_004_00", screens[6]);
             // One row for each set deck.
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[7]);
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[7]);
@@ -67,9 +67,11 @@ public class CardsPlayerTests
             Assert.DoesNotContain("Upgrade_Error_MaterialDesc", screens[3]);
             // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
             Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
+            Assert.Contains(Upgrade + "Material0/Active/LabelLevel: label \"Lv.MAX\"", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
             Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[4]);
             Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[4]);
+            Assert.DoesNotContain(Upgrade + "Material0/", screens[4]);
         }
     }
 
