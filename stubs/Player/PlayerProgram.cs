@@ -185,7 +185,9 @@ namespace GamePlayer
                         if (words.Length < 2) { output.WriteLine("usage: click <object path>"); return true; }
                         GameObject go = GameObject.Find(words[1]);
                         if (go == null) { output.WriteLine("no object " + words[1]); return true; }
-                        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                        // As NGUI's UICamera delivers a touch: an object whose collider is off takes none (Find gives active objects only).
+                        Collider c = go.collider;
+                        if (c == null || c.enabled) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return true;
                     }
                 case "tap":

@@ -49,7 +49,7 @@ public class CardsPlayerTests
     }
 
     [Fact]
-    public void UpgradeNeedsMaterialsSendsTheRequestWithTwoAndShowsItsResult()
+    public void UpgradeNeedsMaterialsTakesOnlyEnabledCardsAndEmptiesTheSlotsAfterItsResult()
     {
         GameServer server;
         const string Upgrade = Root + "CardUpgrade(Clone)/";
@@ -57,8 +57,8 @@ public class CardsPlayerTests
         string[] screens = Play(PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/SpecialUpgrade\nwait 2\nshow\n" +
             PickCard1 + "click MainMenuPanelManager/SimpleCardInfo/UpgradeObj/BasicUpgrade\nwait 2\n" +
             "click " + Upgrade + "StartUpgradeBtn\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
-            // Cards 8 and 9, in no deck, are the materials.
-            "click " + Upgrade + "SelectAllBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+            // Of the base card 1, card 2 in a deck, card 9 exploring, the locked card 10 and card 8, only card 8 is taken.
+            "click " + Upgrade + "SelectAllBtn\nwait 2\nclick " + Cards + "000\nclick " + Cards + "001\nclick " + Cards + "006\nclick " + Cards + "007\nclick " + Cards + "005\n" +
             "click " + Root + "CardUpgradeSelectMaterialAll(Clone)/OKBtn\nwait 2\nshow\nclick " + Upgrade + "StartUpgradeBtn\nwait 5\nshow\n", out server).Split("[scene ");
         using (server)
         {
@@ -66,8 +66,9 @@ public class CardsPlayerTests
             Assert.Contains("CommonUI/CommonPopup/Popup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
             Assert.DoesNotContain("Upgrade_Error_MaterialDesc", screens[3]);
             // Card 8, at level 30, counts a tenth of its level's exp (a level's exp is read at its level's row).
-            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8610\"", screens[3]);
+            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8510\"", screens[3]);
             Assert.Contains(Upgrade + "Material0/Active/LabelLevel: label \"Lv.MAX\"", screens[3]);
+            Assert.DoesNotContain(Upgrade + "Material1/", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
             Assert.Contains(Upgrade + "upgradePopup/popupTitleNameLabel: label \"CardName_1\"", screens[4]);
             Assert.Contains(Upgrade + "upgradePopup/successLabel: label \"Upgrade_Success_1\"", screens[4]);
@@ -99,8 +100,8 @@ public class CardsPlayerTests
     {
         GameServer server;
         const string Pieces = Root + "CardPiece(Clone)/DragPanel/Grid/";
-        // Cards 8 and 9 are sold; card row 4 has 12 of its 10 pieces, card row 5 only 3.
-        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/SaleBtn\nwait 2\nclick " + Cards + "005\nclick " + Cards + "006\n" +
+        // Card 8 is sold; card row 4 has 12 of its 10 pieces, card row 5 only 3.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/SaleBtn\nwait 2\nclick " + Cards + "005\n" +
             "click " + Root + "CardSale(Clone)/SaleBtn\nwait 1\nsend CommonUI/CommonPopup ClickedConfirmBtn\nwait 2\n" +
             "send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/DictionaryBtn\nwait 2\nclick " + Root + "CardDictionary(Clone)/Tab2\nwait 1\nshow\n" +
             "click " + Root + "CardDictionary(Clone)/SwitchBtn\nwait 2\nclick " + Pieces + "001\nwait 1\nshow\nsend CommonUI/CommonPopup ClickedCancelBtn\nwait 1\n" +
