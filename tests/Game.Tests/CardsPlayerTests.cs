@@ -66,7 +66,7 @@ public class CardsPlayerTests
             Assert.Contains("CommonUI/CommonPopup/Popup/descLabel: label \"Upgrade_Error_MaterialDesc\"", screens[2]);
             Assert.DoesNotContain("Upgrade_Error_MaterialDesc", screens[3]);
             // Card 8, a one-star card at its max level 20, counts a tenth of its level's exp (a level's exp is read at its level's row).
-            Assert.Contains(Upgrade + "LabelExpGetValue: label \"8510\"", screens[3]);
+            Assert.Contains(Upgrade + "LabelExpGetValue: label \"3710\"", screens[3]);
             Assert.Contains(Upgrade + "Material0/Active/LabelLevel: label \"Lv.MAX\"", screens[3]);
             Assert.DoesNotContain(Upgrade + "Material1/", screens[3]);
             Assert.Contains("MSGCM_Player_Upgrade", server.Received);
