@@ -78,6 +78,9 @@ public class BattleModesPlayerTests
             "click " + Panels + "Challenge(Clone)/Stage2\nwait 2\nshow\n" +
             "click " + Panels + "Challenge(Clone)/Stage1\nwait 2\nclick " + Panels + "Challenge(Clone)/StagePopup/OkBtn\nwait 3\n" +
             "click MainMenuPanelManager/CardList/List/pool/001\nwait 1\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card0\nwait 1\n" +
+            // Card 3 put in slot 1, then the slot emptied with the remove entry.
+            "click MainMenuPanelManager/CardList/List/pool/003\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card1\nwait 1\n" +
+            "click MainMenuPanelManager/CardList/List/pool/000\nclick " + Panels + "ChallengeDeck(Clone)/Formation/Card1\nwait 1\nshow\n" +
             "send " + Panels + "ChallengeDeck(Clone) OnClickStartBtn\nwait 5\nshow\n", out server);
         using (server)
         {
@@ -87,6 +90,8 @@ public class BattleModesPlayerTests
             // Ten stages, the first one current: a later one cannot be started; the first starts in the Game scene.
             Assert.Contains(Panels + "Challenge(Clone)/Stage10/numLabel: label \"10\"", screen);
             Assert.Contains(Panels + "Challenge(Clone)/StagePopup/OkBtn: button (disabled)", screen);
+            Assert.Contains(Panels + "ChallengeDeck(Clone)/Formation/Card0/Active/CharSprite", screen);
+            Assert.DoesNotContain(Panels + "ChallengeDeck(Clone)/Formation/Card1/Active", screen);
             Assert.Contains("MSGCM_ChallengeMissionUpdate", server.Received);
             Assert.Contains("GameUI/StageLabel: label \"1 / 10\"", screen);
         }

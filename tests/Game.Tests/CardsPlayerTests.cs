@@ -32,8 +32,8 @@ public class CardsPlayerTests
         {
             // The main panel's front card (card 1), the hangar's second deck (cards 6 and 7: card rows 0 and 4), card 6's info, and back.
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_1\"", screens[1]);
-            Assert.Contains(Decks + "Deck1/Card0/CharSprite: sprite icon_000_00", screens[2]);
-            Assert.Contains(Decks + "Deck1/Card1/CharSprite: sprite icon_004_00", screens[2]);
+            Assert.Contains(Decks + "Deck1/Card0/Active/CharSprite: sprite icon_000_00", screens[2]);
+            Assert.Contains(Decks + "Deck1/Card1/Active/CharSprite: sprite icon_004_00", screens[2]);
             Assert.DoesNotContain(Decks + "Deck0/", screens[2]);
             Assert.Contains(Root + "CardInfo(Clone)/LabelPlaneName: label \"CardName_0\"", screens[3]);
             Assert.DoesNotContain("CardInfo(Clone)", screens[4]);
@@ -45,6 +45,36 @@ public class CardsPlayerTests
             // One row for each set deck.
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/000/labelIdx: label \"1\"", screens[7]);
             Assert.Contains(Root + "SetDeck(Clone)/DragPanel/Grid/001/labelIdx: label \"2\"", screens[7]);
+        }
+    }
+
+    [Fact]
+    public void TheFormationEditorChangesADeckSendsTheDecksAndTheHangarShowsIt()
+    {
+        GameServer server;
+        const string Editor = "click " + Root + "Hangar(Clone)/FormationBtn\nwait 2\n";
+        // Deck 0 holds cards 1, 2 and 3: card 6 goes in slot 1, the remove entry (row 000) empties slot 2 but not the leader's,
+        // and card 8, of card 1's kind, put in slot 1 swaps with the leader.
+        string[] screens = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\n" + Editor +
+            "click " + Decks + "Deck0/Card1\nclick " + Cards + "004\nwait 1\nclick " + Cards + "000\nclick " + Decks + "Deck0/Card2\nwait 1\n" +
+            "click " + Decks + "Deck0/Card0\nclick " + Cards + "000\nwait 1\nclick " + Cards + "006\nclick " + Decks + "Deck0/Card1\nwait 1\nshow\n" +
+            "send MainMenuPanelManager ChangePrevPanel\nwait 3\nshow\n" +
+            "send MainMenuPanelManager ChangePanelToNextMission\nwait 3\nclick " + Root + "FormationSelect(Clone)/FormationSettingBtn\nwait 2\nshow\n" +
+            "send MainMenuPanelManager ChangePrevPanel\nwait 3\nshow\n", out server).Split("[scene ");
+        using (server)
+        {
+            // Card 9, on an expedition, cannot join.
+            Assert.Contains(Cards + "007/disableSprite: sprite card_disable", screens[1]);
+            Assert.Equal(3, server.Received.FindAll(name => name == "MSGCM_Cardz_Set").Count);
+            Assert.Contains(Root + "Hangar(Clone)/FormationBtn", screens[2]);
+            Assert.Contains(Decks + "Deck0/Card0/Active/CharSprite: sprite icon_000_00", screens[2]);
+            Assert.Contains(Decks + "Deck0/Card1/Active/LabelLevel: label \"Lv.MAX\"", screens[2]);
+            Assert.Contains(Decks + "Deck0/Card1/Active/CharSprite: sprite icon_001_00", screens[2]);
+            Assert.DoesNotContain(Decks + "Deck0/Card2/Active", screens[2]);
+            // From the formation select and back to it.
+            Assert.Contains("MainMenuPanelManager/CommonTitle/TitleLabel: label \"Hangar_Formation_Btn\"", screens[3]);
+            Assert.Contains(Root + "FormationSelect(Clone)/FormationSettingBtn", screens[4]);
+            Assert.Contains(Decks + "Deck0/Card0/Active/CharSprite: sprite icon_000_00", screens[4]);
         }
     }
 
