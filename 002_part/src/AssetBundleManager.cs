@@ -74,6 +74,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 			// is withheld.
 			if (assetReferenceDic[bundleName].bundle != null)
 			{
+				assetReferenceDic[bundleName].Increase();
 				if (onFinishDownload != null)
 				{
 					onFinishDownload();
@@ -101,6 +102,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 
 			if (assetReferenceDic.ContainsKey(bundleName) && (assetReferenceDic[bundleName].bundle != null))
 			{
+				assetReferenceDic[bundleName].Increase();
 				if (onFinishDownload != null)
 				{
 					onFinishDownload();
@@ -123,6 +125,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
             }
             else
             {
+                loadingAssetBunldeDic[bundleName] = null;
                 // LoadFromCacheOrDownload must not be called before the cache is ready.
                 while (!Caching.ready)	// 캐싱이Ready되기까지대기
                 {
@@ -133,7 +136,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
             }
 
 			// 다운로드리스트에|추가
-			loadingAssetBunldeDic.Add(bundleName, downloadingWWW);
+			loadingAssetBunldeDic[bundleName] = downloadingWWW;
 
 			// 다운로드가완료될때까지기다림
 			yield return downloadingWWW;
@@ -162,6 +165,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 					else
 					{
 						assetReferenceDic.Add(bundleName, new AssetBundleReference(assetBundle));
+						assetReferenceDic[bundleName].Increase();
 					}
 
 					if (onFinishDownload != null)
