@@ -163,7 +163,7 @@ public class CardEvolvePanel : BasePanel
             {
                 for(int j=0; j<invenIdx.Length; j++)
                 {
-                    if(invenIdx[j] == -1 && nMaterialIdx[j] != -1 && nMaterialIdx[j] == UserData.Instance.Cards[i].cardInfoIdx)
+                    if(invenIdx[j] == -1 && nMaterialIdx[j] != -1 && nMaterialIdx[j] == UserData.Instance.Cards[i].cardInfoIdx && UserData.Instance.Cards[i].invenIdx != baseKey)
                     {
                         invenIdx[j] = UserData.Instance.Cards[i].invenIdx;
                         break;
@@ -311,11 +311,13 @@ public class CardEvolvePanel : BasePanel
             List<PlayingCardInfozData> materialCards = new List<PlayingCardInfozData>();
             for(int i = 0; i<invenIdx.Length; i++)
             {
-                // Every invenIdx entry is looked up, including -1 for empty or unowned slots, and
-                // the card and its info are used without a null check.
+                // Slots that need no card are skipped; a missing card or info counts as a wrong
+                // material.
+                if (nMaterialIdx[i] == -1)
+                    continue;
                 UserCardData card = UserData.Instance.GetCard(invenIdx[i]);
-                PlayingCardInfozData cardData = GameData.playingCards.GetPlayingCard(card.cardInfoIdx);
-                if(cardData.nIdx != nMaterialIdx[i])
+                PlayingCardInfozData cardData = card == null ? null : GameData.playingCards.GetPlayingCard(card.cardInfoIdx);
+                if(cardData == null || cardData.nIdx != nMaterialIdx[i])
                 {
                     isCorrectMaterial = false;
                     break;

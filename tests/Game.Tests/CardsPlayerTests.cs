@@ -126,6 +126,19 @@ public class CardsPlayerTests
     }
 
     [Fact]
+    public void ACardThatNoLongerEvolvesTranscendsWithTheMaterialsItNeeds()
+    {
+        GameServer server;
+        // Card 8 (card row 1, at its max level) does not evolve; it transcends, and its row names no material.
+        string screen = Play("send MainMenuPanelManager ChangePanel Hangar\nwait 2\nclick " + Root + "Hangar(Clone)/EvolveBtn\nwait 2\nclick " + Cards + "005\nwait 1\n" +
+            "click MainMenuPanelManager/SimpleCardInfo/DefaultObj/SelectBtn\nwait 2\nclick " + Root + "CardEvolve(Clone)/EvolveBtn\nwait 5\nshow\n", out server);
+        using (server)
+        {
+            Assert.Contains("MSGCM_Card_Transcend", server.Received);
+        }
+    }
+
+    [Fact]
     public void AThreeStarCardAtLevel40IsAThreeStarEvolveMaterialAndOneAtLevel30IsNot()
     {
         GameServer server;
