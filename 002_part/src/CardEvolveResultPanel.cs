@@ -50,8 +50,8 @@ public class CardEvolveResultPanel : BasePanel
 
         InitEvolveInfoz();
 
-        // Only step 5 is mapped here, while the check after the animation looks for Tutorial_4, so
-        // that hint is not reached from this assignment.
+        // Step 5 is mapped here, and the check after the animation looks for the same Tutorial_5.
+        tutorialType = Tutorial.Tutorial_None;
         if (TutorialUI.TutorialStep == 5)
         {
             tutorialType = Tutorial.Tutorial_5;
@@ -115,7 +115,7 @@ public class CardEvolveResultPanel : BasePanel
         CardInfoPanel.UpdateInfo(evolveResultCardItem.Key, evolveResultCardItem.CardData, evolveResultCardItem.Exp, false);
         MainMenuPanelManager.Instance.EnableChangePrevPanel = true;
         MainMenuPanelManager.Instance.ChangePanel(PanelNames.PANEL_CARD_INFO);
-        if(tutorialType == Tutorial.Tutorial_4)
+        if(tutorialType == Tutorial.Tutorial_5)
         {
             TutorialUI.Instance.AddTutorial(new TutorialData(TutorialType.ShowText, true, true, LanguageData.UIString(LanguageKey.Tutorial_New_8), null, Vector3.zero, () =>
             {
