@@ -515,6 +515,8 @@ public class CardInfoPanel : BasePanel
 	public void OnClickedLocking()
 	{
 		UserCardData userCard = UserData.Instance.GetCard(key);
+		if(userCard == null)
+			return;
 		// Optimistic toggle: the icon flips at once and the server reply then confirms it.
 		if(userCard.locking)
 			userCard.locking = false;
