@@ -11,12 +11,18 @@ public class CardInfoPlaneModelSimpleUI : MonoBehaviour
 	public Transform modelParent;
 	
 	GameObject modelObj = null;
+
+	int loadSeq = 0;
 	
 	public void Show(int idx)
 	{
+		Hide();
+		int seq = loadSeq;
 		ResourceManager.Instance.LoadPlayerModel(idx,
 			delegate(Object model)
 			{
+				if (seq != loadSeq)
+					return;
 				GameObject obj = Instantiate(model) as GameObject;
 				obj.transform.parent = modelParent;
 				obj.transform.localPosition = Vector3.zero;
@@ -103,8 +109,9 @@ public class CardInfoPlaneModelSimpleUI : MonoBehaviour
 	
 	public void Hide()
 	{
-		// Hide can run before the load finishes; a model that arrives later is still added, and a
-		// second Show adds another one.
+		// Hide can run before the load finishes; a model that arrives later for an older Show is
+		// discarded, and a second Show replaces the previous one.
+		loadSeq++;
 		if(modelObj != null)
 		{
 			Destroy(modelObj);
