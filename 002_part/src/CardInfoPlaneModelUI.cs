@@ -8,24 +8,30 @@ using System.Collections.Generic;
 public class CardInfoPlaneModelUI : MonoBehaviour
 {
     private GameObject modelObj;
+    private int showRequest;
 
     public ElementaGameObjectSet ElementalEffects;
 
     /// <summary>
-    /// Loading is asynchronous; calling Show again before Hide leaves the earlier model in the
-    /// scene, since only the last one is kept in modelObj.
+    /// Loading is asynchronous; only the model of the latest Show is kept, in modelObj.
     /// </summary>
     public void Show(int idx, Elemental elemental)
     {
+        int request = ++showRequest;
         ResourceManager.Instance.LoadPlayerModel(idx, (model) =>
             {
+                if (request != showRequest)
+                    return;
+                if (modelObj != null)
+                    Destroy(modelObj);
                 GameObject child = Instantiate(model) as GameObject;
                 child.transform.parent = transform;
 
                 child.transform.localPosition = new Vector3(0.0f, 0.78f, 0.0f);
                 child.transform.localScale = new Vector3(5.0f, 5.0f, 5.0f);
                 child.transform.localRotation = Quaternion.Euler(new Vector3(-90.0f, 0.0f, 0.0f));
-                child.layer = LayerMask.NameToLayer("PlaneModel");
+                foreach (Transform t in child.GetComponentsInChildren<Transform>(true))
+                    t.gameObject.layer = LayerMask.NameToLayer("PlaneModel");
                 modelObj = child;
                 {
                     // Only the effect for this elemental is enabled here; Hide turns all six off,
@@ -75,6 +81,7 @@ public class CardInfoPlaneModelUI : MonoBehaviour
 
     public void Hide()
     {
+        showRequest++;
         if (modelObj != null)
             Destroy(modelObj);
         modelObj = null;
