@@ -295,7 +295,10 @@ public class CardUpgradeResultPanel : BasePanel
 			ExpSlider.value = 1.0f;
 			ExpPercentLabel.text = "MAX";
 			
-			StartCoroutine(showLevelUp());
+			if (prevLevel != level)
+			{
+				StartCoroutine(showLevelUp());
+			}
 		}
 		else
 		{
