@@ -152,9 +152,12 @@ public class CardUpgradeResultPopup : MonoBehaviour {
 		if(newLevel >= curMaxLevel) {
 			this.expSlider.value = 1f;
 			this.expPercentLabel.text = "MAX";
-			// At max level this runs on every call during the fill, so a new level-up coroutine
-			// starts each frame.
-			StartCoroutine(showLevelUp());
+			// At max level this runs on every call during the fill; the level-up animation starts
+			// only when the level first reaches max.
+			if(prevLevel != newLevel) {
+				StartCoroutine(showLevelUp());
+			}
+			prevLevel = newLevel;
 			return;
 		}
 		else if(prevLevel != newLevel) {
@@ -173,7 +176,7 @@ public class CardUpgradeResultPopup : MonoBehaviour {
 			this.expNowValueLabel.text = this.expNow.ToString();
 			this.expRemainValueLabel.text = endOfNewLevel.ToString();
 		}
-		// prevLevel is not updated on the max-level path because it returns first.
+		// The max-level path sets prevLevel itself before it returns.
 		prevLevel = newLevel;
 	}
 
