@@ -44,8 +44,8 @@ public class CardUpgradeSelectMaterialAllPanel : BasePanel {
 		cardList.onClickItem = OnClickItem;
 		// Cards in a formation, on exploration, or already chosen as the base card are left out.
 		// In tutorial step 3 only the card with index 444 is allowed, and it is kept for the
-		// tutorial. Locked cards are always excluded and event-tagged cards always allowed, in the
-		// tutorial too.
+		// tutorial. Locked cards are always excluded and event-tagged cards allowed unless left out
+		// above, in the tutorial too.
 		cardList.SetEnableCards(delegate(PlayingCardItem item) {
 			bool result = !UserData.Instance.IsCardInFormation(item.Key) && item.Key != CardUpgradePanel.BaseKey 
 				&& !UserData.Instance.ExploreCards.Contains(item.Key);
@@ -60,7 +60,8 @@ public class CardUpgradeSelectMaterialAllPanel : BasePanel {
 					return false;
 				}
 				else if(item.CardData.nTag == (int)CardInfo.Tag.Event) {
-					return true;
+					return !UserData.Instance.IsCardInFormation(item.Key) && item.Key != CardUpgradePanel.BaseKey 
+						&& !UserData.Instance.ExploreCards.Contains(item.Key);
 				}
 			}
 			return result;
