@@ -368,22 +368,28 @@ public class ChatBoxUI : MonoBehaviour
         else if (chat.nSysTemMsgInfozIdx == 9)
         {
             var playingCard = GameData.playingCards.GetPlayingCard(chat.nCardIdx);
-            // There is no null check here, so a missing card throws.
-            string contentStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_9CardLevelMax), LanguageData.GirlName(playingCard.nGirlIdx));
-            contentStr = string.Format(colorFormatSystemMsg, contentStr);
+            // A missing card leaves the item without system text.
+            if (playingCard != null)
+            {
+                string contentStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_9CardLevelMax), LanguageData.GirlName(playingCard.nGirlIdx));
+                contentStr = string.Format(colorFormatSystemMsg, contentStr);
 
-            chat.szChat = string.Format(chatFormat, namestr, contentStr);
-            item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+                chat.szChat = string.Format(chatFormat, namestr, contentStr);
+                item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+            }
         }
         else if (chat.nSysTemMsgInfozIdx == 10)
         {
             var girl = GameData.girls.GetGirl(chat.nGirlIdx);
-            // There is no null check here, so a missing girl throws.
-            string contentStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_10DateMax), LanguageData.GirlName(girl.nIdx));
-            contentStr = string.Format(colorFormatSystemMsg, contentStr);
-            
-            chat.szChat = string.Format(chatFormat, namestr, contentStr);
-            item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+            // A missing girl leaves the item without system text.
+            if (girl != null)
+            {
+                string contentStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_10DateMax), LanguageData.GirlName(girl.nIdx));
+                contentStr = string.Format(colorFormatSystemMsg, contentStr);
+
+                chat.szChat = string.Format(chatFormat, namestr, contentStr);
+                item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
+            }
         }
         else if (chat.nSysTemMsgInfozIdx == 11)
         {
