@@ -153,7 +153,7 @@ public class CustomDraggablePanel : UIScrollView
 		this.ItemCount = count;
 		this.RemoveAll();
 		this.mList.Clear();
-		if (this.Grid.arrangement == UIGrid.Arrangement.Horizontal)
+		if (this.arrangement() == UIGrid.Arrangement.Horizontal)
 		{
 			// Views needed to cover the clip width, e.g. 600/100 = 6, plus PreloadCount = 8. Fewer
 			// are made when count is smaller.
@@ -164,6 +164,7 @@ public class CustomDraggablePanel : UIScrollView
 			this.mMinMakeCount = (int)(this.panel.finalClipRegion.w / this.Grid.cellHeight);
 		}
 		this.mMinMakeCount += this.PreloadCount;
+		this.mMinMakeCount *= this.maxPerLine();
 		int makeCount = Mathf.Min(count, this.mMinMakeCount);
 		GameObject itemObject = null;
 		UIListItem prevItem = null;
@@ -481,7 +482,7 @@ public class CustomDraggablePanel : UIScrollView
 		{
 			UnityEngine.Object.DestroyImmediate(item.Target);
 		}
-		else if (item == tailItem || this.Tail.Index >= this.ItemCount - 1)
+		else if (this.Tail.Index >= this.ItemCount - 1)
 		{
 			this.Head.Prev = item;
 			item.Next = this.Head;
@@ -503,7 +504,8 @@ public class CustomDraggablePanel : UIScrollView
 			this.mCallback(item, item.Index);
 		}
 		// The last template moves to the new final cell so the bounds shrink with the item count.
-		this.mLastTemplate.localPosition = ((this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(this.Grid.cellWidth * (float)(this.ItemCount - 1), 0f, 0f) : new Vector3(0f, -this.Grid.cellHeight * (float)(this.ItemCount - 1), 0f));
+		int perLine = this.maxPerLine();
+		this.mLastTemplate.localPosition = ((this.arrangement() == UIGrid.Arrangement.Horizontal) ? new Vector3(this.Grid.cellWidth * (float)((this.ItemCount - 1) / perLine), -this.Grid.cellHeight * (float)(perLine - 1), 0f) : new Vector3(this.Grid.cellWidth * (float)(perLine - 1), -this.Grid.cellHeight * (float)((this.ItemCount - 1) / perLine), 0f));
 		this.mCalculatedBounds = false;
 		Vector3 finalOffset = this.panel.CalculateConstrainOffset(this.bounds.min, this.bounds.max);
 		SpringPanel springPanel2 = SpringPanel.Begin(this.panel.gameObject, this.mTrans.localPosition + finalOffset, 13f);
