@@ -30,6 +30,8 @@ public class DebugConsole : MonoBehaviour
 	/// the visible panel: 50x30 or 250x500.
 	/// </summary>
 	public void OnClickConsole() {
+		if (labelDebug == null) labelDebug = GetComponentInChildren<UILabel>(true);
+		if (button == null) button = GetComponentInChildren<UIButton>(true);
 		if (minimized) {
 			labelDebug.rightAnchor.relative = 50;
 			labelDebug.bottomAnchor.relative = -30;
