@@ -28,13 +28,16 @@ public class EnemyFormationSpotData : System.ICloneable {
 	}
 
 	public object Clone() {
-		// Copies only some fields. starNum goes back to 1, powerNum to 0, and bulletTimes to null.
+		// Copies all fields. bulletTimes gets a new list holding the same entries.
 		return new EnemyFormationSpotData{
 			type = this.type,
 			index = this.index,
 			position = this.position,
 			delay = this.delay,
-			itemNum = this.itemNum
+			itemNum = this.itemNum,
+			starNum = this.starNum,
+			powerNum = this.powerNum,
+			bulletTimes = this.bulletTimes == null ? null : new List<EnemyBulletTimeData>(this.bulletTimes)
 		};
 	}
 
