@@ -25,6 +25,17 @@ public class EnemyShield : MonoBehaviour {
     private float regenTime;
     
     private float regenTimeMax = 0.2f;
+    
+    /// <summary>
+    /// Per piece, how many times it has been shown again; a running break anim stops once this changes.
+    /// </summary>
+    private int[] showCounts;
+    
+    private int ShowCount(int idx)
+    {
+        if(showCounts == null || showCounts.Length != renderers.Length) showCounts = new int[renderers.Length];
+        return showCounts[idx];
+    }
 	
     public void Init(int maxNum)
     {
@@ -156,6 +167,8 @@ public class EnemyShield : MonoBehaviour {
 
         mat.color = new Color(1f, 1f, 1f, 1f);
         
+        int shown = ShowCount(idx);
+        
         float time = 0;
         
         float scale = 1f;
@@ -164,6 +177,7 @@ public class EnemyShield : MonoBehaviour {
         
         while(true) {
             yield return null;
+            if(ShowCount(idx) != shown) break;
             time += Time.deltaTime;
             if(time < 0.1f) {
                 scale = 1f + time;
@@ -179,6 +193,7 @@ public class EnemyShield : MonoBehaviour {
         
         while(true) {
             yield return null;
+            if(ShowCount(idx) != shown) break;
             time += Time.deltaTime;
             if(time < 1f) {
                 scale = 1.1f + time / 5f;
@@ -213,6 +228,9 @@ public class EnemyShield : MonoBehaviour {
         Transform tm = renderers[idx].transform;
         
         Material mat = renderers[idx].material;
+        
+        int shown = ShowCount(idx) + 1;
+        showCounts[idx] = shown;
         
         float scale = 1.1f;
         
