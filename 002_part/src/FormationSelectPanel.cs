@@ -250,8 +250,8 @@ public class FormationSelectPanel : BasePanel
             }
             if (numCount > 0)
             {
-                // Only slots past the used count are hidden; when numCount is zero the sprites
-                // keep their previous state and only the label is hidden.
+                // Only slots past the used count are hidden; when numCount is zero every sprite
+                // and the label are hidden.
                 for (int i = numCount; i < spriteConstraint.Length; i++)
                 {
                     spriteConstraint[i].gameObject.SetActive(false);
@@ -261,11 +261,19 @@ public class FormationSelectPanel : BasePanel
             }
             else
             {
+                for (int i = 0; i < spriteConstraint.Length; i++)
+                {
+                    spriteConstraint[i].gameObject.SetActive(false);
+                }
                 labelConstraint.gameObject.SetActive(false);
             }
         }
         else
         {
+            for (int i = 0; i < spriteConstraint.Length; i++)
+            {
+                spriteConstraint[i].gameObject.SetActive(false);
+            }
             labelConstraint.gameObject.SetActive(false);
         }
 
