@@ -195,8 +195,8 @@ public class FriendListItem_PVP : cUIScrollListBase {
 			updateTime = (float)second + 1f;
 			ResultLavel.text = LanguageData.UIString(LanguageKey.PVP_Accept_Label);
 
-			// Stores the accepted match globally so the formation screen opened from the accept
-			// popup knows which match to play.
+			// Holds the last Accept row drawn; the accept popup in OnClickedResultBtn sets the
+			// clicked row's match again before the formation screen opens.
 			GlobalVariables.PVPMission.state = (int)PVPResult.Accept;
 			GlobalVariables.PVPMission.nIdx = pvpResult.idx;
 			GlobalVariables.PVPMission._id = pvpResult.id;
@@ -290,6 +290,10 @@ public class FriendListItem_PVP : cUIScrollListBase {
 			CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.PVP_Popup_Accept_Title_Label),
 			                                     PvpMissionData.nickName + LanguageData.UIString(LanguageKey.PVP_Popup_Accept_Content_Label),
 			                                     delegate() {
+				GlobalVariables.PVPMission.state = (int)PVPResult.Accept;
+				GlobalVariables.PVPMission.nIdx = PvpMissionData.idx;
+				GlobalVariables.PVPMission._id = PvpMissionData.id;
+				GlobalVariables.PVPMission.nPVPType = PvpMissionData.PVPType;
 				GlobalVariables.Instance.MissionType = MissionType.PVP;
 
 				MainMenuPanelManager.Instance.ChangePanel (PanelNames.PANEL_FORMATION_SELECT);
