@@ -39,7 +39,8 @@ public class FriendsWingmanPanel : BasePanel
         {
             star5CardIdx = star5Cards[UnityEngine.Random.Range(0, star5Cards.Count)];
 
-            while (!InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, star5CardIdx))
+            while (star5Cards.Any(idx => InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, idx)) &&
+                   !InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, star5CardIdx))
             {
                 star5CardIdx = star5Cards[UnityEngine.Random.Range(0, star5Cards.Count)];
             }
@@ -54,7 +55,8 @@ public class FriendsWingmanPanel : BasePanel
         {
             star4CardIdx = star4Cards[UnityEngine.Random.Range(0, star4Cards.Count)];
 
-            while (!InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, star4CardIdx))
+            while (star4Cards.Any(idx => InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, idx)) &&
+                   !InfozHelper.Instance.CanSally(GlobalVariables.Instance.stageInfozData, star4CardIdx))
             {
                 star4CardIdx = star4Cards[UnityEngine.Random.Range(0, star4Cards.Count)];
             }
