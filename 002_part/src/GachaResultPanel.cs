@@ -513,6 +513,7 @@ public class GachaResultPanel : BasePanel {
 	
 	private void SetInfo( int idx ) {
 		PlayingCardInfozData data = GameData.playingCards.GetPlayingCard(idx);
+		if(data == null) return;
 		// Stars 1 to 3 all use the ball_2_cover sprite for the cover. Only 4 and above use
 		// ball_4_cover.
 		if(data.nStar <= 1) {
