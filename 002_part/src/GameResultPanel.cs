@@ -149,6 +149,8 @@ public class GameResultPanel : BasePanel
 		// up and the panel instance is reused.
 		MainMenuBtn.GetComponent<Transform>().localPosition = new Vector3(-115f, -420f, 0f);
         ToListBtn.GetComponent<Transform>().localPosition = new Vector3(115f, -420f, 0f);
+        RestartBtn.gameObject.SetActive(true);
+        NextBtn.gameObject.SetActive(true);
 		NextBtnLabel.text = LanguageData.UIString(LanguageKey.GameResult_Next_Btn);
 		ToListBtnLabel.text = LanguageData.UIString(LanguageKey.GameResult_ToList_Btn);
 		
