@@ -728,7 +728,7 @@ public class GameUI : MonoBehaviour
                                 LanguageData.UIString(LanguageKey.GameResult_NetworkError_Desc),
                                 () =>
                                 {
-                                    SendClear();
+                                    SendClear(false);
                                 }, () =>
                                 {
                                     LoadingSpinner.Instance.Hide();
@@ -985,6 +985,13 @@ public class GameUI : MonoBehaviour
                     missionIdx = GlobalVariables.Instance.SpecialMissionIdx;
                     MissionInfozData data = GameData.missions.GetMission(missionIdx);
                     missionName = LanguageData.UIString(string.Format(LanguageKey.SpecialMission_x_y, data.nStageNum, data.nMissionNum));
+                    break;
+                }
+            case MissionType.HardMission:
+            case MissionType.Arbeit:
+                {
+                    missionIdx = GlobalVariables.Instance.SpecialMissionIdx;
+                    missionName = LAUtils.GetMissionName();
                     break;
                 }
             case MissionType.Raid:
