@@ -151,6 +151,7 @@ public class GirlEventDetailInfoPanel : BasePanel {
 
 			for (int i = 0; i < favorGradeListMax; i++) {
 				favorGradeList[i].gameObject.SetActive(true);
+				favorGradeList[i].spriteName = favorGradeOnName;
 			}
 			for ( int i = favorGradeListMax; i < favorGradeList.Length; i++) {
 				favorGradeList[i].gameObject.SetActive(false);
