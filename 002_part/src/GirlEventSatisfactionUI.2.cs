@@ -26,7 +26,7 @@ public class GirlEventSatisfactionUI : MonoBehaviour
         this.locationName.text = locationName;
         // Favor is clamped to the number of hearts; 0 or below leaves all hearts off, but all
         // hearts are still shown.
-        int on = Mathf.Min(satisfactionList.Length, favor);
+        int on = Mathf.Clamp(favor, 0, satisfactionList.Length);
         for (int i = 0; i < on; i++)
         {
             satisfactionList[i].spriteName = satisfactionOnSpriteName;
