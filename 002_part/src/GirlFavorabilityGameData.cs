@@ -74,7 +74,7 @@ public class GirlFavorabilityGameData
                 return result;
             }
         }
-        // The fallback is FavorMax rather than a grade value.
-        return this.FavorMax;
+        // The fallback is the top grade.
+        return this.Grademax;
     }
 }
