@@ -204,6 +204,7 @@ public class GirlScriptPanel : BasePanel
         TextBoxObj.SetActive(true);
         ResultPopupObj.SetActive(false);
         animation.Play(InitAnimName);
+        BGTexture.uvRect = new Rect(0,0,0.5f,1);
         NextMark.SetActive(false);
         state = State.None;
         boxClicked = false;
@@ -465,6 +466,9 @@ public class GirlScriptPanel : BasePanel
         needGhem = 0;
 
 
+        satisfaction = 0;
+        currSatisfaction = 0;
+
         ShopUI.gameObject.SetActive(true);
         ShopUI.Init(girlIdx);
 
@@ -483,10 +487,13 @@ public class GirlScriptPanel : BasePanel
 
         yield return new WaitForSeconds(0.2f);
 
-        // When init fails, only an error is logged and no scene plays. The panel stays open.
+        // When init fails, no scene plays and the panel stays open, with the tabs and back
+        // enabled again so the player can leave it.
         if (!success)
         {
             DebugEx.LogError("Event Init Error");
+            MainMenuPanelManager.Instance.EnableTabBtns(true);
+            MainMenuPanelManager.Instance.EnableChangePrevPanel = true;
         }
         else if (ShopUI.gameObject.activeSelf)
         {
@@ -634,13 +641,13 @@ public class GirlScriptPanel : BasePanel
         float favorRatio = 1.0f;
 
         // Buff ratios add up. Two active type-35 items worth 1.2 and 1.3 give 1 + 0.2 + 0.3 = 1.5.
-        // Expired items are skipped by comparing their end time with now.
+        // Expired items, and items missing from the item table, are skipped.
         System.DateTime nowTime = LAUtils.CurrentDateTime;
         for (int i = 0; i < UserData.Instance.UseItemList.Count; i++)
         {
             ItemInfozData itemData = GameData.items.GetItem(UserData.Instance.UseItemList[i].Idx);
             System.DateTime endTime = LAUtils.LocalTimeFromEpoch1000(UserData.Instance.UseItemList[i].EndDate);
-            if (itemData.nItemType == 35 && endTime >= nowTime)
+            if (itemData != null && itemData.nItemType == 35 && endTime >= nowTime)
             {
                 favorRatio += itemData.fValue - 1;
             }

@@ -45,6 +45,25 @@ public class GirlEventPlayerTests
     }
 
     [Fact]
+    public void ADateWhereTheGirlHasNoScenePlaysNothingAndBackLeavesTheScript()
+    {
+        using (GameServer server = LoopbackServer.Start())
+        {
+            // The event tables hold dates at the first two locations only.
+            string screen = Run(LogInToTheMainPanel +
+                "send " + Panels + "Main(Clone) OnClickGirlsEventBtn\nwait 3\n" +
+                "click " + Panels + "GirlEvent(Clone)/GirlEventListUI/favGirlsParentObj/01\n" +
+                "send " + Panels + "GirlEvent(Clone) OnClickLocationBtn\nwait 3\n" +
+                "click " + Panels + "GirlEventLocation(Clone)/GirlEventLocationListUI/favLocationParentObj/03\n" +
+                "send " + Panels + "GirlEventLocation(Clone) OnClickStartBtn\nwait 7\n" +
+                "send MainMenuPanelManager ChangePrevPanel\nwait 3\nshow\n");
+
+            Assert.Contains(Panels + "GirlEventLocation(Clone)", screen);
+            Assert.DoesNotContain(Script, screen);
+        }
+    }
+
+    [Fact]
     public void FromTheEtcTabOptionOpensTheVolumeSettingsAndConfirmSavesThem()
     {
         using (GameServer server = LoopbackServer.Start())
