@@ -176,14 +176,18 @@ public class InputUI : BasePanel
             return;
 
         LoadingSpinner.Instance.Show();
-        // setElemental is never cleared on failure here, so after a failed request the buttons
-        // stay dead until the panel is shown again.
+        // A reply that is not a success clears setElemental, so an element can be picked again.
+        // NetworkManager calls back only on success, so a request that fails on the way or on the
+        // server still leaves it set.
         NetworkManager.InitUserInfo(idx, delegate(Protocol p)
         {
             LoadingSpinner.Instance.Hide();
             var resp = p as MSGSM_InitUserInfo;
             if (resp == null || resp.MSGHeader.bResult == false)
+            {
+                setElemental = false;
                 return;
+            }
 			
 			var anim = ActiveAnimation.Play(animation, ShowElementalPopupAnimName, AnimationOrTween.Direction.Reverse);
 			EventDelegate.Add(anim.onFinished, OnFinishHideElementalPopup);
