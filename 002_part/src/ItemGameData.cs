@@ -146,7 +146,7 @@ public class ItemGameData
 
     public int GetIconType(int idx)
     {
-        if (!this.IsValidIdx(idx))
+        if (idx < 0)
         {
             return -1;
         }
@@ -154,7 +154,7 @@ public class ItemGameData
         {
             if (this.infoz.dataArray[i].nIdx == idx)
             {
-                return this.infoz.dataArray[idx].nIconType;
+                return this.infoz.dataArray[i].nIconType;
             }
         }
         return -1;
