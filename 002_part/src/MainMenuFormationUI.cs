@@ -89,6 +89,7 @@ public class MainMenuFormationUI : MonoBehaviour {
 	/// -1 until a slot is first picked. Show re-applies it after rebuilding the view.
 	/// </summary>
 	private int selectedNow = -1;
+	private Coroutine starRoutine;
 	public void UpdateStats(int idx) {
 		selectedNow = idx;
 		int[] Formations = UserData.Instance.Formations[UserData.Instance.SelectedDeck];
@@ -115,7 +116,8 @@ public class MainMenuFormationUI : MonoBehaviour {
 			SubWeaponSprite.spriteName = string.Format("ms_icon_sub_weapon{0}", (int) playingCard.nSubWeapon);
 
 			
-			StartCoroutine(StarAnimation(playingCard.nTag , playingCard.nStar, playingCard.nSubStar));
+			if (starRoutine != null) StopCoroutine(starRoutine);
+			starRoutine = StartCoroutine(StarAnimation(playingCard.nTag , playingCard.nStar, playingCard.nSubStar));
 	
             int LevelNow = GameData.levels.GetLevel(exp);
             int MaxLevel = playingCard.nMaxLevel;
@@ -145,7 +147,8 @@ public class MainMenuFormationUI : MonoBehaviour {
 		} else {
 			ElementalSprite.spriteName = ElementalHelper.ElementalBallSpriteName(Elemental.None);
 			GirlNameLabel.text = string.Empty;
-			StartCoroutine(StarAnimation(0 , 0, 0));
+			if (starRoutine != null) StopCoroutine(starRoutine);
+			starRoutine = StartCoroutine(StarAnimation(0 , 0, 0));
 
 			WeaponSprite.spriteName = string.Empty;
 			SubWeaponSprite.spriteName = string.Empty;
