@@ -551,12 +551,17 @@ public class MainMenuPanelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reloads the current panel. isPrev makes the end of the transition pop history instead of
-    /// pushing the same key again.
+    /// Reloads the current panel. withoutStack leaves history untouched instead of pushing the
+    /// same key again.
     /// </summary>
     public void ChangePanelToThis()
     {
-        isPrev = true;
+        if (lockChangePanel)
+        {
+            return;
+        }
+
+        withoutStack = true;
         StartCoroutine(ChangePanelWithAnim(currentPanelKey, true, true));
     }
 
@@ -747,7 +752,7 @@ public class MainMenuPanelManager : MonoBehaviour
         {
             isPrev = false;
             // Pop assumes an entry exists. isPrev is set only by ChangePrevPanel after a non-empty
-            // check, or by ChangePanelToThis, which gives no such guarantee.
+            // check.
             prevPanelStack.Pop();
         }
         else if (!string.IsNullOrEmpty(currentPanelKey))
