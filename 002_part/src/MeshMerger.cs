@@ -35,12 +35,12 @@ public class MeshMerger : MonoBehaviour
         }
 
         Vector3[] vertices= new Vector3[numPointsTotal];
-        Vector3[] normals = new Vector3[numNormalsTotal];
+        Vector3[] normals = new Vector3[numNormalsTotal > 0 ? numPointsTotal : 0];
         Transform[] bones = new Transform[meshFilters.Length];
         Matrix4x4[] bindPoses = new Matrix4x4[meshFilters.Length];
         BoneWeight[] weights= new BoneWeight[numPointsTotal];
         int[] triangles = new int[numTrianglesTotal];
-        Vector2[] uv = new Vector2[numUvTotal];
+        Vector2[] uv = new Vector2[numUvTotal > 0 ? numPointsTotal : 0];
 
         int iStartVertices = 0;
         int iStartNormals = 0;
@@ -50,6 +50,8 @@ public class MeshMerger : MonoBehaviour
 
         foreach (MeshFilter filter in meshFilters)
         {
+            iStartNormals = iStartVertices;
+            iStartUvs = iStartVertices;
             foreach (int triangle in filter.mesh.triangles)
             {
                 triangles[iStartTriangles++] = triangle + iStartVertices;
@@ -88,6 +90,11 @@ public class MeshMerger : MonoBehaviour
         mesh.triangles = triangles;
         mesh.bindposes = bindPoses;
 
+        MeshRenderer ownRenderer = gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+        if (ownRenderer)
+        {
+            DestroyImmediate(ownRenderer);
+        }
         SkinnedMeshRenderer r = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
         r.sharedMesh = mesh;
         r.bones = bones;
