@@ -37,8 +37,8 @@ public class MyInfoPopup : MonoBehaviour
 
     private void Awake()
     {
-        // The leader card view is built once in Awake; leaderCard.invenIdx is read even when
-        // GetLeaderCard returns null, while only cardInfoz and exp are guarded.
+        // The leader card view is built once in Awake; the card item is initialised only when
+        // GetLeaderCard returns a card.
         goLeaderCard = (GameObject.Instantiate(Resources.Load("Prefabs/PlayingCardItem")) as GameObject);
         if (goLeaderCard != null)
         {
@@ -60,7 +60,10 @@ public class MyInfoPopup : MonoBehaviour
             {
                 exp = leaderCard.exp;
             }
-            invenItem.Init(leaderCard.invenIdx, cardInfoz, exp, false);
+            if (leaderCard != null)
+            {
+                invenItem.Init(leaderCard.invenIdx, cardInfoz, exp, false);
+            }
         }
 
         labelTitle.text = LanguageData.UIString(LanguageKey.MyInfo);
@@ -188,7 +191,8 @@ public class MyInfoPopup : MonoBehaviour
         else
         {
             textureGirl.gameObject.SetActive(true);
-            textureGirl.mainTexture = ResourceManager.Instance.LoadGirlTexture(UserData.Instance.LeaderCard.cardInfoIdx);
+            UserCardData leaderCard = UserData.Instance.GetLeaderCard();
+            if (leaderCard != null) textureGirl.mainTexture = ResourceManager.Instance.LoadGirlTexture(leaderCard.cardInfoIdx);
             labelGirlDesc.text = LanguageData.UIString(LanguageKey.No_Buff_Desc);
         }
     }
