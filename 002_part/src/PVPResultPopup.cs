@@ -62,6 +62,8 @@ public class PVPResultPopup : MonoBehaviour
             PlayingCardInfozData enemyLeaderCard = GameData.playingCards.GetPlayingCard(GlobalVariables.pvpinfo.nleaderCardIdx);
             EnemyPlayingCardItem.Init(-1, enemyLeaderCard, GlobalVariables.pvpinfo.nleaderCardExp, false);
             EnemyNickNameLabel.text = GlobalVariables.pvpinfo.szNickName;
+            QuestionMark.gameObject.SetActive(false);
+            EnemyPlayingCardItem.gameObject.SetActive(true);
         }
 
 		gameObject.SetActive(true);
