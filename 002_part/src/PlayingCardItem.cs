@@ -207,6 +207,7 @@ public class PlayingCardItem : MonoBehaviour
 	public void Init(int key, PlayingCardInfozData cardData, int exp = 0, bool aLocking = false)
 	{
         this.cardData = cardData;
+        isPlayFavGirlFrameAnim = false;
 
         if (removeObj != null) removeObj.SetActive(false);
 
@@ -426,6 +427,7 @@ public class PlayingCardItem : MonoBehaviour
 	public void InitRemove()
 	{
         cardData = null;
+        isPlayFavGirlFrameAnim = false;
 		// A key of -1 marks the slot as holding no card.
 		key = -1;
 		exp = 0;
