@@ -709,7 +709,7 @@ public class PlayingCardListUI : MonoBehaviour
 		{
 			if (a.IsRemove)
 			{
-				return -1000;
+				return b.IsRemove ? 0 : -1000;
 			}
 
 			if (b.IsRemove)
