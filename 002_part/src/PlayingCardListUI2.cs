@@ -42,6 +42,7 @@ public class PlayingCardListUI2 : MonoBehaviour
     public UILabel SortPopupDescLabel;
 
     List<PlayingCardz5Item> items = new List<PlayingCardz5Item>();
+    GameObject removeObjectInstance = null;
     static readonly string PrefsSortTypeKey = "Card_List_Sort_Type";
     List<PlayingCardSortType> SortTypeList = new List<PlayingCardSortType>();
 
@@ -130,6 +131,10 @@ public class PlayingCardListUI2 : MonoBehaviour
     {
         pool.DespawnAll();
         items.Clear();
+        if (removeObjectInstance != null)
+        {
+            Destroy(removeObjectInstance);
+        }
     }
 
     /// <summary>
@@ -138,8 +143,7 @@ public class PlayingCardListUI2 : MonoBehaviour
     /// </summary>
     public void ResetCard(bool showRemoveCard = false)
     {
-        pool.DespawnAll();
-        items.Clear();
+        Clear();
 
         List<UserCardData> cardData = UserData.Instance.Cards;
 
@@ -148,6 +152,7 @@ public class PlayingCardListUI2 : MonoBehaviour
             // The remove entry is added to the items list first, so it sorts in with the other
             // rows.
             GameObject removeObject = Instantiate(Resources.Load("Prefabs/PlayingCardz5item")) as GameObject;
+            removeObjectInstance = removeObject;
             PlayingCardz5Item remove = removeObject.GetComponent<PlayingCardz5Item>();
             items.Add(remove);
 
