@@ -8,6 +8,7 @@ public class PlayingCardz5Item : MonoBehaviour {
     const float sizeCardX = 128f;
     const float sizeCardY = 190f;
     PlayingCardItem[] playingCardItem = new PlayingCardItem[numCardInRow];
+    PlayingCardListUI2 cardList;
 
     void Awake()
     {
@@ -25,13 +26,13 @@ public class PlayingCardz5Item : MonoBehaviour {
     }
 
     /// <summary>
-    /// Destroys each filled slot after a short delay and clears every slot, so GetPlayingCardItem
-    /// returns null afterwards.
+    /// Despawns each filled slot back to the list's pool and clears every slot, so
+    /// GetPlayingCardItem returns null afterwards.
     /// </summary>
     public void Reset() {
         for (int i = 0; i < numCardInRow; ++i) {
-            if (playingCardItem[i] != null)
-                Destroy(playingCardItem[i], 0.01f);
+            if (playingCardItem[i] != null && cardList != null)
+                cardList.pool.Despawn(playingCardItem[i].transform);
             playingCardItem[i] = null;
         }
     }
@@ -43,6 +44,7 @@ public class PlayingCardz5Item : MonoBehaviour {
 
         if (numCardz <= 0)
             return;
+        cardList = playingCardList2;
 
         // Clamps the count to the row size and to the shortest input array. For example, numCardz
         // 7 with arrays of length 3 spawns only 3 cards.
