@@ -68,9 +68,11 @@ public class QuestItem : MonoBehaviour {
 
     public void OnClicked() {
         if (onClickDel != null) {
-            // On click the label shows the raw stageId instead of the wrapped number, so stage 7
-            // reads 7 here; StageLabel must be set, unlike in InitQuest.
-            StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), stageId);
+            // On click the label shows the same wrapped number as in InitQuest; StageLabel may be
+            // unset, as in InitQuest.
+            if (StageLabel != null && GlobalVariables.Instance.MissionType == MissionType.SingleMission) {
+                StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), ((stageId - 1) % 6) + 1);
+            }
             onClickDel(this.stageId);
         }
     }
