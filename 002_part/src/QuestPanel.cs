@@ -124,11 +124,12 @@ public class QuestPanel : BasePanel
         // Source order: SetStage override, then the ids of the last played mission in
         // GlobalVariables, then the player's progress in UserData.
         int stageID = 1, missionID = 1;
-        // The override branch leaves nextStage unchanged, so the page shown is whatever nextStage
-        // already held.
+        // The override branch sets nextStage to the page of the given stage within its act.
         if (Stage_ID > 0 && Mission_ID > 0) {
             stageID = Stage_ID;
             missionID = Mission_ID;
+
+            nextStage = (stageID - 1) % LAUtils.StagePerAct;
         } else if(GlobalVariables.Instance.StageId > 0 && GlobalVariables.Instance.MissionId > 0) {
             stageID = GlobalVariables.Instance.StageId;
             missionID = GlobalVariables.Instance.MissionId;
@@ -448,8 +449,6 @@ public class QuestPanel : BasePanel
         }
 
         detailObjs.Clear();
-        // Clearing the header list as well leaves questItems empty after any stage selection.
-        questItems.Clear();
 
         // Start hide detail anim for quest item
         if (hideDetailObjs.Count > 0) {

@@ -141,4 +141,19 @@ public class StagesPlayerTests
             Assert.Equal(2, TutorialUI.TutorialStep);
         }
     }
+
+    [Fact]
+    public void TheTutorialsStoryPromptLeadsToTheStageListAndItsNextPrompt()
+    {
+        using (GameServer server = LoopbackServer.Start())
+        {
+            string input = Panels + "Input(Clone)/";
+            string screen = Run(LogIn(2) + "type " + input + "NickPopupNicknameLabel Ace\nclick " + input + "NickNameOKBtn\nwait 3\n" +
+                "click " + input + "RedBtn\nwait 13\nclick CommonUI/Tutorial(Clone)/UIObj/StoryBtnObj(Clone)\nwait 3\n" +
+                "send " + Panels + "Main(Clone) OnClickStoryBtn\nwait 3\nshow\n");
+
+            Assert.Contains(Panels + "Quest(Clone)", screen);
+            Assert.Contains("CommonUI/Tutorial(Clone)/UIObj/RightBottomTextBox/Label: label \"Tutor_3_0\"", screen);
+        }
+    }
 }
