@@ -146,6 +146,7 @@ public class RaidPanel : BasePanel
 			yield return null;
 		}
 
+		Notice.SetActive( false );
 		if (rooms.Count == 0)
 		{
 			Notice.SetActive( true );
