@@ -259,6 +259,9 @@ public class SecretCardResultPanel : BasePanel
                     yield return null;
                 }
             }
+
+            showCardIdx++;
+            StartCoroutine(ShowResultCards());
         }
     }
 
