@@ -59,8 +59,8 @@ public class SetDeckGameData
     /// </summary>
     public void BuildSetDeck()
     {
-        // Rebuilding starts from an empty dictionary. __numSetDeckSkill is not reset here, so
-        // calling this a second time adds to the earlier count.
+        // Rebuilding starts from an empty dictionary and a count of zero.
+        __numSetDeckSkill = 0;
         __setDeckSkill = null;
         __setDeckSkill = new Dictionary<int, SetDeckSkill>();
 
@@ -359,9 +359,9 @@ public class SetDeckGameData
         /// <returns>일치 여부</returns>
         public bool IsAbsoluteMathched(int cardIdx0, int cardIdx1, int cardIdx2, int cardIdx3, int cardIdx4)
         {
-            // The number of non-negative inputs must equal the number of kinds, and every kind
-            // must be present. Duplicate inputs such as 5,5 against the kinds {5,7} have the right
-            // count but fail IsMatched.
+            // The number of distinct non-negative inputs must equal the number of kinds, and every
+            // kind must be present. Duplicate inputs such as 5,5 against the kinds {5,7} count once
+            // and fail the count check.
             int countCards = 0;        // 유효한 카드 개수
 
             // 먼저 패스했나 확인
@@ -372,16 +372,16 @@ public class SetDeckGameData
             if (cardIdx0 > -1) {
                 countCards ++;
             }
-            if (cardIdx1 > -1) {
+            if ((cardIdx1 > -1) && (cardIdx1 != cardIdx0)) {
                 countCards ++;
             }
-            if (cardIdx2 > -1) {
+            if ((cardIdx2 > -1) && (cardIdx2 != cardIdx0) && (cardIdx2 != cardIdx1)) {
                 countCards ++;
             }
-            if (cardIdx3 > -1) {
+            if ((cardIdx3 > -1) && (cardIdx3 != cardIdx0) && (cardIdx3 != cardIdx1) && (cardIdx3 != cardIdx2)) {
                 countCards ++;
             }
-            if (cardIdx4 > -1) {
+            if ((cardIdx4 > -1) && (cardIdx4 != cardIdx0) && (cardIdx4 != cardIdx1) && (cardIdx4 != cardIdx2) && (cardIdx4 != cardIdx3)) {
                 countCards ++;
             }
             
