@@ -42,6 +42,7 @@ public class ShopCashItem : cUIScrollListBase
     public UILabel TagLabel_Bonus;
 
     IAPInfozData __iapData;
+    private Coroutine tagAnimRoutine;
     private int[]	cashChunks = new int[]{1, 6, 15, 30, 50, 100};
 	
 	private string spriteName(int value)
@@ -74,6 +75,12 @@ public class ShopCashItem : cUIScrollListBase
 	}
 
 
+
+    private void OnDisable()
+    {
+        // Coroutines stop when the object is disabled; allow Update to start it again.
+        tagAnimRoutine = null;
+    }
 
     private IEnumerator StartBtnAnimator(float time)
     {
@@ -142,7 +149,7 @@ public class ShopCashItem : cUIScrollListBase
 
         CashSprite.spriteName = spriteName(cashChunks[index]);
         iapInfozData = __iapData;
-        // This runs every frame, so every tagged case starts a new animation coroutine each frame.
+        // This runs every frame, so tagged cases start the animation coroutine only when none is running.
         switch (__iapData.nTag)
         {
             case 0:
@@ -165,7 +172,8 @@ public class ShopCashItem : cUIScrollListBase
                 TagLabel_Hot.gameObject.SetActive(false);
                 TagLabel_New.gameObject.SetActive(false);
                 TagLabel_Sale.text = __iapData.nTagValue.ToString() + "%\nOFF";
-                StartCoroutine(StartBtnAnimator(1.5f + UnityEngine.Random.Range(0.0f, 0.5f)));
+                if (tagAnimRoutine == null)
+                    tagAnimRoutine = StartCoroutine(StartBtnAnimator(1.5f + UnityEngine.Random.Range(0.0f, 0.5f)));
                 break;
             case 2:
                 CashLabel.fontSize = 30;
@@ -179,7 +187,8 @@ public class ShopCashItem : cUIScrollListBase
                 TagLabel_Hot.gameObject.SetActive(false);
                 TagLabel_New.gameObject.SetActive(false);
                 TagLabel_Bonus.text = __iapData.nTagValue.ToString() + "%\nBonus";
-                StartCoroutine(StartBtnAnimator(2.75f + UnityEngine.Random.Range(0.0f, 0.5f)));
+                if (tagAnimRoutine == null)
+                    tagAnimRoutine = StartCoroutine(StartBtnAnimator(2.75f + UnityEngine.Random.Range(0.0f, 0.5f)));
                 break;
             case 3:
                 CashLabel.fontSize = 30;
@@ -193,7 +202,8 @@ public class ShopCashItem : cUIScrollListBase
                 TagLabel_Hot.gameObject.SetActive(true);
                 TagLabel_New.gameObject.SetActive(false);
                 TagLabel_Hot.text = "HOT";
-                StartCoroutine(StartBtnAnimator(2f + UnityEngine.Random.Range(0.0f, 0.5f)));
+                if (tagAnimRoutine == null)
+                    tagAnimRoutine = StartCoroutine(StartBtnAnimator(2f + UnityEngine.Random.Range(0.0f, 0.5f)));
                 break;
             case 4:
                 CashLabel.fontSize = 30;
@@ -207,7 +217,8 @@ public class ShopCashItem : cUIScrollListBase
                 TagLabel_Hot.gameObject.SetActive(false);
                 TagLabel_New.gameObject.SetActive(true);
                 TagLabel_New.text = "NEW";
-                StartCoroutine(StartBtnAnimator(2.25f + UnityEngine.Random.Range(0.0f, 0.5f)));
+                if (tagAnimRoutine == null)
+                    tagAnimRoutine = StartCoroutine(StartBtnAnimator(2.25f + UnityEngine.Random.Range(0.0f, 0.5f)));
                 break;
             case 5:
                 
@@ -241,7 +252,8 @@ public class ShopCashItem : cUIScrollListBase
                     TagLabel_New.gameObject.SetActive(true);
                     TagLabel_New.text = "[ffffff]1 + 1[-]";
                 }
-                StartCoroutine(StartBtnAnimator(2f + UnityEngine.Random.Range(0.0f, 0.5f)));
+                if (tagAnimRoutine == null)
+                    tagAnimRoutine = StartCoroutine(StartBtnAnimator(2f + UnityEngine.Random.Range(0.0f, 0.5f)));
                 break;
 
 
