@@ -58,7 +58,7 @@ public class SkillFireBall : MonoBehaviour {
 		// Hits do not destroy the ball; it can pass through and damage many enemies.
 		if (collider.attachedRigidbody.tag == TagHelper.EnemyTag)
 		{
-			Enemy enemy = collider.GetComponent<Enemy>();
+			Enemy enemy = collider.attachedRigidbody.GetComponent<Enemy>();
 			if (enemy != null)
 			{
 				enemy.Damaged(Elemental.None, damage, 0, 0, false);
