@@ -389,7 +389,7 @@ public class SpecialUpgradePanel : BasePanel
 		if (userCardData.wingman != null && userCardData.wingman.nIdx >= 0)
 		{
 			InfoNameLabel.text = LanguageData.WingmanNameString(userCardData.wingman.nIdx);
-			InfoDescLabel.text = string.Format(LanguageData.WingmanDescString(userCardData.wingman.nIdx), wingman.fLongDelay, wingman.nBulletNum * wingman.nBulletRepeat, LAUtils.BaseDamageValue(cardInfozData.nBaseLevel, (float)userCardData.evadeSkillLevel / 4f).ToString("0"));
+			InfoDescLabel.text = string.Format(LanguageData.WingmanDescString(userCardData.wingman.nIdx), wingman.fLongDelay, wingman.nBulletNum * wingman.nBulletRepeat, LAUtils.BaseDamageValue(cardInfozData.nBaseLevel, (float)userCardData.wingman.nLevel / 4f).ToString("0"));
 		}
 		else
 		{
