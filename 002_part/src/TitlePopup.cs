@@ -14,6 +14,7 @@ public class TitlePopup : MonoBehaviour
 	public AudioClip	PopupShowClip;
 	public CustomDraggablePanel dragPanel;
 	private TitleItem selectedItem;
+	private int selectedTitleIdx;
 	public TitleItem tutoItem = null;
 	
 	// private
@@ -51,19 +52,24 @@ public class TitlePopup : MonoBehaviour
 		
 		// Cleared before the panel fills so a row from a previous showing is never kept selected.
 		selectedItem = null;
+		selectedTitleIdx = UserData.Instance.PlayerTitleIdx;
 		dragPanel.Init(titles.Count, (item,idx)=>
 			{
 				TitleItem titleItem = item.Target.GetComponent<TitleItem>();
 				if(titles[idx] == TutoTitleIdx)
 					tutoItem = titleItem;
 				titleItem.Init(titles[idx]);
-				if(UserData.Instance.PlayerTitleIdx == titles[idx])
+				if(selectedTitleIdx == titles[idx])
 				{
 					titleItem.SetSelect(true);
 					selectedItem = titleItem;
 				}
 				else
+				{
 					titleItem.SetSelect(false);
+					if(selectedItem == titleItem)
+						selectedItem = null;
+				}
 				titleItem.onClickDel = OnClickTitleItem;
 			});
 	}
@@ -74,6 +80,7 @@ public class TitlePopup : MonoBehaviour
 			selectedItem.SetSelect(false);
 
 		selectedItem = item;
+		selectedTitleIdx = item.TitleIdx;
 		selectedItem.SetSelect(true);		
 	}
 
@@ -109,11 +116,11 @@ public class TitlePopup : MonoBehaviour
 	public void OnClickConfirmBtn()
 	{
 		// An unchanged choice closes without a server call.
-		if(selectedItem != null && selectedItem.TitleIdx != UserData.Instance.PlayerTitleIdx )
+		if(selectedTitleIdx != UserData.Instance.PlayerTitleIdx )
 		{
 			
 			LoadingSpinner.Instance.Show();
-			int titleIdx = selectedItem.TitleIdx;
+			int titleIdx = selectedTitleIdx;
 			// ( 0 =백작) 보이지 않기 때문에, 작위가 정해지지 않았을 때와 동일
 			if(titleIdx==0)
 				titleIdx = -1;
