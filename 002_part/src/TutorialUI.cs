@@ -27,7 +27,7 @@ public class TutorialUI : MonoBehaviour {
 	/// Holds a popup target's original layer while it is lifted to CommonUI, and is restored in
 	/// Next.
 	/// </summary>
-	private LayerMask layerMask = LayerMask.NameToLayer("CommonUI");
+	private LayerMask layerMask;
     public GameObject Obj { get; set; }
 	private List<TutorialData> tutoList = new List<TutorialData>();
 	private List<GameObject> items = new List<GameObject>();
@@ -348,8 +348,8 @@ public class TutorialUI : MonoBehaviour {
         // A click is ignored unless the current step is a button step.
         if (tutoList[0].type == TutorialType.ClickBtn)
         {
-            UIButtonMessage button = Obj.GetComponent<UIButtonMessage>();
-            if (button != null && tutoList[0].callback != null)
+            UIButton button = Obj.GetComponentInChildren<UIButton>();
+            if (button == null && tutoList[0].callback != null)
             {
                 tutoList[0].callback();
             }
