@@ -17,7 +17,7 @@ public struct UniWebViewMessage
             var withoutScheme = string.Empty;
             for (var count = 1; count < schemeParser.Length; count++)
             {
-                withoutScheme += (schemeParser[count]);
+                withoutScheme += (count > 1 ? Uri.SchemeDelimiter : string.Empty) + schemeParser[count];
             }
             var pathParser = withoutScheme.Split(new char[] { '?' });
             this.path = pathParser[0];
