@@ -62,7 +62,7 @@ public class UnityAdsManager : MonoBehaviour
             {
                 GameID = null;
             }
-            return Advertisement.isReady(GameID);
+            return Advertisement.isReady(null);
         }
     }
 
