@@ -433,7 +433,7 @@ public class UserData {
 		if ( SelectedDeck >= 0 && SelectedDeck < Formations.Count )
 		{
 			if ( Formations.Count > 0 )
-				key = Formations[0][0];
+				key = Formations[SelectedDeck][0];
 			else if ( Cards.Count > 0 )
 				key = Cards[0].invenIdx;
 			else
@@ -1361,6 +1361,7 @@ public class UserData {
 		// once saved. If this step were skipped, the 2 would sit in the secondary slot and be
 		// overwritten later by PostProcTemporaryUserData.
 		__usedIngameBomb += __usedIngameBombAdditional;
+		__usedIngameBombAdditional = 0;
 
 		SaveTemporaryUserData();
 

@@ -50,6 +50,17 @@ public class NetworkTests
             Assert.Equal(100, UserData.Instance.Cash);
             Assert.Equal(10, UserData.Instance.Cards.Count);
             Assert.Equal(new[] { "MSGCM_Version", "MSGCM_Login" }, server.Received.ToArray());
+
+            // Bomb uses saved before a restart, 3 and 2 more in the second slot, are folded once, however many replies follow.
+            string bombKey = Protocol.GetChannelName() + Protocol.GetAppName() + Protocol.LoginKey;
+            UnityEngine.PlayerPrefs.SetInt(bombKey + "UsedIngameBombPref", 3);
+            UnityEngine.PlayerPrefs.SetInt(bombKey + "UsedIngameBombAdditionalPref", 2);
+            int replies = 0;
+            NetworkManager.PingPong(p => replies++);
+            Assert.True(UnityEngine.FrameLoop.RunUntil(() => replies == 1, 20));
+            NetworkManager.PingPong(p => replies++);
+            Assert.True(UnityEngine.FrameLoop.RunUntil(() => replies == 2, 20));
+            Assert.Equal(5, UserData.Instance.usedIngameBomb);
         }
     }
 
