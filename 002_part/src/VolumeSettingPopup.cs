@@ -157,7 +157,7 @@ public class VolumeSettingPopup : MonoBehaviour
 
     public void OnClickedCancelBtn()
     {
-        if (PlayerPrefs.GetInt("CurrentAllVolume") == 1)
+        if (PlayerPrefs.GetInt("CurrentAllVolume", 1) == 1)
         {
             AudioManager.Instance.BackGroundMusicVolume = PlayerPrefs.GetFloat("CurrentBGMVolume", 0.5f);
             AudioManager.Instance.SoundEffectVolume = PlayerPrefs.GetFloat("CurrentEffectVolume", 0.5f);
