@@ -40,6 +40,7 @@ public class WebView : MonoBehaviour {
     private UniWebView _webView;
     private int viewType = -1;
     private string _errorMessage = string.Empty;
+    private bool _loading;
 
     public static WebView Instance
 		{
@@ -124,6 +125,7 @@ public class WebView : MonoBehaviour {
                 _webView.OnWebViewShouldClose += OnWebViewShouldClose;
             }
             _webView.Load(path);
+            _loading = true;
             // The error is cleared after the load request goes out; a failure later sets it again
             // in OnLoadComplete.
             _errorMessage = null;
@@ -135,6 +137,12 @@ public class WebView : MonoBehaviour {
             {
                 _webView.Hide();
                 UnityEngine.Object.Destroy(_webView);
+                // Only a load still in flight owns the shared spinner, since its OnLoadComplete will not run.
+                if (_loading && LoadingSpinner.Instance != null)
+                {
+                    _loading = false;
+                    LoadingSpinner.Instance.Hide();
+                }
                 // Unsubscribing still works after Destroy, because Unity removes the component
                 // only at the end of the frame.
                 _webView.OnReceivedMessage -= OnReceivedMessage;
@@ -155,6 +163,7 @@ public class WebView : MonoBehaviour {
                 _errorMessage = errorMessage;
             }
 
+            _loading = false;
             LoadingSpinner.Instance.Hide();
         }
 
