@@ -34,6 +34,8 @@ public class EvolvePlaneView : MonoBehaviour
 		modelObj.transform.localPosition = Vector3.zero;
 		modelObj.transform.localRotation = Quaternion.Euler(-90.0f, 0.0f, 0.0f);
 		modelObj.layer = PlaneModelParent.gameObject.layer;
+		foreach (Transform t in modelObj.GetComponentsInChildren<Transform>(true))
+			t.gameObject.layer = modelObj.layer;
 
 		// 불렛 발사 object 만들고 마저 세팅
 		PlayerPlaneData playerPlaneData = new PlayerPlaneData(cardData, cardData.nMaxLevel, 1, null, null);

@@ -38,6 +38,8 @@ public class ExplorePlaneView : MonoBehaviour {
 												// flight path looks.
 												modelObj2.transform.localRotation = Quaternion.Euler(new Vector3(-90f,180f,0f));
 												modelObj2.layer = LayerMask.NameToLayer("PlaneModel");
+												foreach (Transform t in modelObj2.GetComponentsInChildren<Transform>(true))
+													t.gameObject.layer = modelObj2.layer;
 		                                    	modelObj = modelObj2;
 												
 												List<Transform> listPROP        = new List<Transform>();
