@@ -65,7 +65,7 @@ public class ExploreResultPopup : MonoBehaviour {
 		this.expNow = startExp;
 		// prevLevel is seeded from startExp so that the first UpdateExp does not count as a
 		// level-up.
-		this.prevLevel = GameData.levels.GetLevel(expNow);
+		this.prevLevel = GameData.levels.GetLevel(expNow, item.CardData.nMaxLevel);
 		
 		resultCardItem.Init(item.Key, item.CardData, endExp, false);
 		resultCardItem.IsLongTouch(false);
@@ -147,12 +147,13 @@ public class ExploreResultPopup : MonoBehaviour {
 		
 		int expLevel = GameData.levels.GetLevel(expNow, maxLevel);
 		
-		// At max level this starts the level-up effect on every call, including each remaining
-		// frame of the count.
+		// At max level the level-up effect starts only when the level first reaches max.
 		if(expLevel >= maxLevel) {	// 최고 레벨을 초과했다. 최고치
 			expSlider.value = 1.0f;
 			expPercentLabel.text = "MAX";
-			StartCoroutine(showLevelUp());
+			if(prevLevel != expLevel)
+				StartCoroutine(showLevelUp());
+			prevLevel = expLevel;
 			return;
 		}
 		
