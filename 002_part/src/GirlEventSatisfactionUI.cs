@@ -27,8 +27,8 @@ public class GirlEventSatisfactionUI : MonoBehaviour {
 	public void Init(string satisfactionName, int satisfaction) {
 		satisfactionLabel.text = satisfactionName + ":";
 
-		// Values above the sprite count are capped; zero shows all icons as empty.
-		int satisfactionSpriteListMax = Mathf.Min(satisfactionSpriteList.Length, satisfaction);
+		// Values above the sprite count are capped; zero or below shows all icons as empty.
+		int satisfactionSpriteListMax = Mathf.Clamp(satisfaction, 0, satisfactionSpriteList.Length);
 
 		for(int i = 0; i <  satisfactionSpriteListMax; i++) {
 			satisfactionSpriteList[i].spriteName = satifactionSpriteName;
