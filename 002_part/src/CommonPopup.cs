@@ -411,9 +411,9 @@ public class CommonPopup : MonoBehaviour {
 
             var item = GameData.items.GetItem(UserData.Instance.UseItemList[i].Idx);
             aftertime = LAUtils.LocalTimeFromEpoch1000(UserData.Instance.UseItemList[i].EndDate);
-            // Expired items are skipped; remaining time is shown in whole days, so under a day
+            // Expired items, and items missing from the item table, are skipped; remaining time is shown in whole days, so under a day
             // left shows as 0.
-            if (aftertime >= Now)
+            if (item != null && aftertime >= Now)
             {
                 LeftTime = aftertime - Now;
                 sb.AppendFormat(LanguageData.UIString(LanguageKey.UseItem_Desc), LanguageData.UIString(item.szItemName_Key), LeftTime.Days);
