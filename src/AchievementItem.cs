@@ -353,13 +353,13 @@ public class AchievementItem : cUIScrollListBase
 			// wrong-type reply.
 			LoadingSpinner.Instance.Hide();
 
-			MSGSM_Req_Achievement rqqa = p as MSGSM_Req_Achievement;
+			MSGSM_Req_Achievement msg = p as MSGSM_Req_Achievement;
 
-			if (rqqa == null)
+			if (msg == null)
 				return;
 
 			// On failure resetDel is skipped, so the row keeps its old state.
-			if (!rqqa.MSGHeader.bResult)
+			if (!msg.MSGHeader.bResult)
 				return;
 
 			// After a successful claim, a reward item is looked up in the inventory by its item
@@ -416,11 +416,11 @@ public class AchievementItem : cUIScrollListBase
 		NetworkManager.UseItem(itemKey, 1, (Protocol p) => {
 			LoadingSpinner.Instance.Hide();
 			
-			MSGSM_Use_Item umiqp = p as MSGSM_Use_Item;
+			MSGSM_Use_Item msg = p as MSGSM_Use_Item;
 			
-			if (umiqp != null)
+			if (msg != null)
 			{
-				if (!umiqp.MSGHeader.bResult)
+				if (!msg.MSGHeader.bResult)
 				{
 					// On a failed reply the callback is never run, so the deck-slot popup is not
 					// shown.

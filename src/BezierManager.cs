@@ -167,16 +167,16 @@ public class BezierManager : MonoBehaviour
         BezierPoint point0 = (BezierPoint)curve.points[index];
         BezierPoint point1 = (BezierPoint)curve.points[index + 1];
         // 現時刻の比率を取得
-        float frameRate = (time - point0.time) / (point1.time - point0.time);
+        float timeRatio = (time - point0.time) / (point1.time - point0.time);
         // 位置を更新
         if (!lockPosition)
         {
-            obj.position = CalculateBezier(point0.point, point0.right, point1.left, point1.point, frameRate) + offset;
+            obj.position = CalculateBezier(point0.point, point0.right, point1.left, point1.point, timeRatio) + offset;
         }
 
         //--  姿勢の計算
         // 速度ベクトル
-        Vector3 velocity = DifferentiateBezier(point0.point, point0.right, point1.left, point1.point, frameRate);
+        Vector3 velocity = DifferentiateBezier(point0.point, point0.right, point1.left, point1.point, timeRatio);
         // A zero derivative has no direction, so the current forward is kept as the roll axis.
         Vector3 velocityDirect = (velocity == Vector3.zero) ? obj.forward : velocity.normalized;
         // 導関数から方向を算出し、前方ベクトルを速度ベクトルに合わせる
@@ -187,7 +187,7 @@ public class BezierManager : MonoBehaviour
         }
 
         // 2階微分から方針(加速方向)を算出し、その方向に角度を制限する
-        Vector3 accel = SecondDifferentiateBezier(point0.point, point0.right, point1.left, point1.point, frameRate);
+        Vector3 accel = SecondDifferentiateBezier(point0.point, point0.right, point1.left, point1.point, timeRatio);
 
         float accCoeff = curve.AccCoeff;
 
@@ -271,19 +271,19 @@ public class BezierManager : MonoBehaviour
                                                     : new BezierPoint(Vector3.zero, Vector3.zero, Vector3.zero, float.MaxValue);
 
         int p1 = 0, p2 = 0;
-        float averageVelocity;
+        float sliceRatio;
         while (p1 < curve1.points.Count || p2 < curve2.points.Count)
         {
             int slicePoint;
             if (p1 >= curve1.points.Count)
             {
                 slicePoint = 2;
-                averageVelocity = 0.0f;
+                sliceRatio = 0.0f;
             }
             else if (p2 >= curve2.points.Count)
             {
                 slicePoint = 1;
-                averageVelocity = 0.0f;
+                sliceRatio = 0.0f;
             }
             else
             {
@@ -294,13 +294,13 @@ public class BezierManager : MonoBehaviour
                     slicePoint = 2;
                     if (p1 == 0)
                     {
-                        averageVelocity = 1.0f;
+                        sliceRatio = 1.0f;
                     }
                     else
                     {
                         // Fraction of curve1's segment elapsed at curve2's next time; e.g. segment
                         // 0 to 4 and next time 1 gives 0.25.
-                        averageVelocity = (nxt2.time - cur1.time) / (nxt1.time - cur1.time);
+                        sliceRatio = (nxt2.time - cur1.time) / (nxt1.time - cur1.time);
                     }
                 }
                 else
@@ -308,11 +308,11 @@ public class BezierManager : MonoBehaviour
                     slicePoint = 1;
                     if (p2 == 0)
                     {
-                        averageVelocity = 1.0f;
+                        sliceRatio = 1.0f;
                     }
                     else
                     {
-                        averageVelocity = (nxt1.time - cur2.time) / (nxt2.time - cur2.time);
+                        sliceRatio = (nxt1.time - cur2.time) / (nxt2.time - cur2.time);
                     }
                 }
             }
@@ -322,7 +322,7 @@ public class BezierManager : MonoBehaviour
                 Vector3 cOut, cIn, Pt, LeftIn, RightOut;
                 // Splits the other curve's segment at the same fraction, so its shape up to the
                 // new point is kept with new handles.
-                DevidePoint(cur2.point, cur2.right, nxt2.left, nxt2.point, averageVelocity, out cOut, out cIn, out Pt, out LeftIn, out RightOut);
+                DevidePoint(cur2.point, cur2.right, nxt2.left, nxt2.point, sliceRatio, out cOut, out cIn, out Pt, out LeftIn, out RightOut);
                 nxt2.left = RightOut;
                 if (result.points.Count > 0)
                 {
@@ -350,7 +350,7 @@ public class BezierManager : MonoBehaviour
             else if (slicePoint == 2)
             {
                 Vector3 cOut, cIn, Pt, LeftIn, RightOut;
-                DevidePoint(cur1.point, cur1.right, nxt1.left, nxt1.point, averageVelocity, out cOut, out cIn, out Pt, out RightOut, out LeftIn);
+                DevidePoint(cur1.point, cur1.right, nxt1.left, nxt1.point, sliceRatio, out cOut, out cIn, out Pt, out RightOut, out LeftIn);
                 nxt1.left = LeftIn;
                 if (result.points.Count > 0)
                 {

@@ -70,12 +70,12 @@ public class CardDictionaryPanel : BasePanel
             {
                 item.Target.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
                 DictionaryCardItem diItem = item.Target.GetComponent<DictionaryCardItem>();
-                int player = cards[index].nIdx;
+                int cardIdx = cards[index].nIdx;
                 diItem.Init(cards[index]);
                 diItem.SetSortType(PlayingCardSortType.GetTime);
                 // Cards not in CardBooks are shown disabled with no click handler, so only
                 // collected cards open the info panel.
-                if (UserData.Instance.CardBooks.ContainsKey(player))
+                if (UserData.Instance.CardBooks.ContainsKey(cardIdx))
                 {
                     diItem.onClickDel = OnClickItem;
                     diItem.SetActive(true);

@@ -107,7 +107,7 @@ public class CardPiecePanel : BasePanel
             {
                 item.Target.transform.localScale = new UnityEngine.Vector3(0.8f, 0.8f, 1f);
                 DictionaryCardItem diItem = item.Target.GetComponent<DictionaryCardItem>();
-                int player = cards[index].nIdx;
+                int cardIdx = cards[index].nIdx;
                 diItem.Init(cards[index]);
                 diItem.SetSortType(PlayingCardSortType.GetTime);
                 diItem.onClickDel = OnClickItem;

@@ -342,10 +342,10 @@ public class ChatBoxUI : MonoBehaviour
             var achv = GameData.achievements.GetAcheievement(chat.nAchievementInfoIdx);
             if(achv != null)
             {
-                string nameStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_Achievement), LanguageData.AchievementTitle(achv.nIdx));
-                nameStr = string.Format(colorFormatSystemMsg, nameStr);
+                string contentStr = string.Format(LanguageData.UIString(LanguageKey.SystemMsg_Achievement), LanguageData.AchievementTitle(achv.nIdx));
+                contentStr = string.Format(colorFormatSystemMsg, contentStr);
 
-                chat.szChat = string.Format(chatFormat, namestr, nameStr);
+                chat.szChat = string.Format(chatFormat, namestr, contentStr);
                 item.SetSystemMsg(chat.nVIPLevel, chat.szChat);
             }
         }

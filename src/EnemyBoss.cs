@@ -41,8 +41,8 @@ public class EnemyBoss : EnemyBase {
         if (IsDead) {
             destroyMotionEffectTime -= dt;
             if (DestroyMotionEffect != null && destroyMotionEffectTime < 0) {
-                int randomIdx = DestroyCrashDummies.Length;
-                Transform destroyPos = DestroyCrashDummies[Random.Range(0, randomIdx)];
+                int dummyCount = DestroyCrashDummies.Length;
+                Transform destroyPos = DestroyCrashDummies[Random.Range(0, dummyCount)];
                 Vector3 v = destroyPos.position;
 
                 destroyMotionEffectTime = 0.2f;                

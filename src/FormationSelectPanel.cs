@@ -348,27 +348,27 @@ public class FormationSelectPanel : BasePanel
     {
         if (missionData != null)
         {
-            int expSum = 1;
+            int cardLevel = 1;
             // Starting at 5 means a formation with no card data rates Very Hard.
             int diffInt = 5;
             for (int i = 0; i < formation.cards.Length; i++)
             {
                 if (formation.cards[i] == null) { continue; }
                 if (formation.cards[i].CardData == null) { continue; }
-                expSum = formation.cards[i].CardData.nBaseLevel + formation.cards[i].Level - 1;
-                if (expSum >= missionData.nBaseLevel + 15)
+                cardLevel = formation.cards[i].CardData.nBaseLevel + formation.cards[i].Level - 1;
+                if (cardLevel >= missionData.nBaseLevel + 15)
                 {
                     diffInt = Mathf.Min(diffInt, 1);
                 }
-                else if (expSum >= missionData.nBaseLevel + 5)
+                else if (cardLevel >= missionData.nBaseLevel + 5)
                 {
                     diffInt = Mathf.Min(diffInt, 2);
                 }
-                else if (expSum >= missionData.nBaseLevel - 2)
+                else if (cardLevel >= missionData.nBaseLevel - 2)
                 {
                     diffInt = Mathf.Min(diffInt, 3);
                 }
-                else if (expSum >= missionData.nBaseLevel - 8)
+                else if (cardLevel >= missionData.nBaseLevel - 8)
                 {
                     diffInt = Mathf.Min(diffInt, 4);
                 }

@@ -222,7 +222,7 @@ public class GameData
         LoadVIPLevelInfoz();
 
         LoadEvadeSkillLevelInfoz();
-        GetLoadingCardInfoz();
+        LoadLoadingCardInfoz();
 
         LoadPVP();
         LoadKeepAliveRewardInfoz();
@@ -656,11 +656,7 @@ public class GameData
         VIPLevels = new VIPLevelGameData(viInfoz);
     }
 
-    /// <summary>
-    /// Despite its Get prefix, this loads and assigns LoadingCardInfoz like the other loaders and
-    /// returns nothing.
-    /// </summary>
-    public static void GetLoadingCardInfoz()
+    public static void LoadLoadingCardInfoz()
     {
         LoadingCardInfoz lInfoz = ResourceManager.LoadInfozAsset(infozBundleName, LoadingCardInfozPath) as LoadingCardInfoz;
         LoadingCardInfoz = new LoadingCardGameData(lInfoz);
@@ -720,8 +716,8 @@ public class GameData
     /// </summary>
     public static void UpgradeOperationBaseCostInfoz()
     {
-        UpgradeOperationBaseCostInfoz adRewardInfoz = ResourceManager.LoadInfozAsset(infozBundleName, UpgradeOperationBaseCostInfozPath) as UpgradeOperationBaseCostInfoz;
-        upgradeOperationBaseCost = new UpgradeOperationBaseCostGameData(adRewardInfoz);
+        UpgradeOperationBaseCostInfoz upgradeOperationBaseCostInfoz = ResourceManager.LoadInfozAsset(infozBundleName, UpgradeOperationBaseCostInfozPath) as UpgradeOperationBaseCostInfoz;
+        upgradeOperationBaseCost = new UpgradeOperationBaseCostGameData(upgradeOperationBaseCostInfoz);
     }
 
     public static void BossCutSceneInfoz()

@@ -871,10 +871,10 @@ public class GameResultUI : MonoBehaviour {
 				if (msg == null || !msg.MSGHeader.bResult)
 					return;
 				
-				int playingCardInfoID = msg.m_Data.m_PCInfo.m_Data.nCurrentRewardInfoIdx;
+				int rewardInfoIdx = msg.m_Data.m_PCInfo.m_Data.nCurrentRewardInfoIdx;
 				// The redraw price comes from the reward entry the server marks as current. It is
 				// stored in cash for the balance check in OnClickedRedReDraw_Quest.
-				cash = GameData.rewards.GetReward(playingCardInfoID).nRetryCash;
+				cash = GameData.rewards.GetReward(rewardInfoIdx).nRetryCash;
 				ReDrawPriceLabel_Quest.text = cash.ToString();
 				
 				int playingCardID = msg.m_Data.Card.nPlayerCardInfoIdx;
@@ -1205,11 +1205,11 @@ public class GameResultUI : MonoBehaviour {
 			if (msg == null || !msg.MSGHeader.bResult)
 				return;
 
-			int gamePieceIdx = 1;
+			int rewardType = (int)RewardType.Card;
 			int playingCardID = msg.m_Data.Card.nPlayerCardInfoIdx;
 			int gameCardCnt = 1;
 
-			RewardData data = new RewardData(gamePieceIdx,  playingCardID, gameCardCnt, -1);
+			RewardData data = new RewardData(rewardType,  playingCardID, gameCardCnt, -1);
 
 			int j = 0;
 			// The count drops only inside a successful reply, so a failed redraw keeps the same

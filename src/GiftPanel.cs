@@ -685,11 +685,11 @@ public class GiftPanel : BasePanel
             NetworkManager.GiftSaveOnOff(selectedGiftData.giftIdx, false, delegate (Protocol p)
             {
                 LoadingSpinner.Instance.Hide();
-                MSGSM_Gift_Save_On_Off msgGiftDel = p as MSGSM_Gift_Save_On_Off;
+                MSGSM_Gift_Save_On_Off msgGiftSave = p as MSGSM_Gift_Save_On_Off;
 
-                if (msgGiftDel != null)
+                if (msgGiftSave != null)
                 {
-                    if (msgGiftDel.MSGHeader.bResult == true)
+                    if (msgGiftSave.MSGHeader.bResult == true)
                     {
                         ClosePopup();
                         Reset();
@@ -703,11 +703,11 @@ public class GiftPanel : BasePanel
             NetworkManager.GiftSaveOnOff(selectedGiftData.giftIdx, true, delegate (Protocol p)
             {
                 LoadingSpinner.Instance.Hide();
-                MSGSM_Gift_Save_On_Off msgGiftDel = p as MSGSM_Gift_Save_On_Off;
+                MSGSM_Gift_Save_On_Off msgGiftSave = p as MSGSM_Gift_Save_On_Off;
 
-                if (msgGiftDel != null)
+                if (msgGiftSave != null)
                 {
-                    if (msgGiftDel.MSGHeader.bResult == true)
+                    if (msgGiftSave.MSGHeader.bResult == true)
                     {
                         ClosePopup();
                         Reset();

@@ -74,10 +74,10 @@ public class GirlEventBtnUI : MonoBehaviour
             int ifavorLevel = (int)globalFavorLevel;
             float ffavorLevel = globalFavorLevel - ifavorLevel;
 
-            int bttCnt = Mathf.Min(favorHeartList.Length, ifavorLevel);
+            int heartCnt = Mathf.Min(favorHeartList.Length, ifavorLevel);
             favorHeart.gameObject.SetActive(true);
             int i;
-            for (i = 0; i < bttCnt; i++)
+            for (i = 0; i < heartCnt; i++)
             {
                 favorHeartList[i].gameObject.SetActive(true);
             }

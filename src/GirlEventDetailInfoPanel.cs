@@ -144,9 +144,9 @@ public class GirlEventDetailInfoPanel : BasePanel {
 			int favor = UserData.Instance.Girls[favGirlListInfoz.nGirlIdx].nFavor;
 			// GetGradeExp returns grade plus progress: 3.45 means three grade icons lit and a bar
 			// at 0.45, shown as 45.0%.
-			float grade2 = GameData.girlFavorabilties.GetGradeExp(favor);
-			int gradeNum = (int) grade2;
-			float exp = grade2 - gradeNum;
+			float gradeExp = GameData.girlFavorabilties.GetGradeExp(favor);
+			int gradeNum = (int) gradeExp;
+			float exp = gradeExp - gradeNum;
 			int favorGradeListMax = Mathf.Min(favorGradeList.Length, gradeNum);
 
 			for (int i = 0; i < favorGradeListMax; i++) {

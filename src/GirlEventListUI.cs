@@ -74,25 +74,25 @@ public class GirlEventListUI : MonoBehaviour {
 			keyTrans.localPosition = position;
 
 			// Page number uses tmpMaxGirlCount (9), while the row breaks below use 8.
-			int deviceFavGirlBtn = i / tmpMaxGirlCount;
+			int pageIdx = i / tmpMaxGirlCount;
 
-			float addPosition = (haldDivSize + divSize) * -1 + (pannelWidth * deviceFavGirlBtn);
+			float addPosition = (haldDivSize + divSize) * -1 + (pannelWidth * pageIdx);
 
 			// Button i is already placed at the previous position, so this step sets where the
 			// next button goes: a new page at i % 8 == 0, the second row at i % 4 == 0.
 			if ( i % 8 == 0) {
-				positionList.Add((deviceFavGirlBtn * pannelWidth) * -1);
+				positionList.Add((pageIdx * pannelWidth) * -1);
 				position = new Vector3(addPosition, 200, 0);
 
-				TotalListCount = deviceFavGirlBtn;
+				TotalListCount = pageIdx;
 			} else if(i % 4 == 0) {
 				position = new Vector3(addPosition, 65, 0);
 
-				TotalListCount = deviceFavGirlBtn + 1;
+				TotalListCount = pageIdx + 1;
 			} else {
 				position.x += divSize;
 
-				TotalListCount = deviceFavGirlBtn + 1;
+				TotalListCount = pageIdx + 1;
 			}
 	
 			GirlEventBtnUI eventBtnUI = keyTrans.GetComponent<GirlEventBtnUI>();
@@ -124,7 +124,7 @@ public class GirlEventListUI : MonoBehaviour {
 					// Fires for every owned character that matches; with selectedKey 0 the first
 					// owned one claims the selection.
 					selectedCallback(selectedKey);
-					gameObject.transform.localPosition = new Vector3(deviceFavGirlBtn * pannelWidth * -1, 0, 0);
+					gameObject.transform.localPosition = new Vector3(pageIdx * pannelWidth * -1, 0, 0);
 				}
 			}
 

@@ -63,25 +63,25 @@ public class GirlEventLocationListUI : MonoBehaviour {
 			keyTrans.localPosition = position;
 
 			// Eight buttons per page: button 8 starts page 1, 16 starts page 2.
-			int deviceFavGirlBtn = i / 8;
+			int pageIdx = i / 8;
 
-			float addPosition = (haldDivSize + divSize) * -1 + (pannelWidth * deviceFavGirlBtn);
+			float addPosition = (haldDivSize + divSize) * -1 + (pannelWidth * pageIdx);
 
 			// The position set here is used by the following button, because the current one was
 			// placed above.
 			if (i % 8 == 0) {
-				positionList.Add((deviceFavGirlBtn * pannelWidth) * -1);
+				positionList.Add((pageIdx * pannelWidth) * -1);
 				position = new Vector3(addPosition, 200, 0);
 
-				TotalListCount = deviceFavGirlBtn;
+				TotalListCount = pageIdx;
 			} else if (i % 4 == 0) {
 				position = new Vector3(addPosition, 65, 0);
 
-				TotalListCount = deviceFavGirlBtn + 1;
+				TotalListCount = pageIdx + 1;
 			} else {
 				position.x += divSize;
 
-				TotalListCount = deviceFavGirlBtn + 1;
+				TotalListCount = pageIdx + 1;
 			}
 
 			GirlEventLocationBtnUI locationBtnUI = keyTrans.GetComponent<GirlEventLocationBtnUI>();

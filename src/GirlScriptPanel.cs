@@ -922,7 +922,7 @@ public class GirlScriptPanel : BasePanel
     void InitResultPopupFavor(float value)
     {
         Color originColor = new Color(1,1,1);
-        Color shopColor   = new Color(0.5f, 0.5f, 0.5f);
+        Color disabledColor   = new Color(0.5f, 0.5f, 0.5f);
         // Grade values are whole grade plus progress fraction. For example, 2.35 is grade 2, with
         // the bar at 0.35.
         int favorGrade = (int)value;
@@ -969,7 +969,7 @@ public class GirlScriptPanel : BasePanel
             else
             {
                 ResultFavHeartAniDesc[i].Disable();
-                ResultLabelDesc[i].color = shopColor;
+                ResultLabelDesc[i].color = disabledColor;
             }
         }
         // Exactly four description labels are written. ResultLabelDesc needs at least four

@@ -117,7 +117,7 @@ public class LanguageData
 
 
 	// Server Msg
-	private static readonly string				ServerMsgStringInfozPathFormat = "ServerMsgStringInfoz";
+	private static readonly string				ServerMsgStringInfozPath = "ServerMsgStringInfoz";
 	private static Dictionary<string, string>	serverMsgStrings = new Dictionary<string, string>();
 
 	// Set Deck Name
@@ -818,7 +818,7 @@ public class LanguageData
 	#region Server Msg
 	private static void LoadServerMsgStringInfoz()
 	{
-		StringInfoz infoz = GameData.LoadStringInfoz(ServerMsgStringInfozPathFormat);
+		StringInfoz infoz = GameData.LoadStringInfoz(ServerMsgStringInfozPath);
 		
 		LoadDictionary(ref serverMsgStrings, infoz);
 	}

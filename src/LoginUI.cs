@@ -51,8 +51,8 @@ public class LoginUI : MonoBehaviour
 
 	void CheckEula()
 	{
-		int doTutorial = PlayerPrefs.GetInt( "doAgreeEula", 0 );
-		if (doTutorial > 0)
+		int doAgreeEula = PlayerPrefs.GetInt( "doAgreeEula", 0 );
+		if (doAgreeEula > 0)
 		{
 			StartCoroutine(BeforeLoginSequence());
 		}
@@ -214,11 +214,11 @@ public class LoginUI : MonoBehaviour
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.XmlResolver = null;
 			xmlDoc.LoadXml( hashXml );
-			XmlNode node1 = xmlDoc.SelectSingleNode( resultCodeXPath );
-			XmlNode node2 = xmlDoc.SelectSingleNode( encIdXPath );
+			XmlNode resultCodeNode = xmlDoc.SelectSingleNode( resultCodeXPath );
+			XmlNode encIdNode = xmlDoc.SelectSingleNode( encIdXPath );
 			
-			if ( node1.InnerText != string.Empty && int.Parse(node1.InnerText) == 0 ) {
-				hashId = node2.InnerText;
+			if ( resultCodeNode.InnerText != string.Empty && int.Parse(resultCodeNode.InnerText) == 0 ) {
+				hashId = encIdNode.InnerText;
 				if ( hashId != null && hashId != string.Empty ) {
 					Protocol.SetChannelName( "NV_" );
 					beforeLogin = false;

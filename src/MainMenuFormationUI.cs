@@ -444,9 +444,9 @@ public class MainMenuFormationUI : MonoBehaviour {
 		}
 
 		for ( int i = 0; i < Stars.Length; ++i ) {
-			TweenScale b = Stars[i].GetComponent<TweenScale>();
-			if ( b != null ) {
-				if ( !b.isActiveAndEnabled) {
+			TweenScale tween = Stars[i].GetComponent<TweenScale>();
+			if ( tween != null ) {
+				if ( !tween.isActiveAndEnabled) {
 					Stars[i].transform.localScale = new Vector3(1, 1, 1);
 				}
 			}

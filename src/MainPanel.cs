@@ -240,12 +240,12 @@ public class MainPanel : BasePanel, ITabPanel
         }
         noticeChallenge.SetActive(false);
 
-        int count1 = UserData.Instance.ExploreSlot;
+        int exploreSlotCount = UserData.Instance.ExploreSlot;
         int doneCount = 0;
 
         // Only slot numbers below ExploreSlot are checked; missions stored under higher keys are
         // ignored.
-        for (i = 0; i < count1; i++)
+        for (i = 0; i < exploreSlotCount; i++)
         {
             if (UserData.Instance.ExploreMissions.ContainsKey(i))
             {
@@ -335,10 +335,10 @@ public class MainPanel : BasePanel, ITabPanel
         // badge.
         if (UserData.Instance.Rank >= GlobalVariables.RankEnablePvP)
         {
-            int tmpn = UserData.Instance.AcceptPVPMissions.Count + UserData.Instance.ResultPVPMissions.Count;
-            if (tmpn > 0)
+            int pvpCount = UserData.Instance.AcceptPVPMissions.Count + UserData.Instance.ResultPVPMissions.Count;
+            if (pvpCount > 0)
             {
-                noticePVP.Show(tmpn);
+                noticePVP.Show(pvpCount);
             }
             else
             {

@@ -114,27 +114,27 @@ public class PlayerPlane : MonoBehaviour
 		UnityEngine.Object obj = ResourceManager.Instance.LoadPlayerModelDirect(planeData.PlaneIdx);
 		if (obj != null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(obj) as GameObject;
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localPosition = Vector3.zero;
+			GameObject model = UnityEngine.Object.Instantiate(obj) as GameObject;
+			model.transform.parent = base.transform;
+			model.transform.localPosition = Vector3.zero;
 			// Rotates the loaded model into the game's view orientation.
-			gameObject.transform.localRotation = Quaternion.Euler(-90f, 180f, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.gameObject.layer = LayerMask.NameToLayer("Player");
-			this.planeObj = gameObject;
-			MeshRenderer[] componentsInChildren = gameObject.GetComponentsInChildren<MeshRenderer>();
+			model.transform.localRotation = Quaternion.Euler(-90f, 180f, 0f);
+			model.transform.localScale = Vector3.one;
+			model.gameObject.layer = LayerMask.NameToLayer("Player");
+			this.planeObj = model;
+			MeshRenderer[] componentsInChildren = model.GetComponentsInChildren<MeshRenderer>();
 			// Child meshes get the Player layer too, because setting the root's layer does not
 			// reach its children.
 			for (int i = 0; i < componentsInChildren.Length; i++)
 			{
-				componentsInChildren[i].gameObject.layer = gameObject.layer;
+				componentsInChildren[i].gameObject.layer = model.layer;
 			}
-			this.LW = gameObject.transform.FindChild("COLLI_LW");
-			this.RW = gameObject.transform.FindChild("COLLI_RW");
+			this.LW = model.transform.FindChild("COLLI_LW");
+			this.RW = model.transform.FindChild("COLLI_RW");
 			this.Props.Clear();
-			for (int j = 0; j < gameObject.transform.childCount; j++)
+			for (int j = 0; j < model.transform.childCount; j++)
 			{
-				Transform child = gameObject.transform.GetChild(j);
+				Transform child = model.transform.GetChild(j);
 				// Only direct children whose names contain both "PROP" and "ready" count as
 				// propeller mounts; deeper children are not searched.
 				if (child.name.Contains("PROP") && child.name.Contains("ready"))
@@ -143,38 +143,38 @@ public class PlayerPlane : MonoBehaviour
 				}
 			}
 			// A single propeller is drawn at 1.8 scale, and several are drawn at 1.
-			float num = 1.8f;
+			float propScale = 1.8f;
 			if (this.Props.Count > 1)
 			{
-				num = 1f;
+				propScale = 1f;
 			}
 			for (int k = 0; k < this.Props.Count; k++)
 			{
-				GameObject gameObject2 = new GameObject();
-				gameObject2.name = "Prop";
-				gameObject2.transform.parent = this.Props[k];
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.transform.localRotation = Quaternion.Euler(new Vector3(100f, 0f, 0f));
-				gameObject2.transform.localScale = new Vector3(num, num, num);
+				GameObject propMount = new GameObject();
+				propMount.name = "Prop";
+				propMount.transform.parent = this.Props[k];
+				propMount.transform.localPosition = Vector3.zero;
+				propMount.transform.localRotation = Quaternion.Euler(new Vector3(100f, 0f, 0f));
+				propMount.transform.localScale = new Vector3(propScale, propScale, propScale);
 				// The propeller prefab may not be loaded yet; if not, spawning waits for the
-				// load-completed callback, which captures gameObject2 for its mount.
+				// load-completed callback, which captures propMount for its mount.
 				if (GlobalVariables.Instance.IsLoaded)
 				{
-					Transform transform = GlobalVariables.Instance.Prop();
-					Transform transform2 = UnityEngine.Object.Instantiate(transform) as Transform;
-					transform2.transform.parent = gameObject2.transform;
-					transform2.transform.localPosition = Vector3.zero;
-					transform2.gameObject.layer = gameObject.layer;
+					Transform propPrefab = GlobalVariables.Instance.Prop();
+					Transform prop = UnityEngine.Object.Instantiate(propPrefab) as Transform;
+					prop.transform.parent = propMount.transform;
+					prop.transform.localPosition = Vector3.zero;
+					prop.gameObject.layer = model.layer;
 				}
 				else
 				{
 					GlobalVariables.Instance.AddLoadCompletedHandler(delegate
 					{
-						Transform transform3 = GlobalVariables.Instance.Prop();
-						Transform transform4 = UnityEngine.Object.Instantiate(transform3) as Transform;
-						transform4.transform.parent = gameObject2.transform;
-						transform4.transform.localPosition = Vector3.zero;
-						transform4.gameObject.layer = gameObject.layer;
+						Transform propPrefab = GlobalVariables.Instance.Prop();
+						Transform prop = UnityEngine.Object.Instantiate(propPrefab) as Transform;
+						prop.transform.parent = propMount.transform;
+						prop.transform.localPosition = Vector3.zero;
+						prop.gameObject.layer = model.layer;
 					});
 				}
 			}
@@ -210,22 +210,22 @@ public class PlayerPlane : MonoBehaviour
 			{
 				// Both wingmen come from one prefab, mirrored on x at ±0.16 and set slightly
 				// behind at z -0.13.
-				Transform transform5 = GlobalVariables.Instance.Wingman(wingmanIdx);
-				Transform transform6 = UnityEngine.Object.Instantiate(transform5) as Transform;
-				transform6.parent = base.transform;
-				transform6.localPosition = new Vector3(-0.16f, 0f, -0.13f);
-				transform6.localRotation = Quaternion.identity;
-				transform6.localScale = Vector3.one;
-				Transform transform7 = UnityEngine.Object.Instantiate(transform5) as Transform;
-				transform7.parent = base.transform;
-				transform7.localPosition = new Vector3(0.16f, 0f, -0.13f);
-				transform7.localRotation = Quaternion.identity;
-				transform7.localScale = Vector3.one;
+				Transform wingmanPrefab = GlobalVariables.Instance.Wingman(wingmanIdx);
+				Transform tmWingmanLeft = UnityEngine.Object.Instantiate(wingmanPrefab) as Transform;
+				tmWingmanLeft.parent = base.transform;
+				tmWingmanLeft.localPosition = new Vector3(-0.16f, 0f, -0.13f);
+				tmWingmanLeft.localRotation = Quaternion.identity;
+				tmWingmanLeft.localScale = Vector3.one;
+				Transform tmWingmanRight = UnityEngine.Object.Instantiate(wingmanPrefab) as Transform;
+				tmWingmanRight.parent = base.transform;
+				tmWingmanRight.localPosition = new Vector3(0.16f, 0f, -0.13f);
+				tmWingmanRight.localRotation = Quaternion.identity;
+				tmWingmanRight.localScale = Vector3.one;
 				DebugEx.Log("PlayerPlane.Init()");
 				DebugEx.Var(planeData.Idx);
 				DebugEx.Var(planeData.BulletStyle);
-				this.wingmanLeft = transform6.GetComponent<WingmanBase>();
-				this.wingmanRight = transform7.GetComponent<WingmanBase>();
+				this.wingmanLeft = tmWingmanLeft.GetComponent<WingmanBase>();
+				this.wingmanRight = tmWingmanRight.GetComponent<WingmanBase>();
 				this.wingmanLeft.Init(wingman, planeData.Star, planeData.BaseLevel, wingmanLevel, wingmanElemental, planeData.BulletStyle, WingmanBase.Position.Left);
 				this.wingmanRight.Init(wingman, planeData.Star, planeData.BaseLevel, wingmanLevel, wingmanElemental, planeData.BulletStyle, WingmanBase.Position.Right);
 			}

@@ -24,8 +24,8 @@ public abstract class PlayerPlaneNextWave : MonoBehaviour
 	public virtual void timeClamp(float minTime, float maxTime)
 	{
 		this.TimeFactor = 1f;
-		float num = this.TotalTime();
-		this.TimeFactor = Mathf.Clamp(this.TimeFactor, minTime / num, maxTime / num);
+		float totalTime = this.TotalTime();
+		this.TimeFactor = Mathf.Clamp(this.TimeFactor, minTime / totalTime, maxTime / totalTime);
 	}
 
 	public abstract IEnumerator NextWave();

@@ -119,22 +119,22 @@ public class QuestDetailItem : MonoBehaviour {
             shadowColor = Color.white;
         }
         else {
-            Elemental eddi = missionData.pattern.elementals[0];
+            Elemental firstElemental = missionData.pattern.elementals[0];
 
-            if (eddi == Elemental.Red) {
+            if (firstElemental == Elemental.Red) {
                 ColorOverLaySprite.spriteName = "bg_Ar";
             }
-            else if (eddi == Elemental.Green) {
+            else if (firstElemental == Elemental.Green) {
                 ColorOverLaySprite.spriteName = "bg_Ag";
                 shadowColor.a = 0.25f;
             }
-            else if (eddi == Elemental.Blue) {
+            else if (firstElemental == Elemental.Blue) {
                 ColorOverLaySprite.spriteName = "bg_Ab";
             }
-            else if (eddi == Elemental.Purple) {
+            else if (firstElemental == Elemental.Purple) {
                 ColorOverLaySprite.spriteName = "bg_Ap";
             }
-            else if (eddi == Elemental.Yellow) {
+            else if (firstElemental == Elemental.Yellow) {
                 shadowColor.a = 0.5f;
                 ColorOverLaySprite.spriteName = "bg_Ay";
             }

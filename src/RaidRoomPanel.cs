@@ -204,10 +204,10 @@ public class RaidRoomPanel : BasePanel {
 	
 	void ResetDragPanel() {
 		dragPanel.Init(playerList.Count, (UIListItem item, int index) => {
-			RaidFriendItem aux = item.Target.GetComponent<RaidFriendItem>();
+			RaidFriendItem raidFriendItem = item.Target.GetComponent<RaidFriendItem>();
 			_RaidFriend friend = playerList[index];
 			// The rank is 1-based. The leader is matched by nIdx, not by list position.
-			aux.Init(friend, friend.nIdx == leaderIdx, index+1);
+			raidFriendItem.Init(friend, friend.nIdx == leaderIdx, index+1);
 		});
 		
 		dragPanel.ResetPosition();

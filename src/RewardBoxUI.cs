@@ -423,11 +423,11 @@ public class RewardBoxUI : MonoBehaviour {
             int amount = 1;
             RewardData rewardTemp = new RewardData(type, idx, amount, -1);
             // Gifts are keyed by the string "nIdx" followed by the gift index in m_GiftBox.
-            string tempStr = "nIdx" + this.giftIdx;
+            string giftKey = "nIdx" + this.giftIdx;
             _Gift currentGift = null;
-            if (res.m_Data.m_PCInfo.m_GiftBox.ContainsKey(tempStr))
+            if (res.m_Data.m_PCInfo.m_GiftBox.ContainsKey(giftKey))
             {
-                currentGift = res.m_Data.m_PCInfo.m_GiftBox[tempStr];
+                currentGift = res.m_Data.m_PCInfo.m_GiftBox[giftKey];
             }
             if (currentGift == null)
             {

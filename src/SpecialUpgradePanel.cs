@@ -139,7 +139,7 @@ public class SpecialUpgradePanel : BasePanel
 
 	private int currentGrade;
 
-	private GameObject[] gameObject = new GameObject[2];
+	private GameObject[] resultObjs = new GameObject[2];
 
 	private UISprite[] sprite = new UISprite[2];
 
@@ -161,7 +161,7 @@ public class SpecialUpgradePanel : BasePanel
 
 	private int costGhem;
 
-	private bool testbool;
+	private bool resultAnimPlaying;
 
 	private static readonly string maxLevelFormat = "(Max {0})";
 
@@ -664,8 +664,8 @@ public class SpecialUpgradePanel : BasePanel
 				trueObj = 0;
 				sprite[0] = Result1Sprite;
 				sprite[1] = Result2Sprite;
-				gameObject[0] = Result1Obj;
-				gameObject[1] = Result2Obj;
+				resultObjs[0] = Result1Obj;
+				resultObjs[1] = Result2Obj;
 				startPosition = new Vector3(-120f, -150f, 0f);
 				startPosition2 = new Vector3(120f, -150f, 0f);
 				Result1Obj_L.SetActive(value: true);
@@ -675,8 +675,8 @@ public class SpecialUpgradePanel : BasePanel
 				trueObj = 1;
 				sprite[0] = Result2Sprite;
 				sprite[1] = Result1Sprite;
-				gameObject[0] = Result2Obj;
-				gameObject[1] = Result1Obj;
+				resultObjs[0] = Result2Obj;
+				resultObjs[1] = Result1Obj;
 				startPosition = new Vector3(120f, -150f, 0f);
 				startPosition2 = new Vector3(-120f, -150f, 0f);
 				Result2Obj_L.SetActive(value: true);
@@ -711,8 +711,8 @@ public class SpecialUpgradePanel : BasePanel
 			{
 				sprite[0] = Result1Sprite;
 				sprite[1] = Result2Sprite;
-				gameObject[0] = Result1Obj;
-				gameObject[1] = Result2Obj;
+				resultObjs[0] = Result1Obj;
+				resultObjs[1] = Result2Obj;
 				startPosition = new Vector3(-120f, -150f, 0f);
 				startPosition2 = new Vector3(120f, -150f, 0f);
 				Result1Obj_L.SetActive(value: true);
@@ -721,8 +721,8 @@ public class SpecialUpgradePanel : BasePanel
 			{
 				sprite[0] = Result2Sprite;
 				sprite[1] = Result1Sprite;
-				gameObject[0] = Result2Obj;
-				gameObject[1] = Result1Obj;
+				resultObjs[0] = Result2Obj;
+				resultObjs[1] = Result1Obj;
 				startPosition = new Vector3(120f, -150f, 0f);
 				startPosition2 = new Vector3(-120f, -150f, 0f);
 				Result2Obj_L.SetActive(value: true);
@@ -795,8 +795,8 @@ public class SpecialUpgradePanel : BasePanel
 		{
 			yield return null;
 		}
-		// Hands the rest of the result animation to Update, which runs only while testbool is set.
-		testbool = true;
+		// Hands the rest of the result animation to Update, which runs only while resultAnimPlaying is set.
+		resultAnimPlaying = true;
 		yield return null;
 	}
 
@@ -823,13 +823,13 @@ public class SpecialUpgradePanel : BasePanel
 	}
 
 	/// <summary>
-	/// Does nothing unless the dice coroutine has set testbool. The phases run in order: the dice
+	/// Does nothing unless the dice coroutine has set resultAnimPlaying. The phases run in order: the dice
 	/// slide together, the real die fades, the rank number moves and fades in, then everything
 	/// resets.
 	/// </summary>
 	protected override void Update()
 	{
-		if (!testbool)
+		if (!resultAnimPlaying)
 		{
 			return;
 		}
@@ -849,13 +849,13 @@ public class SpecialUpgradePanel : BasePanel
 		// Raises the real die above the decoy while they overlap. It goes back to 24 at the reset
 		// below.
 		sprite[0].depth = 25;
-		gameObject[0].transform.localPosition = Vector3.Lerp(startPosition, endPosition, t);
-		gameObject[1].transform.localPosition = Vector3.Lerp(startPosition2, endPosition, t);
-		gameObject[0].transform.localScale = Vector3.Lerp(startScale, endScale, t);
-		gameObject[1].transform.localScale = Vector3.Lerp(startScale, endScale2, t);
-		gameObject[1].GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, t2);
+		resultObjs[0].transform.localPosition = Vector3.Lerp(startPosition, endPosition, t);
+		resultObjs[1].transform.localPosition = Vector3.Lerp(startPosition2, endPosition, t);
+		resultObjs[0].transform.localScale = Vector3.Lerp(startScale, endScale, t);
+		resultObjs[1].transform.localScale = Vector3.Lerp(startScale, endScale2, t);
+		resultObjs[1].GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, t2);
 		// The second phase waits until the real die is centred.
-		if (gameObject[0].transform.localPosition.x != 0f)
+		if (resultObjs[0].transform.localPosition.x != 0f)
 		{
 			return;
 		}
@@ -866,7 +866,7 @@ public class SpecialUpgradePanel : BasePanel
 		}
 		tt = currentLerpTime2 / lerpTime;
 		tt = Mathf.Sin(tt * (float)Math.PI * 0.5f);
-		gameObject[0].GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, tt);
+		resultObjs[0].GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, tt);
 		if (GlobalVariables.UpgradeResult >= 10)
 		{
 			// If the result is above the level before the upgrade, the rank number rises from -155
@@ -915,27 +915,27 @@ public class SpecialUpgradePanel : BasePanel
 			RankNum01Obj.GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, tt);
 		}
 		RankNum01Obj.GetComponentInChildren<AnimatedAlpha>().alpha = Mathf.Lerp(1f, 0f, tt);
-		// The reset below happens once, when whiteEff has faded to 0. After that, testbool stops
+		// The reset below happens once, when whiteEff has faded to 0. After that, resultAnimPlaying stops
 		// further frames from running until the next roll.
 		if (!(whiteEff.GetComponentInChildren<AnimatedAlpha>().alpha == 0f))
 		{
 			return;
 		}
-		testbool = false;
+		resultAnimPlaying = false;
 		// Puts the dice back on the sides they started from, using which side the real die began
 		// on. This lets the next roll reuse the same objects.
 		if (startPosition.x == -120f)
 		{
-			gameObject[0].transform.localPosition = new Vector3(-120f, -150f, 0f);
-			gameObject[1].transform.localPosition = new Vector3(120f, -150f, 0f);
+			resultObjs[0].transform.localPosition = new Vector3(-120f, -150f, 0f);
+			resultObjs[1].transform.localPosition = new Vector3(120f, -150f, 0f);
 		}
 		else
 		{
-			gameObject[0].transform.localPosition = new Vector3(120f, -150f, 0f);
-			gameObject[1].transform.localPosition = new Vector3(-120f, -150f, 0f);
+			resultObjs[0].transform.localPosition = new Vector3(120f, -150f, 0f);
+			resultObjs[1].transform.localPosition = new Vector3(-120f, -150f, 0f);
 		}
-		gameObject[0].transform.localScale = new Vector3(2f, 2f, 0f);
-		gameObject[1].transform.localScale = new Vector3(2f, 2f, 0f);
+		resultObjs[0].transform.localScale = new Vector3(2f, 2f, 0f);
+		resultObjs[1].transform.localScale = new Vector3(2f, 2f, 0f);
 		currentLerpTime = 0f;
 		currentLerpTime2 = 0f;
 		sprite[0].depth = 24;

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class TestStateMachine : StateMachineBehaviourEx
 {
-	public enum f
+	public enum State
 	{
 		A, B, C, D,
 	}
@@ -19,23 +19,23 @@ public class TestStateMachine : StateMachineBehaviourEx
 
 	void Start()
 	{
-		currentState = f.A;
+		currentState = State.A;
 		time = 0f;
 	}
 
 	void OnGUI()
 	{
 		if (GUI.Button(new Rect(0f, 0, 50, 50), "A"))
-			currentState = f.A;
+			currentState = State.A;
 		if (GUI.Button(new Rect(50, 0, 50, 50), "B"))
-			currentState = f.B;
+			currentState = State.B;
 		if (GUI.Button(new Rect(100, 0, 50, 50), "C"))
-			currentState = f.C;
+			currentState = State.C;
 		if (GUI.Button(new Rect(150, 0, 50, 50), "D"))
-			currentState = f.D;
+			currentState = State.D;
 	}
 
-	void UpdateState(f s)
+	void UpdateState(State s)
 	{
 		time += Time.deltaTime;
 		// Subtracting rather than zeroing keeps the leftover, so logs stay about one second apart.
@@ -55,7 +55,7 @@ public class TestStateMachine : StateMachineBehaviourEx
 
 	void A_Update()
 	{
-		UpdateState(f.A);
+		UpdateState(State.A);
 	}
 
 	IEnumerator A_ExitState()
@@ -72,7 +72,7 @@ public class TestStateMachine : StateMachineBehaviourEx
 
 	void B_Update()
 	{
-		UpdateState(f.B);
+		UpdateState(State.B);
 	}
 
 	IEnumerator B_ExitState()
@@ -89,7 +89,7 @@ public class TestStateMachine : StateMachineBehaviourEx
 
 	void C_Update()
 	{
-		UpdateState(f.C);
+		UpdateState(State.C);
 	}
 
 	IEnumerator C_ExitState()
@@ -106,7 +106,7 @@ public class TestStateMachine : StateMachineBehaviourEx
 
 	void D_Update()
 	{
-		UpdateState(f.D);
+		UpdateState(State.D);
 	}
 
 	IEnumerator D_ExitState()

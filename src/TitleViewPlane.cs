@@ -99,12 +99,12 @@ public class TitleViewPlane : MonoBehaviour
 	
 	void Update()
 	{
-		Vector3 tmp = transform.localPosition;
-		tmp.z -= vel*Time.deltaTime;
-		transform.localPosition = tmp;
+		Vector3 pos = transform.localPosition;
+		pos.z -= vel*Time.deltaTime;
+		transform.localPosition = pos;
 		
 		// Once past z = -3 the object goes back to z = 25 with a new random x and y.
-		if(tmp.z < -3)
+		if(pos.z < -3)
 		{
 			Init();
 		}

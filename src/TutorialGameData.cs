@@ -35,8 +35,8 @@ public class TutorialGameData
     {
         if (infoz.ContainsKey(idx))
         {
-            int lastQuestCount = infoz[idx].Count - 1;
-            return infoz[idx][lastQuestCount].nNextGroupIdx;
+            int lastRowIdx = infoz[idx].Count - 1;
+            return infoz[idx][lastRowIdx].nNextGroupIdx;
         }
         else
         {

@@ -27,17 +27,17 @@ public class UserInfoUI : MonoBehaviour
     public UISprite RankExpSprite;
 
     /// <summary>
-    /// This field hides Behaviour.enabled, so SetEnable only blocks the button handlers and never
-    /// stops Update.
+    /// SetEnable sets only this flag, so it blocks the button handlers and never stops Update
+    /// (Behaviour.enabled is left alone).
     /// </summary>
-    private bool enabled;
+    private bool buttonsEnabled;
 
     void Awake()
     {
         // The most recently awakened header becomes Instance; OnDestroy clears it even if another
         // took over.
         Instance = this;
-        enabled = true;
+        buttonsEnabled = true;
     }
 
     // Use this for initialization
@@ -144,7 +144,7 @@ public class UserInfoUI : MonoBehaviour
         // blocks opening chat but not closing it.
         if (TutorialUI.TutorialStep != -1)
             return;
-        if (enabled == false)
+        if (buttonsEnabled == false)
             return;
 
         if (ChatBoxUI.Instance.IsShow == false)
@@ -161,7 +161,7 @@ public class UserInfoUI : MonoBehaviour
 
     public void OnTitleBtnClicked()
     {
-        if (enabled == false)
+        if (buttonsEnabled == false)
             return;
         if (MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_CARD_INFO)
             return;
@@ -170,7 +170,7 @@ public class UserInfoUI : MonoBehaviour
 
     public void OnShopBtnClicked()
     {
-        if (enabled == false)
+        if (buttonsEnabled == false)
             return;
         if (TutorialUI.TutorialStep != -1)
             return;
@@ -182,6 +182,6 @@ public class UserInfoUI : MonoBehaviour
     #endregion
     public void SetEnable(bool enable)
     {
-        enabled = enable;
+        buttonsEnabled = enable;
     }
 }

@@ -103,12 +103,12 @@ public class WeekdayDungeonList : BasePanel
         // Adding the server offset to the device clock keeps the unlocked day the same for every
         // player, whatever the device clock or time zone says. The result is still local time plus
         // an offset, so it is only UTC if the offset accounts for the local zone.
-        DateTime utcTime = DateTime.Now + NetworkManager.ServerTimeOffset;
+        DateTime serverTime = DateTime.Now + NetworkManager.ServerTimeOffset;
 
         // Weekends (Saturday and Sunday) unlock all five weekday dungeons, and a weekday unlocks
         // only its own. The Sunday and Saturday buttons never get a click handler here, so
         // OnClickSunday and OnClickSaturday are never reached from this panel.
-        switch (utcTime.DayOfWeek)
+        switch (serverTime.DayOfWeek)
         {
             case DayOfWeek.Sunday:
                 {

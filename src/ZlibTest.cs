@@ -48,11 +48,11 @@ public class ZlibTest : MonoBehaviour
 							ms.Write(data, 0, len);
 						}
 
-						// Reads the bytes as UTF-16 and re-encodes them as UTF-16, so despite the
-						// name the output is not UTF-8.
+						// Reads the bytes as UTF-16 and re-encodes them as UTF-16, so the output is
+						// not UTF-8.
 						string str = Encoding.Unicode.GetString(ms.ToArray());
-						byte[] utf8Data = Encoding.Unicode.GetBytes(str);
-						df.Write(utf8Data, 0, utf8Data.Length);
+						byte[] utf16Data = Encoding.Unicode.GetBytes(str);
+						df.Write(utf16Data, 0, utf16Data.Length);
 					}
 				}
 			}
