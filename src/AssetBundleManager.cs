@@ -350,8 +350,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
     public AssetBundle GetAssetBundle(string bundleName)
     {
         AssetBundleReference bundleRef;
-        string key = bundleName;
-        if (assetReferenceDic.TryGetValue(key, out bundleRef))
+        if (assetReferenceDic.TryGetValue(bundleName, out bundleRef))
         {
             return bundleRef.bundle;
         }

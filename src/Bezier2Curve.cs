@@ -40,8 +40,7 @@ public class Bezier2Point : System.ICloneable
 
     public object Clone()
     {
-        Bezier2Point obj = new Bezier2Point(left, point, right, velocity);
-        return obj;
+        return new Bezier2Point(left, point, right, velocity);
     }
 }
 

@@ -111,8 +111,7 @@ public class Bezier2Player
                         float speedDeg = 60f;
 
                         // Turns toward the player at no more than 60 degrees per second.
-                        Quaternion rot = Quaternion.RotateTowards(obj.rotation, Quaternion.LookRotation(Player.Instance.Position - obj.transform.position), dT * speedDeg);
-                        obj.rotation = rot;
+                        obj.rotation = Quaternion.RotateTowards(obj.rotation, Quaternion.LookRotation(Player.Instance.Position - obj.transform.position), dT * speedDeg);
                     }
                 }
             }

@@ -17,7 +17,7 @@ public class BezierManager : MonoBehaviour
         lockRotationWing = false;
         for (int i = 0; i < curve.events.Count; ++i)
         {
-            CurveEvent e = (CurveEvent)curve.events[i];
+            CurveEvent e = curve.events[i];
             switch (e.type)
             {
                 case CurveEvent.CurveEventType.RollRoatate:
@@ -45,7 +45,7 @@ public class BezierManager : MonoBehaviour
     {
         for (int i = 0; i < curve.events.Count; ++i)
         {
-            CurveEvent e = (CurveEvent)curve.events[i];
+            CurveEvent e = curve.events[i];
             switch (e.type)
             {
                 case CurveEvent.CurveEventType.RollRoatate:
@@ -164,8 +164,8 @@ public class BezierManager : MonoBehaviour
         bool lockRotationWing = false;
         CheckEvent(curve, time, ref lockPosition, ref lockRotationHead, ref lockRotationWing);
 
-        BezierPoint point0 = (BezierPoint)curve.points[index];
-        BezierPoint point1 = (BezierPoint)curve.points[index + 1];
+        BezierPoint point0 = curve.points[index];
+        BezierPoint point1 = curve.points[index + 1];
         // 現時刻の比率を取得
         float timeRatio = (time - point0.time) / (point1.time - point0.time);
         // 位置を更新
@@ -237,37 +237,37 @@ public class BezierManager : MonoBehaviour
         {
             if (ev1 >= curve1.events.Count)
             {
-                result.events.Add((CurveEvent)curve2.events[ev2]);
+                result.events.Add(curve2.events[ev2]);
                 ev2++;
             }
             else if (ev2 >= curve2.events.Count)
             {
-                result.events.Add((CurveEvent)curve1.events[ev1]);
+                result.events.Add(curve1.events[ev1]);
                 ev1++;
             }
             else
             {
-                if (((CurveEvent)curve1.events[ev1]).startTime < ((CurveEvent)curve2.events[ev2]).startTime)
+                if (curve1.events[ev1].startTime < curve2.events[ev2].startTime)
                 {
-                    result.events.Add((CurveEvent)curve1.events[ev1]);
+                    result.events.Add(curve1.events[ev1]);
                     ev1++;
                 }
                 else
                 {
-                    result.events.Add((CurveEvent)curve2.events[ev2]);
+                    result.events.Add(curve2.events[ev2]);
                     ev2++;
                 }
             }
         }
 
         // 新しいカーブを作る
-        BezierPoint cur1 = curve1.points.Count > 0 ? new BezierPoint(((BezierPoint)curve1.points[0]).point, ((BezierPoint)curve1.points[0]).point, ((BezierPoint)curve1.points[0]).point, float.MinValue)
+        BezierPoint cur1 = curve1.points.Count > 0 ? new BezierPoint(curve1.points[0].point, curve1.points[0].point, curve1.points[0].point, float.MinValue)
                                                     : new BezierPoint(Vector3.zero, Vector3.zero, Vector3.zero, float.MinValue);
-        BezierPoint nxt1 = curve1.points.Count > 0 ? new BezierPoint(((BezierPoint)curve1.points[0]).point, ((BezierPoint)curve1.points[0]).point, ((BezierPoint)curve1.points[0]).right, ((BezierPoint)curve1.points[0]).time)
+        BezierPoint nxt1 = curve1.points.Count > 0 ? new BezierPoint(curve1.points[0].point, curve1.points[0].point, curve1.points[0].right, curve1.points[0].time)
                                                     : new BezierPoint(Vector3.zero, Vector3.zero, Vector3.zero, float.MaxValue);
-        BezierPoint cur2 = curve2.points.Count > 0 ? new BezierPoint(((BezierPoint)curve2.points[0]).point, ((BezierPoint)curve2.points[0]).point, ((BezierPoint)curve2.points[0]).point, float.MinValue)
+        BezierPoint cur2 = curve2.points.Count > 0 ? new BezierPoint(curve2.points[0].point, curve2.points[0].point, curve2.points[0].point, float.MinValue)
                                                     : new BezierPoint(Vector3.zero, Vector3.zero, Vector3.zero, float.MinValue);
-        BezierPoint nxt2 = curve2.points.Count > 0 ? new BezierPoint(((BezierPoint)curve2.points[0]).point, ((BezierPoint)curve2.points[0]).point, ((BezierPoint)curve2.points[0]).right, ((BezierPoint)curve2.points[0]).time)
+        BezierPoint nxt2 = curve2.points.Count > 0 ? new BezierPoint(curve2.points[0].point, curve2.points[0].point, curve2.points[0].right, curve2.points[0].time)
                                                     : new BezierPoint(Vector3.zero, Vector3.zero, Vector3.zero, float.MaxValue);
 
         int p1 = 0, p2 = 0;
@@ -326,7 +326,7 @@ public class BezierManager : MonoBehaviour
                 nxt2.left = RightOut;
                 if (result.points.Count > 0)
                 {
-                    ((BezierPoint)result.points[result.points.Count - 1]).right = cur1.right + cIn;
+                    result.points[result.points.Count - 1].right = cur1.right + cIn;
                 }
 
                 cur2 = new BezierPoint(Pt, cOut, LeftIn, nxt1.time);
@@ -338,7 +338,7 @@ public class BezierManager : MonoBehaviour
                 cur1 = nxt1;
                 if (p1 < curve1.points.Count)
                 {
-                    nxt1 = ((BezierPoint)curve1.points[p1]).Clone() as BezierPoint;
+                    nxt1 = curve1.points[p1].Clone() as BezierPoint;
                 }
                 else
                 {
@@ -354,7 +354,7 @@ public class BezierManager : MonoBehaviour
                 nxt1.left = LeftIn;
                 if (result.points.Count > 0)
                 {
-                    ((BezierPoint)result.points[result.points.Count - 1]).right = cur2.right + cIn;
+                    result.points[result.points.Count - 1].right = cur2.right + cIn;
                 }
 
                 cur1 = new BezierPoint(Pt, cOut, RightOut, nxt2.time);
@@ -365,7 +365,7 @@ public class BezierManager : MonoBehaviour
                 cur2 = nxt2;
                 if (p2 < curve2.points.Count)
                 {
-                    nxt2 = ((BezierPoint)curve2.points[p2]).Clone() as BezierPoint;
+                    nxt2 = curve2.points[p2].Clone() as BezierPoint;
                 }
                 else
                 {

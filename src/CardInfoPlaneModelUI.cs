@@ -64,7 +64,7 @@ public class CardInfoPlaneModelUI : MonoBehaviour
                         // under the rotated parent.
                         obj.transform.localRotation = Quaternion.Euler(new Vector3(90f, 0.0f, 0.0f));
                         obj.transform.localScale = new Vector3(scale, scale, scale);
-                        Transform prop = (Transform)GlobalVariables.Instance.Prop();
+                        Transform prop = GlobalVariables.Instance.Prop();
                         Transform propChild = Instantiate(prop) as Transform;
                         propChild.parent = obj.transform;
                         propChild.localPosition = Vector3.zero;

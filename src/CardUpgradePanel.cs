@@ -154,7 +154,7 @@ public class CardUpgradePanel : BasePanel
 			if (itemType == 32 || itemType == 33)
 			{
 				ItemInfozData itemData = GameData.items.GetItem(UserData.Instance.UseItemList[i].Idx);
-				BuffIcon.spriteName = GlobalVariables.GetItemIconSpriteName((int)itemData.nIdx);
+				BuffIcon.spriteName = GlobalVariables.GetItemIconSpriteName(itemData.nIdx);
 				// fValue is a multiplier shown as a percent gain. For example, 1.5 gives "+50%".
 				BuffLabel.text = "+" + ((int)(100 * (itemData.fValue - 1))).ToString() + "%";
 

@@ -291,11 +291,11 @@ public class ChallengeRankingPopup : MonoBehaviour
 		}
 		if(remainTime.TotalDays > 1 ||  remainTime.Hours >= 1)
 		{
-			int hour = (int)(remainTime.Hours);
+			int hour = remainTime.Hours;
 			builder.Append(string.Format(LanguageData.UIString(LanguageKey.Common_Time_Hour), hour));
 			builder.Append(" ");
 		}
-		int minute = (int)(remainTime.Minutes);
+		int minute = remainTime.Minutes;
 		builder.Append(string.Format(LanguageData.UIString(LanguageKey.Common_Time_Minute), minute));
 		
 		return builder.ToString();

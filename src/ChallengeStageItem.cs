@@ -73,8 +73,7 @@ public class ChallengeStageItem : MonoBehaviour
 	{
 		if(bossIdx >= 0)
 		{
-			Texture texture = ResourceManager.Instance.BossPlaneTexture(bossIdx);
-			bossTexture.mainTexture = texture;
+			bossTexture.mainTexture = ResourceManager.Instance.BossPlaneTexture(bossIdx);
 		}
 		else
 		{

@@ -71,8 +71,7 @@ public class ChallengeStagePopup : MonoBehaviour
 		int formationIdx = mission.BossFormationNum;
 		if(bossIdx >= 0)
 		{
-			Texture texture = ResourceManager.Instance.BossPlaneTexture(bossIdx);
-			BossTexture.mainTexture = texture;
+			BossTexture.mainTexture = ResourceManager.Instance.BossPlaneTexture(bossIdx);
 
 			// Boss keys use two-digit numbers, e.g. index 7 gives "Boss07".
 			string bossIdxName = string.Format("Boss{0:00}", bossIdx);

@@ -88,7 +88,7 @@ public class EnemyBossCollider : MonoBehaviour {
             damage = 1f;
         }
         CurHP -= damage;
-        GameUI.Instance.RaidBossHPBar.SetHPBar(CurHP / (float)MaxHP);
+        GameUI.Instance.RaidBossHPBar.SetHPBar(CurHP / MaxHP);
 
         if (isDot == false) {
             AudioManager.Instance.PlayEnemyHitClip();

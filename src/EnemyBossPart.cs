@@ -332,7 +332,7 @@ public class EnemyBossPart : MonoBehaviour {
 
         if(barHP != null)
         {
-            barHP.value = (float)CurHP / (float)MaxHP;
+            barHP.value = CurHP / MaxHP;
         }
                 
         if (dotShineTime <= 0) {

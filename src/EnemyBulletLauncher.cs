@@ -90,8 +90,7 @@ public class EnemyBulletLauncher : MonoBehaviour
         PlayAnim();
         Transform laser = GlobalVariables.Instance.EnemyLaser(laserIdx);
         Transform laserObj = PoolManager.Pools[ReadOnlyValues.BULLET_POOL_NAME].Spawn(laser);
-        Vector3 v = transform.position;
-        laserObj.position = v;
+        laserObj.position = transform.position;
         laserObj.GetComponent<EnemyLaser>().Init(transform, duration);
     }
 }

@@ -72,8 +72,7 @@ public class EnemyGuidedMissile : MonoBehaviour {
             Vector3 targetDir = targetPos - tm.position;
             // Rotates at most angleVel * deltaTime degrees toward the player each frame, e.g. 80 *
             // 0.016 ≈ 1.3 degrees.
-            Quaternion q = Quaternion.RotateTowards(tm.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * angleVel);
-            tm.rotation = q;
+            tm.rotation = Quaternion.RotateTowards(tm.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * angleVel);
             
             direction = tm.forward;
             

@@ -59,8 +59,7 @@ public class EnemySatellite : Enemy
         Transform laser = GlobalVariables.Instance.EnemyLaser(laserIdx);
         Transform tm = PoolManager.Pools[ReadOnlyValues.BULLET_POOL_NAME].Spawn(laser);
         
-        Vector3 pos = LaserAnchor.position;
-        tm.position = pos;
+        tm.position = LaserAnchor.position;
 
         tm.GetComponent<EnemyLaser>().Init(LaserAnchor, laserDuration);
             

@@ -84,8 +84,7 @@ public class ExplorePlaneView : MonoBehaviour {
 													// zero.
 													oj.transform.localRotation = Quaternion.Euler(new Vector3(90f, 0f, 0f));
 													oj.transform.localScale = new Vector3(propScale, propScale, propScale);
-													Transform oj2 = GlobalVariables.Instance.Prop();
-													Transform fx = Instantiate(oj2) as Transform;
+													Transform fx = Instantiate(GlobalVariables.Instance.Prop()) as Transform;
 													fx.parent = oj.transform;
 													fx.localPosition = Vector3.zero;
 													fx.gameObject.layer = LayerMask.NameToLayer("PlaneModel");
@@ -96,8 +95,7 @@ public class ExplorePlaneView : MonoBehaviour {
 												for(int i = 0; i< listEff_ignition.Count;i++)
 												{
 													
-													Transform oj2 = GlobalVariables.Instance.PlaneSmoke();
-													Transform fx = Instantiate(oj2) as Transform;
+													Transform fx = Instantiate(GlobalVariables.Instance.PlaneSmoke()) as Transform;
 													fx.parent = listEff_ignition[i];
 													fx.localPosition = Vector3.zero;
 													fx.gameObject.layer = LayerMask.NameToLayer("PlaneModel");
@@ -106,8 +104,7 @@ public class ExplorePlaneView : MonoBehaviour {
 												// PlaneBullet
 												for(int i = 0; i< listSubGunFire.Count;i++)
 												{
-													Transform oj2 = GlobalVariables.Instance.PlaneBullet();
-													Transform fx = Instantiate(oj2) as Transform;
+													Transform fx = Instantiate(GlobalVariables.Instance.PlaneBullet()) as Transform;
 													// The gun node is reoriented and reset to unit scale
 													// before the bullet effect is parented, so the 0.7
 													// scale applies in a known frame.

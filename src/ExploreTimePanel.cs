@@ -168,8 +168,8 @@ public class ExploreTimePanel : BasePanel {
 	private string timeString(int millisecond) {
 		TimeSpan ts = TimeSpan.FromMilliseconds(millisecond);
 		int hour = (int)ts.TotalHours;
-		int minute = (int)ts.Minutes;
-		int second = (int)ts.Seconds;
+		int minute = ts.Minutes;
+		int second = ts.Seconds;
 		
 		if(second > 0) {
 			minute++;

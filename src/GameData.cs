@@ -338,8 +338,7 @@ public class GameData
     /// </summary>
     public static StringInfoz LoadStringInfozFromResource(string name)
     {
-        StringInfoz sInfoz = Resources.Load(stringInfozPath + name) as StringInfoz;
-        return sInfoz;
+        return Resources.Load(stringInfozPath + name) as StringInfoz;
     }
 
     /// <summary>
@@ -347,8 +346,7 @@ public class GameData
     /// </summary>
     public static StringInfoz LoadStringInfoz(string name)
     {
-        StringInfoz sInfoz = ResourceManager.LoadInfozAsset(infozBundleName, name) as StringInfoz;
-        return sInfoz;
+        return ResourceManager.LoadInfozAsset(infozBundleName, name) as StringInfoz;
     }
 
     /// <summary>

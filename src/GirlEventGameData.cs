@@ -150,13 +150,11 @@ public class GirlEventGameData
     /// </summary>
     private static GirlEventInfoz LoadGirlEventInfoz(int girlIdx)
     {
-        GirlEventInfoz girlEventInfoz = ResourceManager.LoadInfozAsset(GameData.infozBundleName, string.Format(GirlEventGameData.eventInfozFormat, girlIdx)) as GirlEventInfoz;
-        return girlEventInfoz;
+        return ResourceManager.LoadInfozAsset(GameData.infozBundleName, string.Format(GirlEventGameData.eventInfozFormat, girlIdx)) as GirlEventInfoz;
     }
 
     private static GirlScriptInfoz LoadGirlScriptInfoz(int girlIdx)
     {
-        GirlScriptInfoz girlScriptInfoz = ResourceManager.LoadInfozAsset(GameData.infozBundleName, string.Format(GirlEventGameData.scriptInfozFormat, girlIdx)) as GirlScriptInfoz;
-        return girlScriptInfoz;
+        return ResourceManager.LoadInfozAsset(GameData.infozBundleName, string.Format(GirlEventGameData.scriptInfozFormat, girlIdx)) as GirlScriptInfoz;
     }
 }

@@ -70,8 +70,7 @@ public class GirlFavorabilityGameData
             FavGirlFavorabilityInfozData favGirlFavorabilityInfozData2 = this.infoz.dataArray[i + 1];
             if (favGirlFavorabilityInfozData.nMinFavorability <= favor && favor < favGirlFavorabilityInfozData2.nMinFavorability)
             {
-                float result = favGirlFavorabilityInfozData.nFavorGrade + (float)(favor - favGirlFavorabilityInfozData.nMinFavorability) / (float)(favGirlFavorabilityInfozData2.nMinFavorability - favGirlFavorabilityInfozData.nMinFavorability);
-                return result;
+                return favGirlFavorabilityInfozData.nFavorGrade + (float)(favor - favGirlFavorabilityInfozData.nMinFavorability) / (float)(favGirlFavorabilityInfozData2.nMinFavorability - favGirlFavorabilityInfozData.nMinFavorability);
             }
         }
         // The fallback is the top grade.

@@ -128,7 +128,7 @@ public class IngameShopItem : cUIScrollListBase
                 break;
             case 1:
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int) 1;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 1;
                 TagLabel_Sale.gameObject.SetActive(true);
                 
                 TagLabel_Bonus.gameObject.SetActive(false);
@@ -141,7 +141,7 @@ public class IngameShopItem : cUIScrollListBase
                 break;
             case 2:
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int) 2;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 2;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-60.0f, -45.0f, 0.0f);
                 TagLabel_Sale.gameObject.SetActive(false);
                 
@@ -153,7 +153,7 @@ public class IngameShopItem : cUIScrollListBase
                 break;
              case 3:
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int) 3;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 3;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-60.0f, -45.0f, 0.0f);
                 TagLabel_Sale.gameObject.SetActive(false);
                 
@@ -165,7 +165,7 @@ public class IngameShopItem : cUIScrollListBase
                 break;
             case 4:
                 
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int) 4;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 4;
                 TagSprite.gameObject.SetActive(true);
                 TagLabel_Sale.gameObject.SetActive(false);
                 
@@ -177,7 +177,7 @@ public class IngameShopItem : cUIScrollListBase
                 break;
             case 5:
                 
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int) 3;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 3;
                 TagSprite.gameObject.SetActive(true);
                 TagLabel_Sale.gameObject.SetActive(false);
                 

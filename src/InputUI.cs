@@ -234,8 +234,6 @@ public class InputUI : BasePanel
 
 		char[] whiteSpace = new char[]{' ', '\t'};
 		string[] split = text.Split(whiteSpace, StringSplitOptions.RemoveEmptyEntries);
-		string result = string.Join(" ", split);
-		
-		return result;
+		return string.Join(" ", split);
 	}
 }

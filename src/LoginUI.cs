@@ -45,7 +45,7 @@ public class LoginUI : MonoBehaviour
 	private void Awake()
 	{
 		GlobalVariables.CheckExist();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		LAUtils.ClearRefreshedAchievement();
 	}
 

@@ -112,8 +112,8 @@ public class MainMenuFormationUI : MonoBehaviour {
 			ElementalSprite.spriteName = ElementalHelper.ElementalBallSpriteName((Elemental) playingCard.nElementalType);
 			GirlNameLabel.text = LanguageData.GirlName(playingCard.nGirlIdx);
 
-			WeaponSprite.spriteName = string.Format("ms_icon_weapon{0}", (int) playingCard.nType);
-			SubWeaponSprite.spriteName = string.Format("ms_icon_sub_weapon{0}", (int) playingCard.nSubWeapon);
+			WeaponSprite.spriteName = string.Format("ms_icon_weapon{0}", playingCard.nType);
+			SubWeaponSprite.spriteName = string.Format("ms_icon_sub_weapon{0}", playingCard.nSubWeapon);
 
 			
 			if (starRoutine != null) StopCoroutine(starRoutine);

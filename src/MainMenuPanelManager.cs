@@ -1056,8 +1056,7 @@ public class MainMenuPanelManager : MonoBehaviour
             // formation select opens. On load error no panel is opened.
             if (TutorialUI.TutorialStep == 2)
             {
-                FriendData m_FriendData = new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0);
-                GlobalVariables.Instance.FriendHelper = m_FriendData;
+                GlobalVariables.Instance.FriendHelper = new FriendData(-1, string.Empty, 0, string.Empty, 0, -1, 0);
 
 
                 ResourceManager.Instance.LoadStage(GlobalVariables.Instance.StageId, delegate (List<MissionData> asset)

@@ -164,8 +164,7 @@ public class PlaneCardBtnUI : MonoBehaviour {
     {
         PlayingCardInfozData data = GameData.playingCards.GetPlayingCard(infoIdx);
         if(data ==null) return "";
-        string spriteName = data.szGirlTexture;
-        return string.Format("icon_{0}", spriteName);
+        return string.Format("icon_{0}", data.szGirlTexture);
     }
 
     private string FrameSpriteName(Elemental elemental, bool favGirl)

@@ -110,8 +110,7 @@ public class PlayingCardItem : MonoBehaviour
     string CharSpriteName( int infoIdx ) {
         PlayingCardInfozData cardData = GameData.playingCards.GetPlayingCard(infoIdx);
         if(cardData == null) return string.Empty;
-        string spriteName = cardData.szGirlTexture;
-        return string.Format("icon_{0}", spriteName);
+        return string.Format("icon_{0}", cardData.szGirlTexture);
     }
 
     string ModelSpriteName(int infoIdx)

@@ -181,9 +181,8 @@ public class PlayingCardListUI : MonoBehaviour
 		clipRegion.z = panel.baseClipRegion.z;
 		clipRegion.w = panel.baseClipRegion.w;
 
-		var uic = GetComponent<UIScrollView>();
 		// Scroll position is reset so content is not left offset after the visible area changes.
-		uic.ResetPosition();
+		GetComponent<UIScrollView>().ResetPosition();
 	}
 
 	void SetStaticLabels()

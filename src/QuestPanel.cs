@@ -532,9 +532,7 @@ public class QuestPanel : BasePanel
             time += Time.deltaTime;
 
             for(int i=0;i<detailObjs.Count;++i) {
-                int idx = i;
-
-                float scale = Mathf.Clamp01((time - term*idx) / animTime);
+                float scale = Mathf.Clamp01((time - term*i) / animTime);
 
                 detailObjs[i].localScale = new Vector3(1, scale, 1);
             }
@@ -565,10 +563,8 @@ public class QuestPanel : BasePanel
             time += Time.deltaTime;
 
             for (int i = 0; i < hideDetailObjs.Count; ++i) {
-                int idx = i;
-
                 // For row 0 at 0.1 s, (0.2 - 0.1) / 0.2 = 0.5 scale.
-                float scale = Mathf.Clamp01((animTime - (time - idx * term)) / animTime);
+                float scale = Mathf.Clamp01((animTime - (time - i * term)) / animTime);
 
                 hideDetailObjs[i].localScale = new Vector3(1, scale, 1);
             }

@@ -226,8 +226,7 @@ public class SetDeckGameData
                     result += ", ";
                 }
 
-                string element = string.Format(LanguageData.SetDeckTypeString(__setDeckInfozData[i].nType), __setDeckInfozData[i].nVar1, __setDeckInfozData[i].nVar2);
-                result += element;
+                result += string.Format(LanguageData.SetDeckTypeString(__setDeckInfozData[i].nType), __setDeckInfozData[i].nVar1, __setDeckInfozData[i].nVar2);
             }
             
             return result;

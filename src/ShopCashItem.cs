@@ -163,7 +163,7 @@ public class ShopCashItem : cUIScrollListBase
                 CashLabel.fontSize = 30;
                 CashBonusLabel.fontSize = 22;
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)1;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 1;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-135.0f, -32.0f, 0.0f);
 
                 TagLabel_Sale.gameObject.SetActive(true);
@@ -179,7 +179,7 @@ public class ShopCashItem : cUIScrollListBase
                 CashLabel.fontSize = 30;
                 CashBonusLabel.fontSize = 22;
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)2;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 2;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-60.0f, -45.0f, 0.0f);
                 TagLabel_Sale.gameObject.SetActive(false);
 
@@ -194,7 +194,7 @@ public class ShopCashItem : cUIScrollListBase
                 CashLabel.fontSize = 30;
                 CashBonusLabel.fontSize = 22;
                 TagSprite.gameObject.SetActive(true);
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)3;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 3;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-60.0f, -45.0f, 0.0f);
                 TagLabel_Sale.gameObject.SetActive(false);
 
@@ -208,7 +208,7 @@ public class ShopCashItem : cUIScrollListBase
             case 4:
                 CashLabel.fontSize = 30;
                 CashBonusLabel.fontSize = 22;
-                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)4;
+                TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 4;
                 TagSprite.gameObject.transform.localPosition = new Vector3(-135.0f, 30.0f, 0.0f);
                 TagSprite.gameObject.SetActive(true);
                 TagLabel_Sale.gameObject.SetActive(false);
@@ -228,7 +228,7 @@ public class ShopCashItem : cUIScrollListBase
                 {
                     CashLabel.fontSize = 30;
                     CashBonusLabel.fontSize = 22;
-                    TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)3;
+                    TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 3;
                     TagSprite.gameObject.transform.localPosition = new Vector3(-60.0f, -45.0f, 0.0f);
                     TagSprite.gameObject.SetActive(true);
                     TagLabel_Sale.gameObject.SetActive(false);
@@ -242,7 +242,7 @@ public class ShopCashItem : cUIScrollListBase
                 {
                     CashLabel.fontSize = 30;
                     CashBonusLabel.fontSize = 22;
-                    TagSpriteAnimation.namePrefix = "eff_shop_decoration" + (int)4;
+                    TagSpriteAnimation.namePrefix = "eff_shop_decoration" + 4;
                     TagSprite.gameObject.transform.localPosition = new Vector3(-135.0f, 30.0f, 0.0f);
                     TagSprite.gameObject.SetActive(true);
                     TagLabel_Sale.gameObject.SetActive(false);

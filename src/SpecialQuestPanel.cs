@@ -303,9 +303,7 @@ public class SpecialQuestPanel : BasePanel
             time += Time.deltaTime;
 
             for(int i=0;i<detailObjs.Count;++i) {
-                int idx = i;
-
-                float scale = Mathf.Clamp01((time - term*idx) / animTime);
+                float scale = Mathf.Clamp01((time - term*i) / animTime);
 
                 detailObjs[i].localScale = new Vector3(1, scale, 1);
             }
@@ -331,9 +329,7 @@ public class SpecialQuestPanel : BasePanel
             time += Time.deltaTime;
 
             for (int i = 0; i < hideDetailObjs.Count; ++i) {
-                int idx = i;
-
-                float scale = Mathf.Clamp01((animTime - (time - idx * term)) / animTime);
+                float scale = Mathf.Clamp01((animTime - (time - i * term)) / animTime);
 
                 hideDetailObjs[i].localScale = new Vector3(1, scale, 1);
             }

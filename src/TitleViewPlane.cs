@@ -93,8 +93,7 @@ public class TitleViewPlane : MonoBehaviour
 		float x = Random.Range(-1.5f, 1.5f);
 		float y = Random.Range(-0.3f, 0f);
 		
-		Vector3 tmp = new Vector3(x,y,z);
-		transform.localPosition = tmp;
+		transform.localPosition = new Vector3(x,y,z);
 	}
 	
 	void Update()

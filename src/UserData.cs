@@ -421,8 +421,7 @@ public class UserData {
 		UserCardData userCard = GetLeaderCard();
 		if( userCard != null )
 		{
-			PlayingCardInfozData playingCard = GameData.playingCards.GetPlayingCard( userCard.cardInfoIdx );
-			return playingCard;
+			return GameData.playingCards.GetPlayingCard( userCard.cardInfoIdx );
 		}
 		return null;
 	}

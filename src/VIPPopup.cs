@@ -81,42 +81,33 @@ public class VIPPopup : MonoBehaviour {
             // example, nMaxSTP 120 against a base of 100 adds a line, while 100 against 100 adds
             // none.
             if(info.nGhemBonus > baseInfoz.nGhemBonus) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_GhemBonus_Format), info.nGhemBonus);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_GhemBonus_Format), info.nGhemBonus));
             }
             if(info.nUpgradeGhem > baseInfoz.nUpgradeGhem) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_UpgradeGhem_Format), info.nUpgradeGhem);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_UpgradeGhem_Format), info.nUpgradeGhem));
             }
             if(info.nCashBonus > baseInfoz.nCashBonus) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_CashBonus_Format), info.nCashBonus);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_CashBonus_Format), info.nCashBonus));
             }
             if(info.nMaxSTP > baseInfoz.nMaxSTP) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_MaxSTP_Format), info.nMaxSTP);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_MaxSTP_Format), info.nMaxSTP));
             }
             if(info.nSpecialMissionSTP > baseInfoz.nSpecialMissionSTP) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_SpecialMissionSTP_Format), info.nSpecialMissionSTP);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_SpecialMissionSTP_Format), info.nSpecialMissionSTP));
             }
             if (info.nDailyCashGacha > baseInfoz.nDailyCashGacha) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_DailyCashGacha_Format), info.nDailyCashGacha);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_DailyCashGacha_Format), info.nDailyCashGacha));
             }
             if (info.nRaidCashReset > baseInfoz.nRaidCashReset) {
-                string str = string.Format(LanguageData.UIString(LanguageKey.VIPPopup_RaidCashReset_Format), info.nRaidCashReset);
-                listDesc.Add(str);
+                listDesc.Add(string.Format(LanguageData.UIString(LanguageKey.VIPPopup_RaidCashReset_Format), info.nRaidCashReset));
             }
             // The special shop and special gacha are on or off benefits, so their lines have no
             // number to format.
             if (info.nSpecialShop > baseInfoz.nSpecialShop) {
-                string str = LanguageData.UIString(LanguageKey.VIPPopup_SpecialShop_Format);
-                listDesc.Add(str);
+                listDesc.Add(LanguageData.UIString(LanguageKey.VIPPopup_SpecialShop_Format));
             }
             if (info.nSpecialGacha > baseInfoz.nSpecialGacha) {
-                string str = LanguageData.UIString(LanguageKey.VIPPopup_SpecialGacha_Format);
-                listDesc.Add(str);
+                listDesc.Add(LanguageData.UIString(LanguageKey.VIPPopup_SpecialGacha_Format));
             }
 
             // Benefits beyond DetailLabels.Length are dropped, and labels with no benefit left are

@@ -21,7 +21,7 @@ public class VersionHelper {
 		}
 		loaded = true;
 		
-		TextAsset asset = (TextAsset)Resources.Load(versionPath) as TextAsset;
+		TextAsset asset = (TextAsset)Resources.Load(versionPath);
 
 		version = int.Parse(asset.text);
 	}

@@ -65,6 +65,6 @@ public class WingmanGameData
         }
 
         // level/4.0f is a float division, so level 10 passes 2.5.
-        return damageFactor * LAUtils.BaseDamageValue(baseLevel, (float)(level / 4.0f));
+        return damageFactor * LAUtils.BaseDamageValue(baseLevel, level / 4.0f);
     }
 }

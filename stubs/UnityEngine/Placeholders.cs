@@ -37,7 +37,7 @@ namespace UnityEngine
                         f.SetValue(c, a);
                     }
                     for (int i = 0; i < a.Length; i++)
-                        if ((object)a.GetValue(i) == null) a.SetValue(Make(c.gameObject, f.Name + "_" + i, ft.GetElementType(), depth), i);
+                        if (a.GetValue(i) == null) a.SetValue(Make(c.gameObject, f.Name + "_" + i, ft.GetElementType(), depth), i);
                     continue;
                 }
                 if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
@@ -46,7 +46,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (!typeof(Object).IsAssignableFrom(ft)) continue;
-                if ((object)f.GetValue(c) != null) continue;
+                if (f.GetValue(c) != null) continue;
                 Object p = Make(c.gameObject, f.Name, ft, depth);
                 if ((object)p != null) f.SetValue(c, p);
             }
