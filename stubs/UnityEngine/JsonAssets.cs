@@ -1,4 +1,4 @@
-// Stand-in for Unity's asset files (Unity engine): builds prefabs, ScriptableObjects and other assets from the JSON shapes of the brief.
+// Stand-in for Unity's asset files (Unity engine): builds prefabs, ScriptableObjects and other assets from their JSON form.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
