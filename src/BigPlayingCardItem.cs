@@ -84,7 +84,7 @@ public class BigPlayingCardItem : MonoBehaviour
 	public void showStar()
 	{
 		for (int i = 0; i < stars.Length; i++) {
-			stars[i].SetActive(cardData != null && cardData.nTag != 3 && i < cardData.nStar);
+			stars[i].SetActive(cardData != null && cardData.nTag != (int)eCardTag.SECRET && i < cardData.nStar);
 		}
 	}
 
@@ -105,7 +105,7 @@ public class BigPlayingCardItem : MonoBehaviour
 			stars[i].SetActive(false);
 		}
 
-		int count = (cardData == null || cardData.nTag == 3) ? 0 : Mathf.Min(cardData.nStar, stars.Length);
+		int count = (cardData == null || cardData.nTag == (int)eCardTag.SECRET) ? 0 : Mathf.Min(cardData.nStar, stars.Length);
 		for (int i = 0; i < count; i++) {
 			yield return new WaitForSeconds(starInterval);
 			stars[i].SetActive(true);
@@ -160,7 +160,7 @@ public class BigPlayingCardItem : MonoBehaviour
 		if (pressTime > GlobalVariables.LongTapTime) {
 			pressTime = -1f;
 			CardInfoPanel.UpdateInfo(key, cardData, exp, false);
-			if (cardData.nTag != 3) {
+			if (cardData.nTag != (int)eCardTag.SECRET) {
 				MainMenuPanelManager.Instance.ChangePanelWithoutDestroy(PanelNames.PANEL_CARD_INFO);
 				MainMenuPanelManager.Instance.EnableChangePrevPanel = true;
 			}

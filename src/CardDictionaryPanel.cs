@@ -54,7 +54,7 @@ public class CardDictionaryPanel : BasePanel
         {
             PlayingCardInfozData info = GameData.playingCards.GetPlayingCard(i);
             // Lists only cards of this star with nSubStar 1 and leaves out nTag 3.
-            if (info.nStar == star && info.nTag != 3 && info.nSubStar == 1)
+            if (info.nStar == star && info.nTag != (int)eCardTag.SECRET && info.nSubStar == 1)
                 // NOTE add substar(legendary card) condition
             {
                 cards.Add(info);

@@ -235,7 +235,7 @@ public class ChallengePanel : BasePanel
 		for (int i = 0; i < UserData.Instance.Items.Count; ++i)
 		{
 			ItemInfozData itemInfo = GameData.items.GetItem(UserData.Instance.Items[i].ItemInfoIdx);
-			if (itemInfo.nItemType == 6)
+			if (itemInfo.nItemType == ItemInfozData.ItemType.CHALLENGE_RESET)
 			{
 				cashAmount = UserData.Instance.Items[i].Amount;
 				break ;
@@ -267,7 +267,7 @@ public class ChallengePanel : BasePanel
 			for (int i = 0; i < UserData.Instance.Items.Count; ++i)
 			{
 				ItemInfozData itemInfo = GameData.items.GetItem(UserData.Instance.Items[i].ItemInfoIdx);
-				if (itemInfo.nItemType == 6)
+				if (itemInfo.nItemType == ItemInfozData.ItemType.CHALLENGE_RESET)
 				{
 					cashAmount = UserData.Instance.Items[i].Amount;
 					break ;

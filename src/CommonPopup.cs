@@ -203,10 +203,10 @@ public class CommonPopup : MonoBehaviour {
         // a popup.
         switch(aShopInfozData.nBuyType)
         {
-            case 4:
+            case ShopGameData.ePriceType.CASH_PRICE:
                 itemCostTypeSprite.spriteName = "main_topbg_cash";
                 break;
-            case 2:
+            case ShopGameData.ePriceType.GHEM_PRICE:
                 itemCostTypeSprite.spriteName = "main_topbg_ghem";
                 break;
             case 5:

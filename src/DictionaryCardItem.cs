@@ -88,12 +88,12 @@ public class DictionaryCardItem : cUIScrollListBase
 		}
 
 		// Secret cards (tag 3) show neither weapons nor stars.
-		WeaponType.SetActive(cardData.nTag != 3);
+		WeaponType.SetActive(cardData.nTag != (int)eCardTag.SECRET);
 		if (weaponSprite != null) weaponSprite.spriteName = string.Format("ms_icon_weapon{0}", cardData.nType);
 		if (subWeaponSprite != null) subWeaponSprite.spriteName = string.Format("ms_icon_sub_weapon{0}", cardData.nSubWeapon);
 
 		for (int i = 0; i < stars.Length; i++) {
-			stars[i].SetActive(cardData.nTag != 3 && i < cardData.nStar);
+			stars[i].SetActive(cardData.nTag != (int)eCardTag.SECRET && i < cardData.nStar);
 		}
 
 		if (cardData.nTag == 1) {

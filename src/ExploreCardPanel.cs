@@ -42,7 +42,7 @@ public class ExploreCardPanel : BasePanel
 							  && !UserData.Instance.IsCardInFormation( item.Key )
 							  && !UserData.Instance.ExploreCards.Contains( item.Key );
 
-				if( item.CardData != null && 3 == item.CardData.nTag )
+				if( item.CardData != null && (int)eCardTag.SECRET == item.CardData.nTag )
 					return false;
 
 				return result;

@@ -119,7 +119,7 @@ public class FormationSelectPanel : BasePanel
             }
             // Hard missions keep their stage info for OnClickedStartBtn, which uses it to refuse
             // cards that cannot sally.
-            GlobalVariables.Instance.stageInfozData = InfozHelper.Instance.GetStageInfo(8, GlobalVariables.Instance.StageId);
+            GlobalVariables.Instance.stageInfozData = InfozHelper.Instance.GetStageInfo((int)MissionType.HardMission, GlobalVariables.Instance.StageId);
         }
         else if (GlobalVariables.Instance.MissionType == MissionType.Arbeit)
         {

@@ -404,7 +404,7 @@ public class GameResultPanel : BasePanel
                 MSGSM_RewardBox recv = p as MSGSM_RewardBox;
                 if (recv != null && recv.MSGHeader.bResult)
                 {
-                    int type = 1;
+                    int type = (int)RewardType.Card;
                     int value = recv.m_Data.Card.nPlayerCardInfoIdx;
                     int num = 1;
 
@@ -487,7 +487,7 @@ public class GameResultPanel : BasePanel
                 RewardBoxBtn.SetActive(false);
                 Btns.SetActive(true);
 
-                int type = 1;
+                int type = (int)RewardType.Card;
                 int value = recv.m_Data.Card.nPlayerCardInfoIdx;
                 int num = 1;
 

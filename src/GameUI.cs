@@ -1484,7 +1484,7 @@ public class GameUI : MonoBehaviour
     {
         switch (itemID)
         {
-            case 24:
+            case (int)IngameItem.InstantShield:
                 ItemTimes.UpdateItem(ItemTimeUI.Key.InstantShield, 0);
                 break;
         }

@@ -413,7 +413,7 @@ public class GiftPanel : BasePanel
                         {
                             // The box result is shown as a single card (type 1, count 1) taken
                             // from the reply.
-                            int rewardType = 1;
+                            int rewardType = (int)RewardType.Card;
                             int rewardIdx = msgGift.m_Data.Card.nPlayerCardInfoIdx;
                             int rewardCnt = 1;
 

@@ -57,12 +57,12 @@ public class IngameShopItem : cUIScrollListBase
         this.shopInfozData = shopInfozData;
         PriceLabel.text = shopInfozData.nBuyValue.ToString();
         // Buy type 4 is cash and 2 is gems; any other value hides both currency icons.
-        if (shopInfozData.nBuyType == 4) // BUY_CASH
+        if (shopInfozData.nBuyType == ShopGameData.ePriceType.CASH_PRICE) // BUY_CASH
         {
             this.CashObj.SetActive(true);
             this.GhemObj.SetActive(false);
         }
-        else if (shopInfozData.nBuyType == 2) // BUT GEM
+        else if (shopInfozData.nBuyType == ShopGameData.ePriceType.GHEM_PRICE) // BUT GEM
         {
             this.CashObj.SetActive(false);
             this.GhemObj.SetActive(true);

@@ -61,17 +61,17 @@ public class ItemManager : MonoBehaviour
         // A null item list means no cards were bought; all multipliers stay at 1.
         if (GlobalVariables.Instance.IngameItems != null)
         {
-            if (GlobalVariables.Instance.IngameItems.Contains(33))
+            if (GlobalVariables.Instance.IngameItems.Contains((int)IngameItem.PowerUp))
             {
                 MainWeaponPowerUp = 1.7f;
             }
 
-            if (GlobalVariables.Instance.IngameItems.Contains(34))
+            if (GlobalVariables.Instance.IngameItems.Contains((int)IngameItem.SecondaryPowerUp))
             {
                 SubWeaponPowerUp = 1.7f;
             }
 
-            if (GlobalVariables.Instance.IngameItems.Contains(35))
+            if (GlobalVariables.Instance.IngameItems.Contains((int)IngameItem.ReduceCooltime))
             {
                 // Below 1 shortens cooldowns: a 10 second skill becomes 9 seconds.
                 CoolTimeReduce = 0.9f;

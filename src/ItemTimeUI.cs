@@ -51,26 +51,26 @@ public class ItemTimeUI : MonoBehaviour {
             {
                 // Pre-selected item IDs from IngameItems are shown as fully charged at the start.
                 // IDs not listed here get no timer.
-                case 24:
+                case (int)IngameItem.InstantShield:
                     UpdateItem(Key.InstantShield, 1f);
                     break;
-                case 25:
+                case (int)IngameItem.LuckyCharm:
                     UpdateItem(Key.LuckyCharm, 1f);
 
                     break;
-                case 26:
+                case (int)IngameItem.SuperPowerUp:
                     UpdateItem(Key.SuperPowerUp, 1f);
                     break;
-                case 27:
+                case (int)IngameItem.SuperMagnet:
                     UpdateItem(Key.SuperMagnet, 1f);
                     break;
-                case 33:
+                case (int)IngameItem.PowerUp:
                     UpdateItem(Key.PowerUp, 1f);
                     break;
-                case 34:
+                case (int)IngameItem.SecondaryPowerUp:
                     UpdateItem(Key.SecondaryPowerUp, 1f);
                     break;
-                case 35:
+                case (int)IngameItem.ReduceCooltime:
                     UpdateItem(Key.ReduceCooltime, 1f);
                     break;
             }

@@ -1,6 +1,6 @@
 public class MSGCM_ViewMovieAD : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(14200);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.Value.CM_VIEWMOVIEAD);
 
     public class _Data : Protocol
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class MSGSM_CHAT_SEND : Protocol
 {
-    public _MSGHeader MSGHeader = new _MSGHeader(12001);
+    public _MSGHeader MSGHeader = new _MSGHeader(MSG.Value.SM_CHAT_SEND);
     public _Data m_Data = new _Data();
 
     public class _Data : Protocol

@@ -51,14 +51,14 @@ public class MainMenuUI_Deprecated : MonoBehaviour {
 			panels[i] = FindPanel(ePanel.Names[i]);
 			// Indices 0 and 2 are Common and Rank, so the menu opens on Rank with Common behind
 			// it; currentPanel below must match.
-			if (i==2 || i==0) {
+			if (i==ePanel.Rank || i==ePanel.Common) {
 				panels[i].SetActive(true);
 			}
 			else {
 				panels[i].SetActive(false);
 			}
 		}
-		currentPanel = 2;
+		currentPanel = ePanel.Rank;
 	}
 
 	GameObject FindPanel(string name) {

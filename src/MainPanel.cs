@@ -748,12 +748,12 @@ public class MainPanel : BasePanel, ITabPanel
     {
         // Tab button 1 is the hangar tab and 2 the gacha tab; changing the tab order moves these
         // tutorial pointers.
-        return MainMenuPanelManager.Instance.TabBtns[1].mainMenuTabBtn.gameObject;
+        return MainMenuPanelManager.Instance.TabBtns[(int)MainMenuTab.Hangar].mainMenuTabBtn.gameObject;
     }
 
     GameObject GachaBtnObj()
     {
-        return MainMenuPanelManager.Instance.TabBtns[2].mainMenuTabBtn.gameObject;
+        return MainMenuPanelManager.Instance.TabBtns[(int)MainMenuTab.Gacha].mainMenuTabBtn.gameObject;
     }
 
     IEnumerator CheckPackagePopup()

@@ -1082,7 +1082,7 @@ public class NetworkManager : MonoBehaviour
     public static void RewardBox(int missionIdx, int clearCount, int grade, EventHandler callback)
     {
         MSGCM_RewardBox protocol = new MSGCM_RewardBox();
-        protocol.m_Data.nMissionType = 0;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_STORY;
         protocol.m_Data.nMissionIdx = missionIdx;
         protocol.m_Data.nClearCount = clearCount;
         protocol.m_Data.nRetryType = -1;
@@ -1095,7 +1095,7 @@ public class NetworkManager : MonoBehaviour
     public static void RewardBoxRetry(int missionIdx, int clearCount, int grade, EventHandler callback)
     {
         MSGCM_RewardBox protocol = new MSGCM_RewardBox();
-        protocol.m_Data.nMissionType = 0;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_STORY;
         protocol.m_Data.nMissionIdx = missionIdx;
         protocol.m_Data.nClearCount = clearCount;
         protocol.m_Data.nRetryType = 4;
@@ -1111,7 +1111,7 @@ public class NetworkManager : MonoBehaviour
     public static void RewardBoxRaid(int raidIdx, EventHandler callback)
     {
         MSGCM_RewardBox protocol = new MSGCM_RewardBox();
-        protocol.m_Data.nMissionType = 1;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_RAID;
         protocol.m_Data.nMissionIdx = raidIdx;
         protocol.m_Data.nClearCount = 0;
         protocol.m_Data.nRetryType = -1;
@@ -1124,7 +1124,7 @@ public class NetworkManager : MonoBehaviour
     public static void RewardBoxRaidRetry(int raidIdx, EventHandler callback)
     {
         MSGCM_RewardBox protocol = new MSGCM_RewardBox();
-        protocol.m_Data.nMissionType = 1;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_RAID;
         protocol.m_Data.nMissionIdx = raidIdx;
         protocol.m_Data.nClearCount = 0;
         protocol.m_Data.nRetryType = 4;
@@ -1540,7 +1540,7 @@ public class NetworkManager : MonoBehaviour
     {
         MSGCM_Update_Rank protocol = new MSGCM_Update_Rank();
         protocol.m_Data.szKey = key;
-        protocol.m_Data.nMissionType = 3;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_CHALLENGE;
         protocol.m_Data.nBestScore = score;
         Send(protocol, callback);
     }
@@ -1549,7 +1549,7 @@ public class NetworkManager : MonoBehaviour
     {
         MSGCM_Rank protocol = new MSGCM_Rank();
         protocol.m_Data.szKey = key;
-        protocol.m_Data.nMissionType = 3;
+        protocol.m_Data.nMissionType = (int)MissionType.MT_CHALLENGE;
         Send(protocol, callback);
     }
 

@@ -84,22 +84,22 @@ public class PlayingCardItem : MonoBehaviour
         // of None.
         if (elemental == Elemental.None) elemental = Elemental.Purple;
         if(i == 0) {
-            if( tag == 3 ) return string.Format("card_secret_frame_{0}", star);
+            if( tag == (int)eCardTag.SECRET ) return string.Format("card_secret_frame_{0}", star);
             if( favGirl ) return string.Format("scard_{0}_2", elemental.ToString().ToUpper()[0]);
             return string.Format("card_{0}_2", elemental.ToString().ToUpper()[0]);
         }
         else if(i == 1) {
-            if( tag == 3 ) return string.Format("card_secret_bg_{0}", star);;
+            if( tag == (int)eCardTag.SECRET ) return string.Format("card_secret_bg_{0}", star);;
             return string.Format("card_{0}_1", elemental.ToString().ToUpper()[0]);
         }
         else if(i == 2) {
-            if( tag == 3 ) return string.Empty;
+            if( tag == (int)eCardTag.SECRET ) return string.Empty;
             return string.Format("card_{0}_3", elemental.ToString().ToUpper()[0]);
         }
         else if(i == 3) {
             // The effect layer shows only on tag 3 cards, or on tag 0 cards with a sub star of 3
             // or more. Init shows or hides index 3 with the same rule.
-            if( tag == 3 ) return "card_secret_bg_eff_1";
+            if( tag == (int)eCardTag.SECRET ) return "card_secret_bg_eff_1";
             if( tag == 0 && subStar >= 3) return "card_power_bg_eff1";
 
             return string.Empty;
@@ -180,7 +180,7 @@ public class PlayingCardItem : MonoBehaviour
             LabelLevel.text = string.Empty;
             return;
         }
-		if(cardData.nTag == 3) {
+		if(cardData.nTag == (int)eCardTag.SECRET) {
             LabelLevel.gameObject.SetActive(false);
         } else {
             LabelLevel.gameObject.SetActive(true);
@@ -241,7 +241,7 @@ public class PlayingCardItem : MonoBehaviour
                 // The overlay at index 2 hides only for tag 0 cards with a sub star of 3 or more,
                 // where the radial effect at index 3 takes its place.
                 if(i == 2) {
-                    if(cardData.nTag == 3) {
+                    if(cardData.nTag == (int)eCardTag.SECRET) {
                         if(ElementalSprites[i] && ElementalSprites[i].gameObject) ElementalSprites[i].gameObject.SetActive(true);
                     } else if(cardData.nTag == 0 && cardData.nSubStar >= 3){
                         if(ElementalSprites[i] && ElementalSprites[i].gameObject) ElementalSprites[i].gameObject.SetActive(false);
@@ -249,7 +249,7 @@ public class PlayingCardItem : MonoBehaviour
                         if(ElementalSprites[i] && ElementalSprites[i].gameObject) ElementalSprites[i].gameObject.SetActive(true);
                     }
                 } else if(i == 3) {
-                    if(cardData.nTag == 3) {
+                    if(cardData.nTag == (int)eCardTag.SECRET) {
                         ElementalSprites[i].gameObject.SetActive(true);
                         // Tag 3 uses a plain pulsing sprite with full fill. Higher star counts
                         // pulse brighter, from 0.08–0.35 at one star up to 0.35–0.6 at three or
@@ -296,7 +296,7 @@ public class PlayingCardItem : MonoBehaviour
                 // Tag 3 shows an upright, centred model that rocks between -10 and 10 degrees.
                 // Other cards use a wider model lowered by 24 and stop any rocking left from an
                 // earlier Init.
-                if(cardData.nTag == 3) {
+                if(cardData.nTag == (int)eCardTag.SECRET) {
                     ModelSprite.width = 72;
                     ModelSprite.height = 104;
                     ModelSprite.gameObject.transform.localPosition = new Vector3(0,0,0);
@@ -321,7 +321,7 @@ public class PlayingCardItem : MonoBehaviour
                 }
             }
 
-            if(cardData.nTag == 3) {
+            if(cardData.nTag == (int)eCardTag.SECRET) {
                 if(WeaponType != null) WeaponType.SetActive(false);
             } else {
                 if(WeaponType != null) WeaponType.SetActive(true);
@@ -367,7 +367,7 @@ public class PlayingCardItem : MonoBehaviour
                     stars[i].GetComponent<UISprite>().spriteName = "card_star";
                 }
             }
-            if(cardData.nTag == 3) {
+            if(cardData.nTag == (int)eCardTag.SECRET) {
                 if(StarObjects != null) StarObjects.SetActive(false);
             } else {
                 if(StarObjects != null) StarObjects.SetActive(true);
@@ -680,7 +680,7 @@ public class PlayingCardItem : MonoBehaviour
                 // no info panel opens for them.
                 CardInfoPanel.UpdateInfo(key, cardData, exp, false);
 
-                if(cardData.nTag == 3) {
+                if(cardData.nTag == (int)eCardTag.SECRET) {
                 } else {                
                     MainMenuPanelManager.Instance.ChangePanelWithoutDestroy(PanelNames.PANEL_CARD_INFO);
                     MainMenuPanelManager.Instance.EnableChangePrevPanel = true;

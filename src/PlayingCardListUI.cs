@@ -268,7 +268,7 @@ public class PlayingCardListUI : MonoBehaviour
 			var cardInfo = GameData.playingCards.GetPlayingCard(cardList[i].cardInfoIdx);
 
 			// On the challenge deck panel, cards whose nTag is 3 are left out of the list.
-			if (MainMenuPanelManager.Instance.CurrentPanel != PanelNames.PANEL_CHALLENGE_DECK || cardInfo.nTag != 3)
+			if (MainMenuPanelManager.Instance.CurrentPanel != PanelNames.PANEL_CHALLENGE_DECK || cardInfo.nTag != (int)eCardTag.SECRET)
 			{
 				var t = pool.Spawn(PlayingCardItemPrefab);
 				t.localScale = new Vector3(0.8f, 0.8f, 1f);

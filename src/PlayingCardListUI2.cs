@@ -55,7 +55,7 @@ public class PlayingCardListUI2 : MonoBehaviour
     /// slot past the row's filled cards returns null.
     /// </summary>
     public PlayingCardItem Item(int idx) {
-        return items[idx/5].GetPlayingCardItem(idx%5);
+        return items[idx/PlayingCardz5Item.numCardInRow].GetPlayingCardItem(idx%PlayingCardz5Item.numCardInRow);
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class PlayingCardListUI2 : MonoBehaviour
 
             // While the challenge deck panel is open, cards with tag 3 are skipped and never
             // spawned.
-            if (MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_CHALLENGE_DECK && playingCard.nTag == 3)
+            if (MainMenuPanelManager.Instance.CurrentPanel == PanelNames.PANEL_CHALLENGE_DECK && playingCard.nTag == (int)eCardTag.SECRET)
                 continue;
             
             Transform trans = pool.Spawn(PlayingCardItemPrefab);
@@ -336,7 +336,7 @@ public class PlayingCardListUI2 : MonoBehaviour
         SortTypeList.Clear();
         // A stored int is cast straight to the enum. A value with no matching case is reported by
         // SortComparision and shows an empty label.
-        SortTypeList.Add((PlayingCardSortType)PlayerPrefs.GetInt(PrefsSortTypeKey, 0));
+        SortTypeList.Add((PlayingCardSortType)PlayerPrefs.GetInt(PrefsSortTypeKey, (int)PlayingCardSortType.GetTime));
         SortTypeList.Add(PlayingCardSortType.GetTime);
     }
     

@@ -365,7 +365,7 @@ public class QuestDetailItem : MonoBehaviour {
             // Types 4 and 8 ask the server for permission; the reply runs asynchronously, so the
             // panel change below happens before it arrives, and a refusal then returns to the
             // previous panel.
-            if (missionData.nMissionType == 4 || missionData.nMissionType == 8) {
+            if (missionData.nMissionType == (int)MissionType.MT_SPECIAL || missionData.nMissionType == (int)MissionType.MT_HARD) {
                 LoadingSpinner.Instance.Show();
 
                 NetworkManager.CheckSpecialMission(missionData, (p) => {
@@ -389,7 +389,7 @@ public class QuestDetailItem : MonoBehaviour {
                     }
                 });
             }
-            else if (missionData.nMissionType == 7 && UserData.Instance.PartTimeReset <= 0)
+            else if (missionData.nMissionType == (int)MissionType.MT_ARBEIT && UserData.Instance.PartTimeReset <= 0)
             {
                 CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.SpecialQuest_Popup_Title), LanguageData.UIString(LanguageKey.SpecialQuest_Cannot_Entrance_Count), null, () =>
                 {

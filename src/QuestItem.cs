@@ -31,7 +31,7 @@ public class QuestItem : MonoBehaviour {
         if (StageLabel != null) {
             if (GlobalVariables.Instance.MissionType == MissionType.SingleMission) {
                 // Stage numbers wrap every six: stage 7 shows 1, stage 12 shows 6.
-                StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), ((stageId - 1) % 6) + 1);
+                StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), ((stageId - 1) % LAUtils.StagePerAct) + 1);
             }
             else {
                 StageLabel.text = string.Empty;
@@ -71,7 +71,7 @@ public class QuestItem : MonoBehaviour {
             // On click the label shows the same wrapped number as in InitQuest; StageLabel may be
             // unset, as in InitQuest.
             if (StageLabel != null && GlobalVariables.Instance.MissionType == MissionType.SingleMission) {
-                StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), ((stageId - 1) % 6) + 1);
+                StageLabel.text = string.Format(LanguageData.UIString(LanguageKey.Stage_Num_Format), ((stageId - 1) % LAUtils.StagePerAct) + 1);
             }
             onClickDel(this.stageId);
         }

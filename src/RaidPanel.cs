@@ -181,7 +181,7 @@ public class RaidPanel : BasePanel
 		{
 			ItemInfozData item = GameData.items.GetItem( UserData.Instance.Items[i].ItemInfoIdx );
 
-			if (item.nItemType == 5)
+			if (item.nItemType == ItemGameData.RaidTicket)
 			{
 				_cashTicket = UserData.Instance.Items[i].Amount;
 				break;
@@ -221,7 +221,7 @@ public class RaidPanel : BasePanel
 			{
 				ItemInfozData item = GameData.items.GetItem( UserData.Instance.Items[i].ItemInfoIdx );
 
-				if (item.nItemType == 5)
+				if (item.nItemType == ItemGameData.RaidTicket)
 				{
 					_cashTicket = UserData.Instance.Items[i].Amount;
 					break;

@@ -331,7 +331,7 @@ public class RaidRoomItem : cUIScrollListBase
 			{
 				ItemInfozData item = GameData.items.GetItem( UserData.Instance.Items[i].ItemInfoIdx );
 
-				if (item.nItemType == 5)
+				if (item.nItemType == ItemGameData.RaidTicket)
 				{
 					_cashTicket = UserData.Instance.Items[i].Amount;
 					break;

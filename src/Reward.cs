@@ -48,7 +48,7 @@ public class Reward : MonoBehaviour {
             DebugEx.LogError("Null Reward");
             return;
         }
-        if (reward.type == 1)
+        if (reward.type == (int)RewardType.Card)
         {
             card.gameObject.SetActive(true);
 			// This reward type also hides the item widget, so a box reused from an item reward
@@ -60,7 +60,7 @@ public class Reward : MonoBehaviour {
             rewardBox.gameObject.SetActive(false);
             card.Init(-1, GameData.playingCards.GetPlayingCard(reward.idx), 0, false);
         }
-        else if (reward.type == 2)
+        else if (reward.type == (int)RewardType.Ghem)
         {
             card.gameObject.SetActive(false);
 			RewardItemObj.SetActive(false);
@@ -70,7 +70,7 @@ public class Reward : MonoBehaviour {
             rewardBox.gameObject.SetActive(false);
             money.SetValue(reward.amount);
         }
-        else if (reward.type == 4)
+        else if (reward.type == (int)RewardType.Cash)
         {
             card.gameObject.SetActive(false);
 			RewardItemObj.SetActive(false);
@@ -80,7 +80,7 @@ public class Reward : MonoBehaviour {
             rewardBox.gameObject.SetActive(false);
             cash.SetValue(reward.amount);
         }
-        else if (reward.type == 5)
+        else if (reward.type == (int)RewardType.FP)
         {
             card.gameObject.SetActive(false);
 			RewardItemObj.SetActive(false);
@@ -90,7 +90,7 @@ public class Reward : MonoBehaviour {
             rewardBox.gameObject.SetActive(false);
             fp.SetValue(reward.amount);
         }
-        else if (reward.type == 3)
+        else if (reward.type == (int)RewardType.RewardBox)
         {
             card.gameObject.SetActive(false);
 			RewardItemObj.SetActive(false);
@@ -99,7 +99,7 @@ public class Reward : MonoBehaviour {
             fp.gameObject.SetActive(false);
             rewardBox.gameObject.SetActive(true);
         }
-		else if(reward.type == 0) {
+		else if(reward.type == (int)RewardType.Item) {
 			card.gameObject.SetActive(false);
 			money.gameObject.SetActive(false);
 			cash.gameObject.SetActive(false);

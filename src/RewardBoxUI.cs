@@ -124,7 +124,7 @@ public class RewardBoxUI : MonoBehaviour {
         rewardOthers.Clear();
         for (int i = 0; i < currentRewards.Count; i++)
         {
-            RewardData reward = new RewardData(1, currentRewards[i].nPlayingCardIdx, 1, -1);
+            RewardData reward = new RewardData((int)RewardType.Card, currentRewards[i].nPlayingCardIdx, 1, -1);
             rewardOthers.Add(reward);
             rewards.Add(reward);
         }
@@ -401,7 +401,7 @@ public class RewardBoxUI : MonoBehaviour {
                 return;
             }
             TwinkleEffectObj.gameObject.SetActive(false);
-            int type = 1;
+            int type = (int)RewardType.Card;
             int idx = res.m_Data.Card.nPlayerCardInfoIdx;
             int amount = 1;
             RewardData rewardTemp = new RewardData(type, idx, amount, -1);
@@ -418,7 +418,7 @@ public class RewardBoxUI : MonoBehaviour {
                 return;
             }
 
-            int type = 1;
+            int type = (int)RewardType.Card;
             int idx = res.m_Data.Card.nPlayerCardInfoIdx;
             int amount = 1;
             RewardData rewardTemp = new RewardData(type, idx, amount, -1);

@@ -51,11 +51,11 @@ public class ShopItem : cUIScrollListBase
 
         // buy_type 2 uses the premium-currency icon and 4 the cash icon; any other value keeps the
         // sprite the prefab already shows.
-        if (item.nBuyType == 2)
+        if (item.nBuyType == ShopGameData.ePriceType.GHEM_PRICE)
         {
             PriceCash.spriteName = "ms_item_ghem1000";
         }
-        else if (item.nBuyType == 4)
+        else if (item.nBuyType == ShopGameData.ePriceType.CASH_PRICE)
         {
             PriceCash.spriteName = "ms_item_cash1";
         }

@@ -69,7 +69,7 @@ public class UserItem : cUIScrollListBase
 			return;
 		string desc = string.Format(LanguageData.UIString(LanguageKey.Item_Use_Item_PopupDesc), ItemName.text);
 		// Type 0 is refused when stamina is already at or above the maximum.
-		if (itemInfo.nItemType == 0)
+		if (itemInfo.nItemType == ItemGameData.Stamina)
 		{
 			if (UserData.Instance.StaminaNow >= UserData.Instance.StaminaMax)
 			{
@@ -77,12 +77,12 @@ public class UserItem : cUIScrollListBase
 				return;
 			}
 		}
-		else if (itemInfo.nItemType == 2)
+		else if (itemInfo.nItemType == ItemGameData.FriendSlot)
 		{
 			// Type 2 shows the friend limit before and after, e.g. 20 and 20 + 5 = 25.
 			desc += "\n" + string.Format(LanguageData.UIString(LanguageKey.Item_Use_Item_Now_Format), UserData.Instance.FriendMax, UserData.Instance.FriendMax + itemInfo.nTypeValue);
 		}
-		else if (itemInfo.nItemType == 1)
+		else if (itemInfo.nItemType == ItemGameData.AddInventory)
 		{
 			// Type 1 is refused once the card limit reaches the cap for the current VIP level.
 			if (UserData.Instance.CardMax >= GameData.VIPLevels.GetMaxHaveCard(UserData.Instance.VIPLevel))
@@ -93,7 +93,7 @@ public class UserItem : cUIScrollListBase
 			}
 			desc += "\n" + string.Format(LanguageData.UIString(LanguageKey.Item_Use_Item_Now_Format), UserData.Instance.CardMax, UserData.Instance.CardMax + itemInfo.nTypeValue);
 		}
-		else if (itemInfo.nItemType == 5)
+		else if (itemInfo.nItemType == ItemGameData.RaidTicket)
 		{
 			// Type 5 is not consumed here; it only opens the raid panel when cash resets remain.
 			if (UserData.Instance.RaidCashReset <= 0)
@@ -113,7 +113,7 @@ public class UserItem : cUIScrollListBase
 			                              () => { });
 			return;
 		}
-		else if (itemInfo.nItemType == 6)
+		else if (itemInfo.nItemType == ItemGameData.ChallengeTicket)
 		{
 			// Type 6 resets challenge missions straight away, with no confirmation popup.
 			if (UserData.Instance.ChallengeRemainCashReset <= 0)

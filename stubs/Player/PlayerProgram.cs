@@ -54,8 +54,8 @@ namespace GamePlayer
         /// <summary>The squad: a plane in each of the six slots, its launcher in front of it.</summary>
         private static string Squad()
         {
-            string[] planes = new string[6], names = new string[6];
-            for (int i = 0; i < 6; i++)
+            string[] planes = new string[GlobalVariables.CardMaxInGame], names = new string[GlobalVariables.CardMaxInGame];
+            for (int i = 0; i < GlobalVariables.CardMaxInGame; i++)
             {
                 planes[i] = "{\"name\":\"Plane" + i + "\",\"localPosition\":[0,0,-0.3],\"components\":[{\"type\":\"PlayerPlane\",\"launcher\":\"Plane" + i + "/Launcher\"},\"PlayerPlaneNextWaveBasic\"],"
                     + "\"children\":[{\"name\":\"Launcher\",\"localPosition\":[0,0,-0.1],\"components\":[\"PlayerBulletLauncher\"]}]}";

@@ -13,9 +13,9 @@ public class InGameTests
 		g.BaseCardIdxz = new[] { 0, -1, -1, -1, -1, -1 };
 		g.CardIdxz = new[] { 0, -1, -1, -1, -1, -1 };
 		g.CardLevelz = new[] { 1, 1, 1, 1, 1, 1 };
-		g.CardLuckz = new int[6];
-		g.CardWingmanz = new _CardWingman[6];
-		g.UserCards = new UserCardData[6];
+		g.CardLuckz = new int[GlobalVariables.CardMaxInGame];
+		g.CardWingmanz = new _CardWingman[GlobalVariables.CardMaxInGame];
+		g.UserCards = new UserCardData[GlobalVariables.CardMaxInGame];
 
 		GamePlayer.PlayerProgram.BuildScene("Game");
 		// The wave counter and wave notice are blank placeholders that throw without their art.
