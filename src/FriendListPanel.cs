@@ -58,9 +58,7 @@ public class FriendListPanel : BasePanel {
 
 	public void ResetDragPanel() {
 		List<FriendData> friends = UserData.Instance.Friends;
-		// The sort runs inside the per-row callback, so the shared list is re-sorted for each row
-		// built; every row has to see the same order so indices match.
-		dragPanel.Init(friends.Count,delegate(UIListItem item,int index) {
+		// The list is sorted once, before any row is built, so every row sees the same order.
 				if(FriendMenuUI.selectedSortType == SORT_TYPE.INIT)
 				{
 			} else if(FriendMenuUI.selectedSortType == SORT_TYPE.NAME_UP) {
@@ -87,6 +85,7 @@ public class FriendListPanel : BasePanel {
 					return c1.rank.CompareTo(c2.rank);});
 				}
 
+		dragPanel.Init(friends.Count,delegate(UIListItem item,int index) {
 			FriendListItem fItem = item.Target.GetComponent<FriendListItem>();
 			fItem.Init(friends[index]);
 			fItem.SetBtn(LanguageData.UIString(LanguageKey.Friend_Delete_Btn),ShowDeleteFriendPopup);
