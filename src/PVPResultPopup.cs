@@ -137,8 +137,10 @@ public class PVPResultPopup : MonoBehaviour
     public void OnClickedCloseBtn()
     {
         HidePopup();
-        // Closing reloads the result list so the row just seen is refreshed.
-        GetComponentInParent<PVPPanel>().SetPVPResult();
+        // Closing on the results tab reloads the result list so the row just seen is refreshed;
+        // on the matchmaking tab its friend list stays.
+        if (PVPPanel.SelectedTab == PVPPanel.Tab.RESULT)
+            GetComponentInParent<PVPPanel>().SetPVPResult();
     }
     // 인게임판에 쓰는 거임.
     public void OnClickedCloseBtn2()
