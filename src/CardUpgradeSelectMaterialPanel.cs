@@ -34,9 +34,9 @@ public class CardUpgradeSelectMaterialPanel : BasePanel {
 		cardList.onClickItem = OnClickItem;
 		cardList.SetEnableCards(delegate(PlayingCardItem item) {
 			// Cards already used as materials are hidden here too, so one card cannot fill two
-			// slots.
+			// slots; locked cards are left out, as in the other material lists.
 			return !UserData.Instance.IsCardInFormation(item.Key) && !upgradePanel.IsCardInMaterial(item.Key) && item.Key != CardUpgradePanel.BaseKey 
-				&& !UserData.Instance.ExploreCards.Contains(item.Key);
+				&& !UserData.Instance.ExploreCards.Contains(item.Key) && !UserData.Instance.IsLockedCard(item.Key);
 		});
 
 		simpleCardInfo.onClickSelectBtn = OnClickSelectBtn;
