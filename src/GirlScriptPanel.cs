@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using MiniJSON;
 
 public class GirlScriptPanel : BasePanel
 {
@@ -89,6 +90,7 @@ public class GirlScriptPanel : BasePanel
     private GirlScriptInfoz scriptInfoz;
     private GirlEventInfoz eventInfoz;
     private _Girl girl;
+    private _Girl savedGirl;
     private int infozIdx;
 
     private int gainFavor;
@@ -1047,6 +1049,10 @@ public class GirlScriptPanel : BasePanel
         resultSended = true;
         if (state == State.End)
         {
+            // A copy of the record as it was, for a save that fails and is cancelled.
+            savedGirl = new _Girl();
+            savedGirl.DeserializeField(Json.Deserialize(girl.ToString()) as IDictionary);
+
             // result
             girl.nFavor += gainFavor;
 
@@ -1142,9 +1148,13 @@ public class GirlScriptPanel : BasePanel
 
 			if (resp == null || !resp.MSGHeader.bResult)
 			{
-				// On failure, retry calls SendResult again with the same state, and cancel leaves
-				// for the girl event panel without saving.
-				CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Favor_NetworkError_Title), LanguageData.UIString(LanguageKey.FavorScript_NetworkError_Desc), SendResult, ChangePanelToGirlEvent, false);
+				// On failure, retry calls SendResult again with the same state, and cancel puts the
+				// girl's record back as it was and leaves for the girl event panel without saving.
+				CommonPopup.Instance.SetPopup(LanguageData.UIString(LanguageKey.Favor_NetworkError_Title), LanguageData.UIString(LanguageKey.FavorScript_NetworkError_Desc), SendResult, delegate {
+					if (UserData.Instance.Girls.ContainsKey(girl.nGirlIdx))
+						UserData.Instance.Girls[girl.nGirlIdx] = savedGirl;
+					ChangePanelToGirlEvent();
+				}, false);
 				return;
 			}
 
